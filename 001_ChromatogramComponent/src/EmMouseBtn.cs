@@ -1,0 +1,13 @@
+namespace ChromatogramComponent
+{
+    /// <summary>
+    /// None means no button is pressed.
+    /// </summary>
+    internal enum EmMouseBtn
+    {
+        None,
+        LeftBtn,
+        MiddleBtn,
+        RightBtn
+    }
+}

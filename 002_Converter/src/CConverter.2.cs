@@ -1,0 +1,280 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Converter
+{
+    public abstract partial class CConverter
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Reorder2HexStrData(string HexStrValue, BytesFormat TargetBytesFormat, uint StartIndex = 0)
+        {
+            // Each group is 4 hex characters, one 2-byte value. A null or too-short input yields
+            // "", not null.
+            int i;
+            uint iByteCount = 4;
+            string strRet = "", strTmpValue, StrA, StrB;
+            int iIndexCount, iStrLength;
+            string Reorder2HexStrData;
+            if (Constants.InitializeTimers())
+                Reorder2HexStrData = null;
+            else if (HexStrValue == null || HexStrValue.Length < (long)(StartIndex + iByteCount))
+                Reorder2HexStrData = "";
+            else
+            {
+                // Only whole 4-character groups are processed, so trailing characters that don't
+                // fill a group are dropped; for example, 10 characters from index 0 give 2 groups
+                // and lose the last 2.
+                iStrLength = HexStrValue.Length - Convert.ToInt32(StartIndex);
+                iIndexCount = (int)(iStrLength / iByteCount);
+
+                for (i = 0; i <= iIndexCount - 1; i++)
+                {
+                    // The + 1 maps the zero-based StartIndex to the one-based position Mid takes;
+                    // StartIndex counts hex characters, not bytes.
+                    strTmpValue = Strings.Mid(HexStrValue, (int)(StartIndex + i * iByteCount + 1L), (int)iByteCount);
+
+                    if (TargetBytesFormat == BytesFormat.ABCD)
+                        strRet += strTmpValue;
+                    else
+                    {
+                        // Every format other than ABCD swaps the two bytes of each group, so
+                        // "12345678" becomes "34127856".
+                        StrA = Strings.Mid(strTmpValue, 3, 2);
+                        StrB = Strings.Mid(strTmpValue, 1, 2);
+                        strRet = strRet + StrA + StrB;
+                    }
+                }
+
+                Reorder2HexStrData = strRet;
+            }
+
+            return Reorder2HexStrData;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Reorder4HexStrData(string HexStrValue, BytesFormat TargetBytesFormat, uint StartIndex = 0)
+        {
+            // Each group is 8 hex characters, one 4-byte value. A null or too-short input yields
+            // "".
+            int i;
+            uint iByteCount = 8;
+            string StrA = null, StrB = null, StrC = null, StrD = null, strRet = "";
+            int iIndexCount, iStrLength;
+            string Reorder4HexStrData;
+
+            if (Constants.InitializeTimers())
+                Reorder4HexStrData = null;
+            else if (HexStrValue == null || (long)HexStrValue.Length < StartIndex + iByteCount)
+                Reorder4HexStrData = "";
+            else
+            {
+                iStrLength = HexStrValue.Length - Convert.ToInt32(StartIndex);
+                iIndexCount = (int)(iStrLength / iByteCount);
+
+                for (i = 0; i <= iIndexCount - 1; i++)
+                {
+                    string strTmpValue;
+                    // Positions follow the same one-based rule as in Reorder2HexStrData, with
+                    // 8-character groups; a partial trailing group is dropped.
+                    strTmpValue = Strings.Mid(HexStrValue, (int)(StartIndex + i * iByteCount + 1L), (int)iByteCount);
+
+                    switch (TargetBytesFormat)
+                    {
+                        case BytesFormat.ABCD:
+                            strRet += strTmpValue;
+                            break;
+                        case BytesFormat.CDAB:
+                            // CDAB swaps the two 2-byte words, so "11223344" becomes "33441122".
+                            StrA = Strings.Mid(strTmpValue, 5, 2);
+                            StrB = Strings.Mid(strTmpValue, 7, 2);
+                            StrC = Strings.Mid(strTmpValue, 1, 2);
+                            StrD = Strings.Mid(strTmpValue, 3, 2);
+                            strRet = strRet + StrA + StrB + StrC + StrD;
+                            break;
+                        case BytesFormat.BADC:
+                            // BADC swaps the bytes inside each word, so "11223344" becomes
+                            // "22114433".
+                            StrA = Strings.Mid(strTmpValue, 3, 2);
+                            StrB = Strings.Mid(strTmpValue, 1, 2);
+                            StrC = Strings.Mid(strTmpValue, 7, 2);
+                            StrD = Strings.Mid(strTmpValue, 5, 2);
+                            strRet = strRet + StrA + StrB + StrC + StrD;
+                            break;
+                        case BytesFormat.DCBA:
+                            // DCBA reverses all four bytes, so "11223344" becomes "44332211".
+                            StrA = Strings.Mid(strTmpValue, 7, 2);
+                            StrB = Strings.Mid(strTmpValue, 5, 2);
+                            StrC = Strings.Mid(strTmpValue, 3, 2);
+                            StrD = Strings.Mid(strTmpValue, 1, 2);
+                            strRet = strRet + StrA + StrB + StrC + StrD;
+                            break;
+                        // Unlisted formats pass the group through unchanged, the same as ABCD.
+                        default:
+                            strRet += strTmpValue;
+                            break;
+                    }
+                }
+
+                Reorder4HexStrData = strRet;
+            }
+
+            return Reorder4HexStrData;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Reorder8HexStrData(string HexStrValue, BytesFormat TargetBytesFormat, uint StartIndex = 0)
+        {
+            int i;
+            uint iByteCount = 16;
+            string StrA = null, StrB = null, StrC = null, StrD = null, StrE = null, StrF = null, StrG = null, StrH = null, strRet = "";
+            int iIndexCount, iStrLength;
+            string Reorder8HexStrData;
+
+            // Unlike the 2- and 4-byte versions, a null or too-short input here yields null rather
+            // than "", so callers must handle both.
+            if (Constants.InitializeTimers() || HexStrValue == null || HexStrValue.Length < (long)StartIndex + iByteCount)
+                Reorder8HexStrData = null;
+            else
+            {
+                iStrLength = HexStrValue.Length - Convert.ToInt32(StartIndex);
+                iIndexCount = (int)(iStrLength / iByteCount);
+
+                for (i = 0; i <= iIndexCount - 1; i++)
+                {
+                    string strTmpValue;
+
+                    strTmpValue = Strings.Mid(HexStrValue, (int)((long)StartIndex + i * iByteCount + 1L), (int)iByteCount);
+
+                    switch (TargetBytesFormat)
+                    {
+                        case BytesFormat.ABCD:
+                            strRet += strTmpValue;
+                            break;
+                        case BytesFormat.CDAB:
+                            // CDAB reverses the order of the four 2-byte words and keeps the byte
+                            // order inside each word: "1122334455667788" becomes
+                            // "7788556633441122".
+                            StrA = Strings.Mid(strTmpValue, 13, 2);
+                            StrB = Strings.Mid(strTmpValue, 15, 2);
+                            StrC = Strings.Mid(strTmpValue, 9, 2);
+                            StrD = Strings.Mid(strTmpValue, 11, 2);
+                            StrE = Strings.Mid(strTmpValue, 5, 2);
+                            StrF = Strings.Mid(strTmpValue, 7, 2);
+                            StrG = Strings.Mid(strTmpValue, 1, 2);
+                            StrH = Strings.Mid(strTmpValue, 3, 2);
+                            strRet = strRet + StrA + StrB + StrC + StrD + StrE + StrF + StrG + StrH;
+                            break;
+                        case BytesFormat.BADC:
+                            // BADC swaps the bytes inside each word and keeps the word order:
+                            // "1122334455667788" becomes "2211443366558877".
+                            StrA = Strings.Mid(strTmpValue, 3, 2);
+                            StrB = Strings.Mid(strTmpValue, 1, 2);
+                            StrC = Strings.Mid(strTmpValue, 7, 2);
+                            StrD = Strings.Mid(strTmpValue, 5, 2);
+                            StrE = Strings.Mid(strTmpValue, 11, 2);
+                            StrF = Strings.Mid(strTmpValue, 9, 2);
+                            StrG = Strings.Mid(strTmpValue, 15, 2);
+                            StrH = Strings.Mid(strTmpValue, 13, 2);
+                            strRet = strRet + StrA + StrB + StrC + StrD + StrE + StrF + StrG + StrH;
+                            break;
+                        case BytesFormat.DCBA:
+                            // DCBA reverses all eight bytes: "1122334455667788" becomes
+                            // "8877665544332211".
+                            StrA = Strings.Mid(strTmpValue, 15, 2);
+                            StrB = Strings.Mid(strTmpValue, 13, 2);
+                            StrC = Strings.Mid(strTmpValue, 11, 2);
+                            StrD = Strings.Mid(strTmpValue, 9, 2);
+                            StrE = Strings.Mid(strTmpValue, 7, 2);
+                            StrF = Strings.Mid(strTmpValue, 5, 2);
+                            StrG = Strings.Mid(strTmpValue, 3, 2);
+                            StrH = Strings.Mid(strTmpValue, 1, 2);
+                            strRet = strRet + StrA + StrB + StrC + StrD + StrE + StrF + StrG + StrH;
+                            break;
+                        default:
+                            strRet += strTmpValue;
+                            break;
+                    }
+                }
+
+                Reorder8HexStrData = strRet;
+            }
+            return Reorder8HexStrData;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string ReorderHexStrData(string HexStrValue, BytesFormat TargetBytesFormat, ByteCount TargetByteCount, uint StartIndex = 0)
+        {
+            string ReorderHexStrData;
+            if (Constants.InitializeTimers())
+                ReorderHexStrData = null;
+            else if (HexStrValue == null || HexStrValue.Length < (long)StartIndex + (byte)TargetByteCount * 2 + 1L)
+                ReorderHexStrData = "";
+            else
+            {
+                // The result inherits each helper's empty-input behaviour, so the Double case can
+                // return null while Short and Int return "".
+                switch (TargetByteCount)
+                {
+                    case ByteCount.Short:
+                        ReorderHexStrData = Reorder2HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
+                        break;
+                    case ByteCount.Int:
+                        ReorderHexStrData = Reorder4HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
+                        break;
+                    case ByteCount.Double:
+                        ReorderHexStrData = Reorder8HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
+                        break;
+                    default:
+                        ReorderHexStrData = Strings.Mid(HexStrValue, (int)StartIndex + 1, (int)(HexStrValue.Length - (long)(StartIndex + 1)));
+                        break;
+                }
+            }
+
+            return ReorderHexStrData;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static double ToDouble(byte[] BytesValue, BytesFormat TargetBytesFormat, uint StartIndex = 0u)
+        {
+            double ToDouble = 0.0;
+            byte[] bReData;
+
+            if (Constants.InitializeTimers())
+                return ToDouble;
+
+            // Reorder8BytesData puts the bytes into the chosen order first; BitConverter then
+            // reads them in the machine's own byte order.
+            bReData = Reorder8BytesData(BytesValue, TargetBytesFormat, StartIndex);
+            // Anything other than exactly 8 reordered bytes gives 0.0, so a result of 0.0 can't be
+            // told apart from a real zero value.
+            bool b2 = bReData == null || bReData.Length != 8;
+            if (!b2)
+                ToDouble = System.BitConverter.ToDouble(bReData, 0);
+            else
+                ToDouble = 0.0;
+
+            return ToDouble;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static long ToInt64(byte[] BytesValue, BytesFormat TargetBytesFormat, uint StartIndex = 0u)
+        {
+            var ToInt64 = default(long);
+            byte[] bReData;
+
+            if (Constants.InitializeTimers())
+                return ToInt64;
+
+            bReData = Reorder8BytesData(BytesValue, TargetBytesFormat, StartIndex);
+            // A null result or a length other than 8 gives 0, which can't be told apart from a
+            // real zero value.
+            bool b2 = bReData == null || bReData.Length != 8;
+            if (!b2)
+                ToInt64 = System.BitConverter.ToInt64(bReData, 0);
+            else
+                ToInt64 = 0L;
+
+            return ToInt64;
+        }
+    }
+}

@@ -1,0 +1,260 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Converter
+{
+    public abstract partial class CConverter
+    {
+        /// <summary>
+        /// Convert bytes[] data to hexString based 4-bytes Base data
+        /// </summary>
+        /// <param name="BytesValue">Data Source</param>
+        /// <param name="TargetBytesFormat">DataFormat to set converted data</param>
+        /// <param name="StartIndex">Start Position of Source BytesArray</param>
+        /// <param name="SplitChars">If you want it (like "_" or "-"), Split character</param>
+        /// <returns>String type converted data</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Bytes4To8HexStr(byte[] BytesValue, BytesFormat TargetBytesFormat, uint StartIndex = 0u, string SplitChars = "")
+        {
+            // When this check is true the method returns null, which callers can tell apart from
+            // the empty string returned for unusable input.
+            if (Constants.InitializeTimers())
+            {
+                return null;
+            }
+            uint num = 4u;
+            // At least one full 4-byte group must lie at or after StartIndex. A null or too-short
+            // array gives "" rather than null.
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            {
+                string text = "";
+                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                // Whole groups only. Bytes past the last full group are dropped: 11 bytes with
+                // StartIndex 1 leave 10, so 2 groups are written and the last 2 bytes are ignored.
+                int num3 = (int)(num2 / (long)(ulong)num);
+                byte[] tempBytesArray = new byte[num];
+                for (int i = 0; i < num3; i++)
+                {
+                    tempBytesArray = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    // Reordering is applied to each 4-byte group on its own, so TargetBytesFormat
+                    // changes byte order inside a group, never the order of the groups.
+                    tempBytesArray = Reorder4BytesData(tempBytesArray, TargetBytesFormat, 0u);
+                    string text2 = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars;
+                    // Every group but the last keeps a trailing SplitChars. The last group leaves
+                    // it off, so separators only fall between bytes: 8 bytes with "-" give 7
+                    // dashes.
+                    if (i < num3 - 1)
+                    {
+                        text += text2;
+                    }
+                    else
+                    {
+                        text = text + tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    }
+                }
+                return text;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Convert bytes[] data to hexString based 8-bytes Base data
+        /// </summary>
+        /// <param name="BytesValue">Data Source</param>
+        /// <param name="TargetBytesFormat">DataFormat to set converted data</param>
+        /// <param name="StartIndex">Start Position of Source BytesArray</param>
+        /// <param name="SplitChars">If you want it (like "_" or "-"), Split character</param>
+        /// <returns>String type converted data</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Bytes8To16HexStr(byte[] BytesValue, BytesFormat TargetBytesFormat, uint StartIndex = 0u, string SplitChars = "")
+        {
+            // When this check is true the method returns null instead of a hex string.
+            if (Constants.InitializeTimers())
+            {
+                return null;
+            }
+            uint num = 8u;
+            // Needs at least StartIndex + 8 bytes. Null or shorter input gives "".
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            {
+                string text = "";
+                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                // Trailing bytes that do not fill a whole 8-byte group are ignored.
+                int num3 = (int)(num2 / (long)(ulong)num);
+                byte[] tempBytesArray = new byte[8];
+                for (int i = 0; i < num3; i++)
+                {
+                    tempBytesArray = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    // Byte order is changed within each 8-byte group separately.
+                    tempBytesArray = Reorder8BytesData(tempBytesArray, TargetBytesFormat, 0u);
+                    string text2 = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars;
+                    // Only the final group is written without a trailing separator, so the text
+                    // never ends with SplitChars.
+                    if (i < num3 - 1)
+                    {
+                        text += text2;
+                    }
+                    else
+                    {
+                        text = text + tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    }
+                }
+                return text;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Convert Bytes[] to string based 2-bytes base ANSI HexCode data (ANSI Advanced converter)
+        /// </summary>
+        /// <param name="BytesValue">Convert Source</param>
+        /// <param name="StartIndex">Start position of Source byte[]</param>
+        /// <returns>ASCII Value (2-bytes) based HexCode string</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Bytes2To4HexStr(byte[] BytesValue, uint StartIndex = 0u)
+        {
+            // When this check is true the method returns null, not "".
+            if (Constants.InitializeTimers())
+            {
+                return null;
+            }
+            uint num = 2u;
+            // Needs at least one 2-byte pair from StartIndex. Null or shorter input gives "".
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            {
+                string text = "";
+                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                // An odd byte left after the last full pair is not written: 5 bytes from index 0
+                // give 2 pairs.
+                int num3 = (int)(num2 / (long)(ulong)num);
+                byte[] array = new byte[(int)num];
+                for (int i = 0; i < num3; i++)
+                {
+                    array = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    // This form has no separator and no byte reordering, so the bytes appear in
+                    // source order.
+                    string text2 = array[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    text += text2;
+                }
+                return text;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Convert Bytes[] to string based 4-bytes base ANSI HexCode data (ANSI normal converter)
+        /// </summary>
+        /// <param name="BytesValue">Convert Source</param>
+        /// <param name="StartIndex">Start position of Source byte[]</param>
+        /// <returns>ASCII Value based HexCode string</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Bytes4To8HexStr(byte[] BytesValue, uint StartIndex = 0u)
+        {
+            // When this check is true the method returns null, not "".
+            if (Constants.InitializeTimers())
+            {
+                return null;
+            }
+            uint num = 4u;
+            // Needs at least 4 bytes from StartIndex. Null or shorter input gives "".
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            {
+                string text = "";
+                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                int num3 = (int)(num2 / (long)(ulong)num);
+                byte[] array = new byte[(int)num];
+                for (int i = 0; i < num3; i++)
+                {
+                    array = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    // Bytes are written in source order with no separator, and leftover bytes past
+                    // the last full group are skipped.
+                    string text2 = array[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    text += text2;
+                }
+                return text;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Convert bytes[] data to hexString based 8-bytes ANSI Base data
+        /// </summary>
+        /// <param name="BytesValue">Data Source</param>
+        /// <param name="StartIndex">Start Position of Source BytesArray</param>
+        /// <returns>String type converted data</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string Bytes8To16HexStr(byte[] BytesValue, uint StartIndex = 0u)
+        {
+            // When this check is true the method returns null, not "".
+            if (Constants.InitializeTimers())
+            {
+                return null;
+            }
+            uint num = 8u;
+            // Needs at least 8 bytes from StartIndex. Null or shorter input gives "".
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            {
+                string text = "";
+                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                int num3 = (int)(num2 / (long)(ulong)num);
+                byte[] array = new byte[num2];
+                for (int i = 0; i < num3; i++)
+                {
+                    array = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    // Each 8-byte group is written in source order with no separator. A partial
+                    // final group is skipped.
+                    string text2 = array[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    text += text2;
+                }
+                return text;
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Convert String to Bytes[] (based 4-bytes normal ANSI HexCode string format)
+        /// </summary>
+        /// <param name="HexStrValue">Source HexString (Normal Type) 4-bytes based</param>
+        /// <param name="TargetBytesFormat">Format to set converted Bytes[]</param>
+        /// <returns>Converted Bytes[] value</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static byte[] Hex4StrTo2Bytes(string HexStrValue, BytesFormat TargetBytesFormat)
+        {
+            // When this check is true the method returns null.
+            if (Constants.InitializeTimers())
+            {
+                return null;
+            }
+            uint num = 4u;
+            // The text is passed through VerifyHexString before any length check, and the null
+            // test below also covers its result.
+            HexStrValue = VerifyHexString(HexStrValue);
+            // Unlike the byte-to-string methods, unusable input here gives null, not an empty
+            // array.
+            if (!((HexStrValue == null) || (HexStrValue.Length < (long)(ulong)num)))
+            {
+                // Reordering is done on the whole hex string before it is cut into 4-character
+                // chunks.
+                HexStrValue = Reorder2HexStrData(HexStrValue, TargetBytesFormat, 0u);
+                int length = HexStrValue.Length;
+                // Each 4-character chunk becomes 2 bytes. Leftover characters are dropped: 10
+                // characters give 2 chunks, a 4-byte array, and the last 2 characters are ignored.
+                int num2 = (int)(length / (long)(ulong)num);
+                int num3 = (int)(num / 2u);
+                byte[] array = new byte[num2 * 2];
+                for (int i = 0; i < num2; i++)
+                {
+                    // Strings.Mid is 1-based, hence the + 1. Chunk i starts at character i * 4 +
+                    // 1, so chunk 1 starts at character 5.
+                    string text = Strings.Mid(HexStrValue, i * (int)num + 1, (int)num);
+                    // The first two characters of the chunk fill the even byte and the next two
+                    // fill the odd byte.
+                    array[i * num3] = TwoHexCharsToByte(Strings.Mid(text, 1, 2));
+                    array[i * num3 + 1] = TwoHexCharsToByte(Strings.Mid(text, 3, 2));
+                }
+                return array;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,65 @@
+namespace Obvalio.Core.DataModel
+{
+    /// <summary>
+    /// 数据解析类型
+    /// </summary>
+    public enum AnalyseType
+    {
+        /// <summary>
+        /// Implicit values 0, 1 and 2 follow declaration order.
+        /// </summary>
+        单字节,
+        高低位,
+        浮点,
+    }
+
+    /// <summary>
+    /// 控件类型
+    /// </summary>
+    public enum CtrlType
+    {
+        /// <summary>
+        /// None is 0, the default value of an unset field.
+        /// </summary>
+        None,
+        SwitchLabel,
+        CheckBox,
+        Label,
+        Num,
+        ComboBox,
+        Button,
+        Textbox,
+        DateTimePicker,
+    }
+
+    /// <summary>
+    /// 模块类型
+    /// </summary>
+    public enum ModulesType
+    {
+        /// <summary>
+        /// None is 0, so an uninitialised module type reads as None.
+        /// </summary>
+        None,
+        N6500,
+        N6300,
+        N3608,
+        N2207,
+        N2208,
+        NDebug,
+    }
+
+    /// <summary>
+    /// 数据查询方式
+    /// </summary>
+    public enum SelecteDateMode
+    {
+        /// <summary>
+        /// HistoryData is 0 and the default; the averages follow in order.
+        /// </summary>
+        HistoryData,
+        YearAvg,
+        MonthedAvg,
+        DateAvg,
+    }
+}
