@@ -7,7 +7,7 @@ namespace Converter
 	/// offset i × size, in the caller's byte order. All return null when the
 	/// Constants.InitializeTimers check reports true, and also for a null or empty input.
 	/// </summary>
-	public abstract class CConverter
+	public abstract partial class CConverter
 	{
 		public static byte[] ToBytes(ushort[] Value, BytesFormat TargetBytesFormat)
 		{

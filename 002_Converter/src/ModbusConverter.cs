@@ -28,6 +28,16 @@ namespace Converter
         /// DCBA
         /// </summary>
         DCBA,
+
+        /// <summary>
+        /// 本机字节顺序（BitConverter 的顺序），不重排
+        /// </summary>
+        Arduino,
+
+        /// <summary>
+        /// 小端，即 BitConverter 在小端主机上的顺序，不重排
+        /// </summary>
+        LittleEndian,
     }
 
     /// <summary>

@@ -3,6 +3,8 @@ using Microsoft.VisualBasic;
 
 namespace Converter.Modbus
 {
+    using Constants = Microsoft.VisualBasic.Constants;
+
     public abstract class LrcCalculator
     {
         public static string Author
