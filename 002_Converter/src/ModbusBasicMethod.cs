@@ -82,6 +82,15 @@ namespace Converter.Modbus
         WriteMultiCoil = 0x0F,
         WriteMultiRegister = 0x10,
         ResetCommLinkRoute = 0x13,
+
+        // The same codes under the names that 006_ModbusComm's CModbusRTU uses.
+        Read_Coil_Status = ReadCoil,
+        Read_Input_Status = ReadInputSignal,
+        ReadInputIO = ReadInputSignal,
+        ReadKeepRegister = ReadRegister,
+        WriteKeepRegister = WriteRegister,
+        WriteMulti8Coils = WriteMultiCoil,
+        WriteMultiKeepRegister = WriteMultiRegister,
     }
 
     /// <summary>

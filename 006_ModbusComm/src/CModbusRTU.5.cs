@@ -57,7 +57,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // The CRC is checked before the address and function code are compared, so a
                     // corrupted frame that happens to start with the right two bytes is still
@@ -145,7 +145,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // A CRC mismatch leaves a log line only when bSaveReceivedStringToLog is true.
                     // Otherwise the false return is the only trace.
@@ -232,7 +232,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // The CRC must pass before the echo comparison, so a damaged frame is never
                     // counted as success.
@@ -319,7 +319,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // The CRC is verified before the reply is interpreted. A mismatch is logged
                     // only when bSaveReceivedStringToLog is set.
@@ -405,7 +405,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // The CRC is checked first so that the echo comparison only ever sees an
                     // intact frame.
@@ -490,7 +490,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -571,7 +571,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // Only a CRC-valid reply reaches the echo comparison.
                     if (this.bSaveReceivedStringToLog)
@@ -655,7 +655,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -736,7 +736,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // The CRC is checked before the echo so a corrupted frame cannot count as
                     // success.
@@ -817,7 +817,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -896,7 +896,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -976,7 +976,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -1054,7 +1054,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -1134,7 +1134,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -1212,7 +1212,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -1291,7 +1291,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -1370,7 +1370,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -1450,7 +1450,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     if (this.bSaveReceivedStringToLog)
                     {
@@ -1529,7 +1529,7 @@ namespace ModbusComm
                 if (ReadBytes == null || ReadBytes.Length < 2) { return false; }
 
                 //CRC校验
-                if (!this.CheckCRCOfReceivedData(ReadBytes))
+                if (!CheckCRCOfReceivedData(ReadBytes))
                 {
                     // A reply whose CRC fails is never compared, and it is logged only when
                     // bSaveReceivedStringToLog is true.

@@ -129,6 +129,7 @@ namespace ModbusComm
 
                 if (this.qErrorMsg.Count < int.MaxValue)
                 {
+                    this.qErrorMsg.Enqueue("Modbus RTU(" + RS232CPort.PortName + ")" + Msg);
                 }
                 else
                 {
