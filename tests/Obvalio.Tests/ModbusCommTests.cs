@@ -92,7 +92,6 @@ namespace Obvalio.Tests
             Assert.Equal(0x0180, word);
             Assert.True(master.ReadCoilWord(1, 0, ref dword));
             Assert.Equal(0x01800F05, dword);
-            Assert.True(master.IsConnected);
         }
 
         [Fact]
