@@ -73,7 +73,7 @@ namespace Obvalio.SQLite
                 {
                     var user = new User() { Id = i + 1, Name = name, Level = i };
                     user.Password = System.BitConverter.ToString(md5.ComputeHash(System.Text.Encoding.Default.GetBytes(Passs[i]))).Replace("-", "");
-                    HelperSQL.Insert(user);
+                    HelperSQL.Insert<User>(user);
                 }
                 else
                 {

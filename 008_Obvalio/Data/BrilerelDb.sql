@@ -1,0 +1,9 @@
+-- Tables of Data\BrilerelDb.db, one per row class of Obvalio.Core.DataModel (HelperDB).
+-- HelperSQLite.Connection runs this file when it creates the database file.
+CREATE TABLE User (Id INTEGER PRIMARY KEY, Name TEXT, Password TEXT, Level INTEGER, InTime DATETIME);
+CREATE TABLE Report (Id INTEGER PRIMARY KEY, OrderNo INTEGER, Data BLOB, Parameter TEXT, Results TEXT, UserName TEXT, InTime DATETIME);
+CREATE TABLE NLog (Id INTEGER PRIMARY KEY, DType TEXT, Data BLOB, Msg TEXT, User TEXT, InTime DATETIME);
+CREATE TABLE CommandNLog (Id INTEGER PRIMARY KEY, IsUp INTEGER, IPaddress TEXT, Data TEXT, Msg TEXT, InTime DATETIME);
+CREATE TABLE CANSetting (Id INTEGER PRIMARY KEY, Name TEXT, Remark TEXT, InTime DATETIME);
+CREATE TABLE MFCTest (Id INTEGER PRIMARY KEY, Modules TEXT, CANID INTEGER, SegmentCount INTEGER, SegmentNO INTEGER, TestValue REAL, AverageValue REAL, ActualValue REAL, InTime DATETIME);
+CREATE TABLE MFCSetting (Id INTEGER PRIMARY KEY, Modules TEXT, CANID INTEGER, SegmentCount INTEGER, SegmentNO INTEGER, SegmentMAXFlow REAL, A REAL, B REAL, C REAL, InTime DATETIME);

@@ -1,0 +1,18 @@
+// Stand-in for the file helpers of the outside helper library DuiHelpers (not available).
+using System.IO;
+
+namespace DuiHelpers
+{
+    public static class DuiHelperFile
+    {
+        /// <summary>
+        /// Creates the folder of a file path (one with an extension), or the folder path itself.
+        /// '\' counts as a separator, as in the Windows paths the callers build.
+        /// </summary>
+        public static void CheckAndCreatePath(string path)
+        {
+            path = path.Replace('\\', Path.DirectorySeparatorChar);
+            Directory.CreateDirectory(Path.HasExtension(path) ? Path.GetDirectoryName(path) : path);
+        }
+    }
+}
