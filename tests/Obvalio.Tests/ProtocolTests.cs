@@ -50,7 +50,7 @@ namespace Obvalio.Tests
             return comm;
         }
 
-        static void WaitFor(Func<bool> done, int ms = 10000)
+        internal static void WaitFor(Func<bool> done, int ms = 10000)
         {
             var watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < ms)

@@ -191,7 +191,7 @@ namespace Obvalio.SQLite
                     Task.Factory.StartNew(() =>
                     {
                         
-                        string sq = string.Format("Select name FROM sqlite_master Where NAME <= 'NL{0:yyyyMMdd}'", date);
+                        string sq = string.Format("Select name FROM sqlite_master Where NAME like 'NL%' and NAME <= 'NL{0:yyyyMMdd}'", date);
                         var dtable =helperSQLite.ExecuteReaderToList(sq, "name");
                         foreach (var item in dtable)
                         {

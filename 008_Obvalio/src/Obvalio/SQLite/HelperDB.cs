@@ -24,6 +24,7 @@ namespace Obvalio.SQLite
                 if (_HelperSQL == null)
                 {
                     _HelperSQL = new HelperSQL(dppath);
+                    InitModel();
                     InitUser();
                 }
                 return _HelperSQL;
