@@ -90,7 +90,15 @@ namespace ChromatogramComponent
         /// <summary>
         /// 标样
         /// </summary>
-        StandardSample = 0
+        StandardSample = 0,
+        /// <summary>
+        /// 试样（TestSample的别名，004使用此名称）
+        /// </summary>
+        Analysis = TestSample,
+        /// <summary>
+        /// 标样（StandardSample的别名，004使用此名称）
+        /// </summary>
+        Standard = StandardSample
     }
 
     /// <summary>

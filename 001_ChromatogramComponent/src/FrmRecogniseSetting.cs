@@ -1,4 +1,4 @@
-using Common;
+using static ChromatogramComponent.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ObvoDor.UI;
 using System.Drawing;
 using System.Reflection;
 using System.IO;
-using CommClass;
 using System.Runtime.InteropServices;
 
 namespace ChromatogramComponent
