@@ -338,7 +338,9 @@ namespace ChromatogramComponent
                 {
                     this.dgvCalibrationSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = 0;
                 }
-                else
+                // Set only when it changes: Mono raises CellValueChanged on every set, and this
+                // handler would then call itself without end (.NET raises it on a change only).
+                else if (!Math.Abs(decimal.Round(d, 2)).Equals(this.dgvCalibrationSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value))
                 {
                     this.dgvCalibrationSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = Math.Abs(decimal.Round(d, 2));
                 }

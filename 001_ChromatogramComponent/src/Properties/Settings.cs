@@ -3,7 +3,8 @@ using System.Configuration;
 namespace ChromatogramComponent.Properties
 {
     /// <summary>
-    /// 用户设置：界面语言文字（UILanguage从Language.xml导入的项在运行时加入，使用与已声明项相同的提供程序）
+    /// 用户设置：界面语言文字项由UILanguage从Language.xml导入时在运行时加入。
+    /// 至少声明一项用户设置，LocalFileSettingsProvider才会出现在Providers中，运行时加入的项才能保存。
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
     {
@@ -14,12 +15,15 @@ namespace ChromatogramComponent.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// 语言（未被界面文字查找使用：Mono保存未读取过的设置时写入空值，界面文字项不宜在此声明）
+        /// </summary>
         [UserScopedSetting]
-        [DefaultSettingValue("确认")]
-        public string Common_确认
+        [DefaultSettingValue("")]
+        public string Language
         {
-            get { return (string)this["Common_确认"]; }
-            set { this["Common_确认"] = value; }
+            get { return (string)this["Language"]; }
+            set { this["Language"] = value; }
         }
     }
 }
