@@ -176,15 +176,18 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 yield return axis.ViewMin + i * axis.ViewInterval;
         }
 
+        /// <summary>The AxisLabel of the point at this X; once points carry axis labels, other positions get none.</summary>
         private string XLabel(Axis axis, double value)
         {
+            bool labelled = false;
             foreach (Series s in Series)
             {
                 int i = (int)Math.Round(value);
                 if (i >= 0 && i < s.Points.Count && s.Points[i].XValue == value && !string.IsNullOrEmpty(s.Points[i].AxisLabel))
                     return s.Points[i].AxisLabel;
+                labelled |= s.Points.Count > 0 && !string.IsNullOrEmpty(s.Points[0].AxisLabel);
             }
-            return axis.FormatValue(value);
+            return labelled ? "" : axis.FormatValue(value);
         }
 
         private void DrawArea(Graphics g, ChartArea area)
