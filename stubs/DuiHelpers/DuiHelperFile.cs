@@ -1,4 +1,5 @@
 // Stand-in for the file helpers of the outside helper library DuiHelpers (not available).
+using System;
 using System.IO;
 
 namespace DuiHelpers
@@ -13,6 +14,24 @@ namespace DuiHelpers
         {
             path = path.Replace('\\', Path.DirectorySeparatorChar);
             Directory.CreateDirectory(Path.HasExtension(path) ? Path.GetDirectoryName(path) : path);
+        }
+
+        /// <summary>
+        /// Writes the text (UTF-8) to the file, creating its folder; false when it can't.
+        /// </summary>
+        public static bool SaveFile(string content, string path)
+        {
+            try
+            {
+                CheckAndCreatePath(path);
+                File.WriteAllText(path.Replace('\\', Path.DirectorySeparatorChar), content);
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                DuiHelperLog.WriteErrorLog(ex);
+                return false;
+            }
         }
     }
 }

@@ -11,6 +11,13 @@ namespace Obvalio.Core.DataModel
         单字节,
         高低位,
         浮点,
+        /// <summary>
+        /// The names CommunicationDialogue decodes by: one byte in decimal, a high/low byte pair
+        /// times Multiple, four bytes as a float.
+        /// </summary>
+        Decimal = 单字节,
+        Double = 高低位,
+        Float = 浮点,
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using DuiHelpers;
 
 using Obvalio.Core;
-using Obvalio.Core.Service;
+using static Obvalio.Core.Service;
 
 using System;
 using System.Collections.Generic;
