@@ -42,7 +42,7 @@ namespace Obvalio.Tests
         [Fact]
         public void CommunicationLogWritesTheDayTableInOneFlush()
         {
-            CommunicationLog log = StartLog("NLog.db");
+            CommunicationLog log = StartLog("NLogTest.db");
             Assert.True(log.ExistTable(Today));
 
             byte[] frame = { 0x55, 0x01, 0x06, 0x20, 0x01, 0xAA };
@@ -51,7 +51,7 @@ namespace Obvalio.Tests
             for (int i = 0; i < 99; i++)
                 log.AddMsg("E", "it's " + i);
 
-            HelperSQLite db = Open("NLog.db");
+            HelperSQLite db = Open("NLogTest.db");
             ProtocolTests.WaitFor(() => db.GetCount(Today, null) == 101);
             Assert.Equal(frame, db.ExecuteTable("select Data from " + Today + " where DType='R'").Rows[0][0]);
             Assert.Equal(99, db.GetCount(Today, "DType='E' and User='0'"));

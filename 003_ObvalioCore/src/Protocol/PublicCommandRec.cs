@@ -38,6 +38,7 @@ namespace Obvalio.Core.Protocol
                     IsFormat = true;
                     break;
                 case 0x01://握手主动上传序列号
+                case 0x09://读SN 回复 09 +4字节SN
                     if (commandPack == null || commandPack.Length < hIndex + 4)
                         break;
                     onlineDriveInfo.SN = string.Format("{0}{1}{2}{3}", Convert.ToChar(commandPack[hIndex + 0]), Convert.ToChar(commandPack[hIndex + 1]), Convert.ToChar(commandPack[hIndex + 2]), Convert.ToChar(commandPack[hIndex + 3]));
