@@ -75,6 +75,7 @@ namespace Obvalio.Core.Protocol
                 if (CommandExecuteThread == null)
                 {
                     CommandExecuteThread = new Thread(onSendCommand);
+                    CommandExecuteThread.IsBackground = true;
                     CommandExecuteThread.Start();
                 }
             } 
