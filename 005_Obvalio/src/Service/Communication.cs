@@ -305,7 +305,7 @@ namespace Obvalio.Service
         private IPEndPoint ListenIPEndPoint = null;
 
         /// <summary>
-        /// Supervisor loop: it keeps retrying _Server.Start until the socket runs, then rechecks
+        /// Supervisor loop: it retries _Server.Start every 10 s until the socket runs, then rechecks
         /// every 10 s. The UDP_Server is created once per serviceid and reused from ServerDic.
         /// </summary>
         private void CreateCommunication()
@@ -347,7 +347,6 @@ namespace Obvalio.Service
                         }
                     }
                 }
-                else
                 {
                     Thread.Sleep(10000);
                 }

@@ -33,7 +33,9 @@ namespace DuiHelpers.Extensions
         {
             try
             {
-                udpClient = new UdpClient(Bindings);
+                // exclusive, as on Windows: Mono would otherwise let a second server bind the port
+                udpClient = new UdpClient(Bindings.AddressFamily) { ExclusiveAddressUse = true };
+                udpClient.Client.Bind(Bindings);
                 IsRunning = true;
                 new Thread(Receive) { IsBackground = true, Name = "UDP_Server " + serverID }.Start(udpClient);
             }
