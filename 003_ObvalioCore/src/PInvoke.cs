@@ -31,7 +31,10 @@ namespace Obvalio.Core
     {
         EN = 0,
         CN = 1,
-        TW = 2
+        TW = 2,
+        // The names 004 uses for Chinese.
+        cn = CN,
+        CH = CN
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using System;
 
 namespace DuiHelpers
 {
-    public static class DuiHelperConvert
+    public static partial class DuiHelperConvert
     {
         /// <summary>
         /// The time a text names; DateTime.MinValue when it names none.

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace DuiHelpers
 {
-    public static class DuiHelperFile
+    public static partial class DuiHelperFile
     {
         /// <summary>
         /// Creates the folder of a file path (one with an extension), or the folder path itself.

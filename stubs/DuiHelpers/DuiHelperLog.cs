@@ -42,7 +42,7 @@ namespace DuiHelpers
             }
         }
 
-        public static void WriteErrorLog(Exception ex)
+        public static void WriteErrorLog(this Exception ex)
         {
             WriteErrorLog(ex, LogType.Error);
         }
@@ -50,6 +50,14 @@ namespace DuiHelpers
         public static void WriteErrorLog(Exception ex, LogType type)
         {
             WriteLog(ex?.ToString(), type);
+        }
+
+        /// <summary>
+        /// The callers always pass 1 as the last argument; the entry is the same as without it.
+        /// </summary>
+        public static void WriteErrorLog(Exception ex, LogType type, int level)
+        {
+            WriteErrorLog(ex, type);
         }
     }
 }

@@ -11,6 +11,10 @@ namespace Obvalio.Core.DataModel
         单字节,
         高低位,
         浮点,
+        // The names 004's UC_CommunicationLog uses for the same three kinds.
+        String = 单字节,
+        Byte = 高低位,
+        Float = 浮点,
     }
 
     /// <summary>
@@ -30,6 +34,14 @@ namespace Obvalio.Core.DataModel
         Button,
         Textbox,
         DateTimePicker,
+        // The names 004's HelperUCBinding and UIComp use: two table rows, a switch, a combo box,
+        // a text box, and a text box whose value is range-checked.
+        RTTable,
+        PLTable,
+        ChkBox = SwitchLabel,
+        Cobox = ComboBox,
+        Txt = Textbox,
+        TxtV = Num,
     }
 
     /// <summary>
@@ -47,6 +59,9 @@ namespace Obvalio.Core.DataModel
         N2207,
         N2208,
         NDebug,
+        // Modes 004 names: the minute-data instrument and data processing without an instrument.
+        Minute,
+        DataProcess,
     }
 
     /// <summary>
