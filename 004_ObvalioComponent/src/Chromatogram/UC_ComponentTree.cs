@@ -11,7 +11,6 @@ using Obvalio.Core;
 using Obvalio.Core.DataModel;
 using Obvalio.Component.Cls;
 using Obvalio.Component.Frm;
-using Obvalio.SQLite.DB;
 using ChromatogramComponent;
 using SolveBex.DbHelperSqlite;
 

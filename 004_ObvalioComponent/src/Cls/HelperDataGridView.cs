@@ -1,6 +1,5 @@
 using Obvalio.Core;
 using Obvalio.Core.DataModel;
-using Obvalio.Core.DataModel.Conver;
 using Obvalio.SQLite;
 using System;
 using System.Collections.Generic;

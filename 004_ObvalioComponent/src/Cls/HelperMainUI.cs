@@ -1,5 +1,4 @@
 using DuiHelpers;
-using DuiHelpers.TypeHelpers.FileHelpers;
 using Obvalio.Core;
 using Obvalio.Core.Interface;
 using System;

@@ -1,9 +1,5 @@
 using DuiHelpers;
-using Obvalio.Core.Helper;
 using Obvalio.Core.Interface;
-using Obvalio.SQLite.Dao;
-using Obvalio.SQLite.Entity;
-using Obvalio.SQLite.Helper;
 using System.ComponentModel;
 using System.Timers;
 using System.Windows.Forms;

@@ -3,6 +3,7 @@ using Obvalio.Core;
 using Brilerel.Component.Cls;
 using ScottPlot;
 using ScottPlot.Plottable;
+using Renderable = ScottPlot.Renderable;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using DuiHelpers;
-using ChromatogramComponent.Entity;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,14 +9,8 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Obvalio.Core.Entity;
 using Obvalio.Core.Interface;
-using Obvalio.SQLite.Helper;
-using Obvalio.SQLite.Entity;
 using System.IO;
-using ChromatogramComponent.Enum;
-using Obvalio.Core.Helper;
-using Obvalio.SQLite.Dao;
 namespace Obvalio.Component.UploadData
 {
     public class TCPClient
@@ -796,7 +789,7 @@ namespace Obvalio.Component.UploadData
     /// 数据上报使用
     /// 上传数据参数
     /// </summary>
-    public class N7000UPloadDataSendParamenters
+    public class HJ212Param
     {
         public string QN { get; set; }
         public string ST { get; set; }
