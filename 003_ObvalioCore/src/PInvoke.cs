@@ -31,10 +31,7 @@ namespace Obvalio.Core
     {
         EN = 0,
         CN = 1,
-        TW = 2,
-        // The names 004 uses for Chinese.
-        cn = CN,
-        CH = CN
+        TW = 2
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ namespace Obvalio.Tests
     /// </summary>
     public class SQLiteTests
     {
-        static readonly Lazy<bool> FreshBrilerelDb = new Lazy<bool>(() =>
+        internal static readonly Lazy<bool> FreshBrilerelDb = new Lazy<bool>(() =>
         {
             File.Delete(Path.Combine(Service.ProgramDir, "Data", "BrilerelDb.db"));
             HelperDB.InitModel();

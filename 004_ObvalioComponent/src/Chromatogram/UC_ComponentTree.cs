@@ -478,7 +478,7 @@ namespace Obvalio.Component.Chromatogram
                     var CompleteNamesList = HelperComponent.Single.ComponentNameList;
                     if (CompleteNamesList == null || CompleteNamesList.Count == 0)
                     {
-                        if (SystemSetting.Default.Language == Applang.CH)
+                        if (SystemSetting.Default.Language == Applang.CN)
                             HelperWin.ShowMessage("组分名文件加载失败");
                         else
                             HelperWin.ShowMessage("Component name file loading failed!");
@@ -542,7 +542,7 @@ namespace Obvalio.Component.Chromatogram
         {
             if (!ucChromatogram.IdentifyConcentrationOfSample())
             {
-                if (SystemSetting.Default.Language == Applang.CH)
+                if (SystemSetting.Default.Language == Applang.CN)
                     HelperWin.ShowMessage("部分组分未识别或未标定");
                 else
                     HelperWin.ShowMessage("Some components are not identified or calibrated");
@@ -587,7 +587,7 @@ namespace Obvalio.Component.Chromatogram
                 var flag = ucChromatogram.SetAllSampleToCalibration();
                 if (!flag)
                 {
-                    if (SystemSetting.Default.Language == Applang.CH)
+                    if (SystemSetting.Default.Language == Applang.CN)
                         HelperWin.ShowMessage("采用标定失败!");
                     else
                         HelperWin.ShowMessage("Failed to submit with calibration!");
@@ -595,7 +595,7 @@ namespace Obvalio.Component.Chromatogram
             }
             catch (Exception ex)
             {
-                if (SystemSetting.Default.Language == Applang.CH)
+                if (SystemSetting.Default.Language == Applang.CN)
                     HelperWin.ShowMessage("采用标定失败!");
                 else
                     HelperWin.ShowMessage("Failed to submit with calibration!");

@@ -23,7 +23,7 @@ namespace Obvalio.Component.Cls
     /// </summary>
     public class FileExport
     {
-        public static Applang DefaultLang { get; set; } = Applang.cn;
+        public static Applang DefaultLang { get; set; } = Applang.CN;
         /// <summary>
         /// This is the shared delimiter read by DgvToString, DtToString and DataGridViewToCSV_Int.
         /// Changing it at runtime changes their output. Several writers declare their own local ","
@@ -183,11 +183,9 @@ namespace Obvalio.Component.Cls
             saveDialog.DefaultExt = "xlsx";
             saveDialog.Filter = "Excel文件|*.xlsx";
             saveDialog.FileName = fName + DateTime.Now.ToString("yyyy-MM-dd");
-            saveDialog.ShowDialog();
+            bool picked = saveDialog.ShowDialog() == DialogResult.OK;
             savePath = saveDialog.FileName;
-            // A cancelled dialog leaves FileName as the default name, which has no drive colon. A
-            // path without ":" is therefore treated as a cancel, and nothing is created.
-            if (savePath.IndexOf(":") < 0) return false; //被点了取消  
+            if (!picked) return false; //被点了取消  
             Microsoft.Office.Interop.Excel.Application xlApp;
             xlApp = new Microsoft.Office.Interop.Excel.Application();
             if (xlApp == null)
@@ -269,9 +267,9 @@ namespace Obvalio.Component.Cls
             saveDialog.DefaultExt = "xlsx";
             saveDialog.Filter = "Excel文件|*.xlsx";
             saveDialog.FileName = fName + DateTime.Now.ToString("yyyy-MM-dd");
-            saveDialog.ShowDialog();
+            bool picked = saveDialog.ShowDialog() == DialogResult.OK;
             savePath = saveDialog.FileName;
-            if (savePath.IndexOf(":") < 0) return; //被点了取消  
+            if (!picked) return; //被点了取消  
             Microsoft.Office.Interop.Excel.Application xlApp = new Microsoft.Office.Interop.Excel.Application();
             if (xlApp == null)
             {

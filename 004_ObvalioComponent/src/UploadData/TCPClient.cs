@@ -139,10 +139,9 @@ namespace Obvalio.Component.UploadData
                         switch (switchmodle)
                         {
                             case 0:
-                                // QN.Remove(13, 3) keeps the first 13 characters of QN as
-                                // DataTime, and so throws if QN is shorter than 16 characters; a
-                                // 17-character QN such as 20201103020751554 gives 2020110302075.
-                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(13, 3) + ";";
+                                // DataTime is QN (yyyyMMddHHmmssfff) without its milliseconds:
+                                // 20201103020751554 gives 20201103020751.
+                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(14, 3) + ";";
                                 foreach (var v in hj212.ConcDic)
                                 {
                                     // Every entry here ends with ';', including the last, so the
@@ -153,7 +152,7 @@ namespace Obvalio.Component.UploadData
                                 break;
                             case 1:
                                 int i1 = 0;
-                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(13, 3) + ";";
+                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(14, 3) + ";";
                                 foreach (var v in hj212.ConcDic)
                                 {
                                     i1++;
@@ -190,7 +189,7 @@ namespace Obvalio.Component.UploadData
                                 break;
                             case 3:
                                 int i2 = 0;
-                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(13, 3) + ";";
+                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(14, 3) + ";";
                                 //这里按照国标分钟比对的数据的单位是微克，混标是在其他仪器上配置的单位  传到到我们产品上的单位都是PPB
                                 //所以得区分一下这个单位, 在SendData前传进来了单位
                                 foreach (var v in hj212.ConcDic)
