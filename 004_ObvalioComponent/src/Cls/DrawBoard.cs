@@ -28,9 +28,12 @@ namespace Obvalio.Component.Cls
         public string LastValUnit { get; set; }
         public bool IsShowLastValLabel { get; set; }
 
+        /// <summary>
+        /// Adds the points that lie after the last one held: a point handed on again is not repeated.
+        /// </summary>
         public void AddIncrement(List<PointF> points)
         {
-            Points.AddRange(points);
+            Points.AddRange(Points.Count == 0 ? points : points.Where(p => p.X > Points[Points.Count - 1].X));
         }
 
         public void ClearPoints()
