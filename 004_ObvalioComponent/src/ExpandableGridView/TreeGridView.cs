@@ -196,27 +196,9 @@ namespace ExpandableGridView
         }
     }
 
-    public class ExpandingEventArgs : CancelEventArgs
-    {
-        public ExpandingEventArgs(TreeGridNode node) { Node = node; }
-        public TreeGridNode Node { get; }
-    }
-
-    public class ExpandedEventArgs : EventArgs
-    {
-        public ExpandedEventArgs(TreeGridNode node) { Node = node; }
-        public TreeGridNode Node { get; }
-    }
-
-    public class CollapsingEventArgs : CancelEventArgs
-    {
-        public CollapsingEventArgs(TreeGridNode node) { Node = node; }
-        public TreeGridNode Node { get; }
-    }
-
-    public class CollapsedEventArgs : EventArgs
-    {
-        public CollapsedEventArgs(TreeGridNode node) { Node = node; }
-        public TreeGridNode Node { get; }
-    }
+    // The arguments of ExpandableGridView.cs's delegates; nothing raises those events yet.
+    public class ExpandingEventArgs : CancelEventArgs { }
+    public class ExpandedEventArgs : EventArgs { }
+    public class CollapsingEventArgs : CancelEventArgs { }
+    public class CollapsedEventArgs : EventArgs { }
 }
