@@ -17,6 +17,9 @@ namespace Obvalio.Core.DataModel
         /// </summary>
         Decimal = 单字节,
         Double = 高低位,
+        // The names 004's UC_CommunicationLog uses for the same three kinds.
+        String = 单字节,
+        Byte = 高低位,
         Float = 浮点,
     }
 
@@ -37,6 +40,14 @@ namespace Obvalio.Core.DataModel
         Button,
         Textbox,
         DateTimePicker,
+        // The names 004's HelperUCBinding and UIComp use: two table rows, a switch, a combo box,
+        // a text box, and a text box whose value is range-checked.
+        RTTable,
+        PLTable,
+        ChkBox = SwitchLabel,
+        Cobox = ComboBox,
+        Txt = Textbox,
+        TxtV = Num,
     }
 
     /// <summary>
@@ -54,6 +65,9 @@ namespace Obvalio.Core.DataModel
         N2207,
         N2208,
         NDebug,
+        // Modes 004 names: the minute-data instrument and data processing without an instrument.
+        Minute,
+        DataProcess,
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using DuiHelpers;
-using ChromatogramComponent.Entity;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,14 +9,8 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Obvalio.Core.Entity;
 using Obvalio.Core.Interface;
-using Obvalio.SQLite.Helper;
-using Obvalio.SQLite.Entity;
 using System.IO;
-using ChromatogramComponent.Enum;
-using Obvalio.Core.Helper;
-using Obvalio.SQLite.Dao;
 namespace Obvalio.Component.UploadData
 {
     public class TCPClient
@@ -146,10 +139,9 @@ namespace Obvalio.Component.UploadData
                         switch (switchmodle)
                         {
                             case 0:
-                                // QN.Remove(13, 3) keeps the first 13 characters of QN as
-                                // DataTime, and so throws if QN is shorter than 16 characters; a
-                                // 17-character QN such as 20201103020751554 gives 2020110302075.
-                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(13, 3) + ";";
+                                // DataTime is QN (yyyyMMddHHmmssfff) without its milliseconds:
+                                // 20201103020751554 gives 20201103020751.
+                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(14, 3) + ";";
                                 foreach (var v in hj212.ConcDic)
                                 {
                                     // Every entry here ends with ';', including the last, so the
@@ -160,7 +152,7 @@ namespace Obvalio.Component.UploadData
                                 break;
                             case 1:
                                 int i1 = 0;
-                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(13, 3) + ";";
+                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(14, 3) + ";";
                                 foreach (var v in hj212.ConcDic)
                                 {
                                     i1++;
@@ -197,7 +189,7 @@ namespace Obvalio.Component.UploadData
                                 break;
                             case 3:
                                 int i2 = 0;
-                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(13, 3) + ";";
+                                SendStr += "CP=&&DataTime=" + hj212.QN.Remove(14, 3) + ";";
                                 //这里按照国标分钟比对的数据的单位是微克，混标是在其他仪器上配置的单位  传到到我们产品上的单位都是PPB
                                 //所以得区分一下这个单位, 在SendData前传进来了单位
                                 foreach (var v in hj212.ConcDic)
@@ -796,7 +788,7 @@ namespace Obvalio.Component.UploadData
     /// 数据上报使用
     /// 上传数据参数
     /// </summary>
-    public class N7000UPloadDataSendParamenters
+    public class HJ212Param
     {
         public string QN { get; set; }
         public string ST { get; set; }
