@@ -9,7 +9,12 @@ namespace Obvalio.Core
         安规参数=0,
         系统参数=1,
         控制参数=2,
-        其他参数=3
+        其他参数=3,
+        // The names 007's UC_Para switches on, for the same four groups.
+        Para_SafetyCircular = 安规参数,
+        Para_SystemParameters = 系统参数,
+        Para_ControlParameters = 控制参数,
+        Para_OtherParameters = 其他参数,
     }
 
     /// <summary>

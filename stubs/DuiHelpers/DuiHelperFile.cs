@@ -8,12 +8,13 @@ namespace DuiHelpers
     {
         /// <summary>
         /// Creates the folder of a file path (one with an extension), or the folder path itself.
-        /// '\' counts as a separator, as in the Windows paths the callers build.
+        /// '\' counts as a separator, as in the Windows paths the callers build. True once the
+        /// folder is there.
         /// </summary>
-        public static void CheckAndCreatePath(string path)
+        public static bool CheckAndCreatePath(string path)
         {
             path = path.Replace('\\', Path.DirectorySeparatorChar);
-            Directory.CreateDirectory(Path.HasExtension(path) ? Path.GetDirectoryName(path) : path);
+            return Directory.CreateDirectory(Path.HasExtension(path) ? Path.GetDirectoryName(path) : path).Exists;
         }
     }
 }

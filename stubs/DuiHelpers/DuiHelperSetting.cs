@@ -16,7 +16,7 @@ namespace DuiHelpers
         public string Marker { get; set; }
     }
 
-    public static class DuiHelperSetting
+    public static partial class DuiHelperSetting
     {
         private static readonly string settingFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "DuiHelperSetting.json");
         private static readonly object locker = new object();

@@ -192,6 +192,17 @@ namespace Obvalio.Core.Base
             this.DefValue = defval;
             this.Unit = unit;
         }
+        /// <summary>
+        /// A group heading and a title given as text, with limits and a default (007's VM_BMModel).
+        /// </summary>
+        public UIHelpAttribute(string groupname, string title, float max, float min, float defval)
+        {
+            this.GroupName = groupname;
+            this.Title = title;
+            this.Max = max;
+            this.Min = min;
+            this.DefValue = defval;
+        }
         public UIHelpAttribute(Langs group, Langs lang, CtrlType ctrlType)
         {
             this.ctrlType = ctrlType;

@@ -48,6 +48,10 @@ namespace Obvalio.Core.DataModel
         Cobox = ComboBox,
         Txt = Textbox,
         TxtV = Num,
+        // The names 007's models use: a text display, a text box, and a dry-contact setting.
+        Text,
+        Dry1Tag1Data,
+        TextBox = Textbox,
     }
 
     /// <summary>

@@ -42,6 +42,10 @@ namespace Obvalio.Component.Cls
         /// The items of the set last loaded, ordered by No; the grids bind to this one list.
         /// </summary>
         public static List<SequenceConfigItem> ls_SequenceConfigItems = new List<SequenceConfigItem>();
+        /// <summary>
+        /// The sets a screen lists (007's UC_Para binds to it).
+        /// </summary>
+        public static List<SequenceConfigList> ls_SequenceConfigLists = new List<SequenceConfigList>();
 
         private static bool isModelInited = false;
         public static HelperSQL HelperSQL
