@@ -322,6 +322,22 @@ namespace ShineBus.ConvertHelper
             return strRet;
         }
         /// <summary>
+        /// 字节转16进制字符串, each byte followed by the separator text ("" gives the bytes run
+        /// together).
+        /// </summary>
+        public static string BytesToHexStringSplitByChar(byte[] ByteData, string SplitChar)
+        {
+            string strRet = "";
+            if (ByteData != null)
+            {
+                for (int i = 0; i < ByteData.Length; i++)
+                {
+                    strRet += ByteData[i].ToString("X2") + SplitChar;
+                }
+            }
+            return strRet;
+        }
+        /// <summary>
         /// 16进制字符串转RTU16进制String
         /// </summary>
         /// <param name="HexStringSplitByChar">字符串</param>

@@ -181,5 +181,18 @@ namespace ShineBus.Model
                 this.RaisePropertyChanged("Return");
             }
         }
+        /// <summary>
+        /// The raw bytes of a reply that is not a register value (the update's 0x17 answers).
+        /// </summary>
+        public byte[] ByteContent
+        {
+            get => byteContent;
+            set
+            {
+                byteContent = value;
+                this.RaisePropertyChanged("ByteContent");
+            }
+        }
+        byte[] byteContent;
     }
 }

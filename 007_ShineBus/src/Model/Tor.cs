@@ -1,4 +1,4 @@
-using Duilib;
+using Obvalio.Core.DataModel;
 using DuiHelpers.MVVM;
 
 using Obvalio.Core;
@@ -11,16 +11,8 @@ using System.IO.Ports;
 using System.Management;
 
 
-using CommonServiceLocator;
-
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
-
-using CpModular.Frame;
-
-using CpModular.Frame.Modules;
-
-using System.Composition;
 
 namespace ShineBus.Model
 {

@@ -1,5 +1,5 @@
 using DuiHelpers.MVVM;
-using Obvalio.Core.Base;
+using ShineBus.WinHelper;
 using Obvalio.Core.DataModel;
 
 namespace ShineBus.Model

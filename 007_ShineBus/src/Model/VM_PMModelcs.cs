@@ -1,6 +1,7 @@
 using DuiHelpers.MVVM;
 using ShineBus.UI;
 using ShineBus.WinHelper;
+using Obvalio.Core.DataModel;
 using System;
 
 namespace ShineBus.Model

@@ -1,4 +1,5 @@
 using System;
+using ShineBus.Model;
 
 namespace ShineBus.RecordProcess
 {
@@ -96,6 +97,10 @@ namespace ShineBus.RecordProcess
             /// 更新flash
             /// </summary>
             UPdateFlash,
+            /// <summary>
+            /// 发送结束命令
+            /// </summary>
+            SendOver,
             /// <summary>
             /// 查询进度
             /// </summary>

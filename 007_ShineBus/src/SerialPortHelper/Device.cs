@@ -29,6 +29,15 @@ namespace ShineBus.SerialPortHelper
         /// 串口操作异常
         /// </summary>
         public Action<string> OnSerialError;
+        /// <summary>
+        /// 串口收发异常, raised with the same text as OnSerialError for the screens that listen
+        /// under this name.
+        /// </summary>
+        public Action<string> OnReceivedError;
+        /// <summary>
+        /// Each chunk of bytes received, before it is parsed.
+        /// </summary>
+        public Action<byte[]> OnShowReceivedByte;
 
         public string Add { get; set; } = "1";
 
@@ -184,6 +193,7 @@ namespace ShineBus.SerialPortHelper
         /// <param name="receiveBytes">数据</param>
         private void SerialPortDataReceivedProcess(object sender, byte[] receiveBytes)
         {
+            OnShowReceivedByte?.Invoke(receiveBytes);
             var serial = (ServerSerialPort)sender;
             try
             {
@@ -336,6 +346,7 @@ namespace ShineBus.SerialPortHelper
             var t = serial.SerialMark + msg + strError;
             HelpAction.OnAfterString?.Invoke(t);
             OnSerialError?.Invoke(t);
+            OnReceivedError?.Invoke(t);
             
 #if DEBUG
             Console.WriteLine(serial.SerialMark + ":" + msg + strError);
@@ -419,6 +430,16 @@ namespace ShineBus.SerialPortHelper
 
         }
 
+
+        /// <summary>
+        /// 通用发送, with the reply parsed as one frame (singleReply, as the update's 0x17 answers
+        /// are) or collected as a 125-register block.
+        /// </summary>
+        public void SendDataMethod(byte[] data, bool singleReply)
+        {
+            reSingleOrMore = singleReply;
+            SendDataMethod(data);
+        }
 
         /// <summary>
         /// 通用发送

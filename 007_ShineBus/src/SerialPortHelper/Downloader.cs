@@ -1,7 +1,5 @@
 using DuiHelpers;
 using Obvalio.Component;
-using Obvalio.Component.Convert;
-using Obvalio.Component.Convert.Processing;
 using ShineBus.Common;
 using ShineBus.Common.AllEvent;
 using ShineBus.ConvertHelper;
@@ -29,7 +27,7 @@ namespace ShineBus.SerialPortHelper
         /// device reports replies through events that do not say which request they answer. Each
         /// issuing method must set them before it sends.
         /// </summary>
-        private string Add;
+        internal string Add;
         private short Addr;
         private double Ratio;
         private ReadType ReadResolveType;
@@ -458,14 +456,14 @@ namespace ShineBus.SerialPortHelper
         /// <param name="add">203用户对象</param>
         /// <param name="addr">寄存器地址</param>
         /// <param name="ratio">小数点倍数</param>
-        public void ReadSingleRegisterData(byte funtionCode, string add, short addr, double ratio, bool bRead, ReadType readType)
+        public void ReadSingleRegisterData(byte funtionCode, string add, short addr, double ratio, bool isImmediateDelivery, ReadType readType)
         {
             try
             {
                 bread = false;
                 FuntionCode = funtionCode;
                 deviceShinebus.reSingleOrMore = true;
-                if (bRead)
+                if (isImmediateDelivery)
                 {
 
                     Add = add;
@@ -500,7 +498,7 @@ namespace ShineBus.SerialPortHelper
         /// <param name="addr">寄存器地址</param>
         /// <param name="ratio">小数点倍数</param>
         /// <param name="sSetData">保存参数</param>
-        public void SetSingleData(string add, short addr, double ratio, string sSetData, bool autoBegin, short data, string Remark)
+        public void SetSingleData(string add, short addr, double ratio, string sSetData, bool isImmediateDelivery, short data, string Remark)
         {
             try
             {
@@ -523,9 +521,10 @@ namespace ShineBus.SerialPortHelper
                     case ReadType.READ1000:
                         Task.Factory.StartNew(() =>
                         {
-                            // Register 2 is written first with autoBegin as 0 or 1. The 2 s pause
-                            // lets that write be answered before the value write is sent.
-                            deviceShinebus.ModbusSend(add, 0x06, 0x0002, (short)Convert.ToInt32(autoBegin));
+                            // Register 2 is written first with isImmediateDelivery as 0 or 1.
+                            // The 2 s pause lets that write be answered before the value write
+                            // is sent.
+                            deviceShinebus.ModbusSend(add, 0x06, 0x0002, (short)Convert.ToInt32(isImmediateDelivery));
                             Thread.Sleep(2000);
                             // With ratio 0, a Remark of "Read16" sends the raw data argument.
                             // Otherwise the text is scaled by ratio, for example "12.5" with ratio
@@ -1372,7 +1371,7 @@ namespace ShineBus.SerialPortHelper
         /// <summary>
         /// 信息产生器
         /// </summary>
-        private class MessageGenerationModule
+        internal class MessageGenerationModule
         {
             /// <summary>
             /// 信息生成模块

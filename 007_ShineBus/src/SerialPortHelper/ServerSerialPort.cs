@@ -27,6 +27,16 @@ namespace ShineBus.SerialPortHelper
         /// </summary>  
         public Action<string> TimeOutAction;
 
+        /// <summary>
+        /// How long (ms) the reply monitor waits for any reply to a frame; it looks every 300 ms.
+        /// </summary>
+        public int waiteTimeout = 3000;
+
+        /// <summary>
+        /// Each frame as it is written to the port.
+        /// </summary>
+        public Action<byte[]> OnShowSendByte;
+
         /// <summary>  
         /// 超时发送时间间隔ms
         /// </summary>  
@@ -549,10 +559,11 @@ namespace ShineBus.SerialPortHelper
                                         // arriving after this send can mark the frame as answered.
                                         strTemp = "";
                                         serialPort.Write(byteData, 0, byteData.Length);
-                                        // The WaitRec object is built with 1 and 10. The monitor
+                                        OnShowSendByte?.Invoke(byteData);
+                                        // The WaitRec object is built with 1 and waiteTimeout/300. The monitor
                                         // thread below polls strTemp about every 300 ms and marks
                                         // CurrentsendModel as 已成功 when bytes arrive.
-                                        WaitRec rec = new WaitRec(SerialData.ToHexString(byteData),1,10);  //设定1000毫秒为发送点名时长
+                                        WaitRec rec = new WaitRec(SerialData.ToHexString(byteData),1,waiteTimeout / 300);  //设定1000毫秒为发送点名时长
                                         ParameterizedThreadStart pts = new ParameterizedThreadStart(WaitRec);
                                         Thread t = new Thread(pts);
                                         t.IsBackground = true;
@@ -601,7 +612,8 @@ namespace ShineBus.SerialPortHelper
                                         byte[] byteData = CurrentsendModel.DateBtye;
                                         strTemp = "";
                                         serialPort.Write(byteData, 0, byteData.Length);
-                                        WaitRec rec = new WaitRec(SerialData.ToHexString(byteData),1,10);  //设定1000毫秒为发送点名时长
+                                        OnShowSendByte?.Invoke(byteData);
+                                        WaitRec rec = new WaitRec(SerialData.ToHexString(byteData),1,waiteTimeout / 300);  //设定1000毫秒为发送点名时长
                                         ParameterizedThreadStart pts = new ParameterizedThreadStart(WaitRec);
                                         Thread t = new Thread(pts);
                                         t.IsBackground = true;

@@ -1,5 +1,5 @@
 using Obvalio.Core;
-using Obvalio.Core.Service;
+using static Obvalio.Core.Service;
 using ShineBus.Model;
 using System.IO.Ports;
 using System.Runtime.CompilerServices;

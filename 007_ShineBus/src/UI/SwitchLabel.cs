@@ -1,4 +1,3 @@
-using Obvalio.Frm;
 using System;
 using System.Drawing;
 using System.Threading;

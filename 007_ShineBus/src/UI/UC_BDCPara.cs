@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Obvalio.Component.Cls;
 using ShineBus.ConvertHelper;
 using ShineBus.Model;
 using ShineBus.WinHelper;
@@ -60,7 +61,7 @@ namespace ShineBus.UI
             DataTable dt = FileExport.TXT2DataTable(path);
             // Reloads the shared register table from the config file every time a BDC panel is
             // built. The parsed rows are shared by all panels through PubBDC.
-            PubBDC.lstRTUModel = dt.DataTableToList<BDC>();
+            PubBDC.lstRTUModel = HelperConvert.DataTableToList<BDC>(dt);
             //计算下面BMlst集合
              lsBM = new List<UC_BMPara>();
             //BM按照6，6，6，3分隔

@@ -1,8 +1,10 @@
 using DuiHelpers;
+using Obvalio.Component.Cls;
 using Obvalio.Component.UC;
 using Obvalio.Core;
 using Obvalio.Core.DataModel;
 using ShineBus.Common;
+using AllEvent = ShineBus.Common.AllEvent;
 using ShineBus.ConvertHelper;
 using ShineBus.Model;
 using ShineBus.SerialPortHelper;
@@ -834,7 +836,7 @@ namespace ShineBus.UI
 
                         }
                     }
-                    if (FileExport.StrToCSv(ldataStr, header))
+                    if (FileExport.ListStrToCSv(ldataStr, header))
                     {
                         lb_result.Text = "结果 : 导出成功!";
                         // The snapshots are dropped only after a successful export, so a failed

@@ -1,4 +1,5 @@
 using DuiHelpers;
+using Obvalio.Component.Cls;
 using Obvalio.Core;
 using ShineBus.Common;
 using ShineBus.WinHelper;

@@ -2,6 +2,7 @@ using DuiHelpers;
 using Obvalio.Component.Cls;
 using Obvalio.Core;
 using ShineBus.Common;
+using AllEvent = ShineBus.Common.AllEvent;
 using ShineBus.ConvertHelper;
 using ShineBus.Model;
 using ShineBus.SerialPortHelper;

@@ -1,5 +1,6 @@
 using Obvalio.Core;
-using Obvalio.Core.Service;
+using static Obvalio.Core.Service;
+using Obvalio.Core.DataModel;
 using ShineBus.Model;
 using ShineBus.WinHelper;
 using System;

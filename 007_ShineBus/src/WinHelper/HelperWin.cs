@@ -10,10 +10,9 @@ using System.Reflection;
 using System.IO;
 using System.Diagnostics;
 using System.Threading;
-using ShineBus.Helper;
+using Obvalio.Core.DataModel;
 using ShineBus.Frm;
 using System.Drawing;
-using Obvalio;
 using ShineBus.UI;
 
 
@@ -278,6 +277,14 @@ namespace ShineBus.WinHelper
         public string Remark = null, Unit = null, Tips = null, TitleRemark = null;//单位,提示
         public string group;
         public BDC BDCinfo;
+        /// <summary>
+        /// The register a value sits at, how many registers it takes and the divisor of its raw
+        /// value; the screens that read a block fill TypeCount, Ratio and the config row
+        /// (BindingType) from their config file.
+        /// </summary>
+        public int StartAdd, TypeCount;
+        public double Ratio;
+        public BDC BindingType;
 
 
         /// <summary>
@@ -398,6 +405,26 @@ namespace ShineBus.WinHelper
             this.Remark = rtu;
             this.TitleRemark = Trtu;
         }
+        /// <summary>
+        /// 带分组,最大值,最小值,默认值,单位,寄存器的属性: the register address, the register count and
+        /// the divisor; rtu and Trtu as above.
+        /// </summary>
+        public UIHelpAttribute(string group, string lang, float max, float min, float defval, string unit, CtrlType ctrlType, ushort startAdd, byte typeCount, double ratio, string rtu = null, string Trtu = null)
+            : this(group, lang, max, min, defval, unit, ctrlType, rtu, Trtu)
+        {
+            this.StartAdd = startAdd;
+            this.TypeCount = typeCount;
+            this.Ratio = ratio;
+        }
+
+        /// <summary>
+        /// 带分组,最大值的属性; the minimum, default, unit and control type may follow.
+        /// </summary>
+        public UIHelpAttribute(string group, string lang, float max, float min = float.MinValue, float defval = float.MinValue, string unit = null, CtrlType ctrlType = CtrlType.None)
+            : this(group, lang, max, min, defval, unit, ctrlType, null, null)
+        {
+        }
+
         /// <summary>
         /// 带分组,控件类型的属性
         /// </summary>

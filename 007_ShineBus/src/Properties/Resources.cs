@@ -1,0 +1,13 @@
+using System.Drawing;
+
+namespace ShineBus.Properties
+{
+    /// <summary>
+    /// The images of the screens' buttons. The first commit holds no image files, so each is a
+    /// blank placeholder of the tool-bar size.
+    /// </summary>
+    internal static class Resources
+    {
+        internal static Bitmap 智能检测_click => new Bitmap(16, 16);
+    }
+}
