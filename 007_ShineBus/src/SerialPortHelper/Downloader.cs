@@ -441,6 +441,11 @@ namespace ShineBus.SerialPortHelper
                             Thread.Sleep(IntervalTime);
                         }
                     }
+                    else
+                    {
+                        // Nothing to send: a short wait rather than a core kept busy.
+                        Thread.Sleep(10);
+                    }
 
                 }
             }

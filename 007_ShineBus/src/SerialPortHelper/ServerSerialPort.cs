@@ -299,9 +299,11 @@ namespace ShineBus.SerialPortHelper
         /// <param name="stopBit">停止位</param> 
         public ServerSerialPort(string port, int boudRate, int dataBit, StopBits stopBit)
         {
-            // The constructor arguments are never stored. The port keeps its defaults (115200, 8,
-            // One) until ConfigSerialPort runs, and port is still null here, so the
-            // ConfigSerialPort call in InitSerialPort is skipped.
+            // The arguments are kept, so InitSerialPort configures the port with them (closed).
+            this.port = port;
+            this.boudRate = boudRate;
+            this.dataBit = dataBit;
+            this.stopBit = stopBit;
             InitQueue();
             InitSerialPort();
             InitThread();
@@ -423,6 +425,10 @@ namespace ShineBus.SerialPortHelper
                 // three threads, and the cache and data queues are cleared on the way out.
                 while (serialPort.IsOpen)
                 {
+                    // Mono on Linux never raises DataReceived: what has arrived is read here, by
+                    // the same handler, once a pass.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix && serialPort.BytesToRead > 0)
+                        SerialDataReceivedEventFunction(serialPort, null);
                     if (queueSerialCacheReceived != null && queueSerialDataReceived != null)
                     {
                         // Takes a snapshot of the count. Bytes added during the pass wait for the
