@@ -59,9 +59,8 @@ namespace Obvalio.Core
         Read16LH,
         // The names 007_ShineBus decodes by and parses from its config files (Marker, BDC.Type,
         // DataFaultCode), appended so the values above stay: Downloader's read and write kinds,
-        // Param2's default, then those of UC_BDCInfo, UC_SYNInfo, UC_Para, UC_FaultRecord and
-        // UC_UpdateProcess.
-        DO,
+        // Param2's default, then those of UC_BDCInfo, UC_SYNInfo, UC_FaultRecord and
+        // UC_UpdateProcess; UC_Para's at the end.
         AO0L,
         AO0H,
         AO0,
@@ -99,18 +98,22 @@ namespace Obvalio.Core
         Ele_Fome,
         Six_UINT8,
         UINT16_To_H_L,
-        Bite,
-        A02L,
-        A02,
-        A,
-        Thousand,
-        ElectricalEnergy,
         ReadNOItem,
         ReadInt_2,
         ReadBits,
         ReadChar,
         ReadTime,
         Secrecy,
+        // UC_Para decodes its register blocks by the names on the left, Downloader reads and writes
+        // single registers by those on the right with the same decoders, and UC_SequenceRunState
+        // writes bits as ReadBit: one kind, one value, so a parameter's Marker serves all three.
+        DO = ReadBit,
+        Bite = ReadBit,
+        A02L = AO0L,
+        A02 = AO0,
+        A = AO,
+        Thousand = READ1000,
+        ElectricalEnergy = ELECTRICAL_ENERGY,
     }
 
     public enum WriteMode
