@@ -1173,5 +1173,8 @@ namespace Obvalio.Core
         数据读取异常,
         SendOver,
         WaitFini,
+        // Titles of the serial device's settings (SystemSetting.SerialPort, BoudRate).
+        SerialPort,
+        BoudRate,
     }
 }

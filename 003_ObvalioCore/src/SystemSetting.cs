@@ -81,6 +81,15 @@ namespace Obvalio.Core
         public bool EnableN3608Interaction { get; set; } = false;
         [UIHelp(Langs.SystemSetting, Langs.EnableN2207Interaction, CtrlType.CheckBox)]
         public bool EnableN2207Interaction { get; set; } = false;
+        /// <summary>
+        /// The serial device of 007_ShineBus: the port Device.CreateInstance opens (COM3,
+        /// /dev/ttyUSB0 or the link of a pty) and its baud rate; by default SerialPort's own port
+        /// and CommonHelper.BoudRate's rate.
+        /// </summary>
+        [UIHelp(Langs.SystemSetting, Langs.SerialPort, CtrlType.Textbox)]
+        public string SerialPort { get; set; } = "COM1";
+        [UIHelp(Langs.SystemSetting, Langs.BoudRate, CtrlType.Textbox)]
+        public int BoudRate { get; set; } = 9600;
 
         /// <summary>
         /// Each instrument section has a device IP and port plus a local IP and port. The defaults

@@ -79,7 +79,7 @@ namespace Obvalio
                 {
                     return null;
                 }
-                Control view = (Control)Activator.CreateInstance(type);
+                Control view = CreateView(type);
                 view.Dock = DockStyle.Fill;
                 page = new TabPage((view as IView)?.ViewTitle ?? view.Text) { Name = controlname };
                 page.Controls.Add(view);
@@ -88,6 +88,8 @@ namespace Obvalio
             if (isShow)
             {
                 tabViews.SelectedTab = page;
+                // Mono raises no SelectedIndexChanged before the window has a handle.
+                ShowViewKey();
             }
             return page;
         }

@@ -62,6 +62,8 @@ namespace Obvalio
             }
             Core.Service.IsServiceInited = true;
             IOC.Default.GetInstance<ICommunicationDialogue>().Init();
+            // Then the serial device of the settings, for the screens that take it.
+            frmMain.OpenSerialDevice();
             return frmMain;
         }
 

@@ -1,0 +1,68 @@
+using Obvalio.Core;
+using ShineBus.Frm;
+using ShineBus.Model;
+using ShineBus.SerialPortHelper;
+using ShineBus.UI;
+using System;
+using System.IO.Ports;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Obvalio
+{
+    /// <summary>
+    /// The serial side of the main window (007_ShineBus): the Device on the port and baud rate of
+    /// the settings, handed to the views whose constructors take it, the menu items of its screens,
+    /// and the key of the shown view, the only one whose replies the views handle.
+    /// </summary>
+    public partial class FrmMain
+    {
+        public Device SerialDevice { get; private set; }
+
+        /// <summary>
+        /// Creates the Device (the port opens on the first request), the parameter page's and the
+        /// serial configuration's menu items in the system menu, and follows the shown tab.
+        /// </summary>
+        public void OpenSerialDevice()
+        {
+            CommonHelper.BoudRate = SystemSetting.Default.BoudRate;
+            SerialDevice = Device.CreateInstance(SystemSetting.Default.SerialPort, CommonHelper.BoudRate, 8, StopBits.One);
+            // The configured slave address is what the screens send to, the parameter page through
+            // the Device's.
+            CommonHelper.OnChangeAddr += address => SerialDevice.Add = address;
+            AddMenu("MainMenu_Menu", "系统菜单");
+            AddMenuItem("MainMenu_Menu", PubLangSer.Lang(Langs.Para), typeof(UC_Para).FullName);
+            ToolStripItem config = ((ToolStripMenuItem)menuStrip.Items["MainMenu_Menu"]).DropDownItems.Add(PubLangSer.Lang(Langs.Setting));
+            config.Click += (sender, e) =>
+            {
+                using (FrmSerialPortConfig frm = new FrmSerialPortConfig())
+                {
+                    frm.OnChangeConfig = (period, address) => CommonHelper.Address = address;
+                    frm.ShowDialog();
+                }
+            };
+            tabViews.SelectedIndexChanged += (sender, e) => ShowViewKey();
+        }
+
+        /// <summary>
+        /// A view of the type, through its parameterless constructor or else its first one, given
+        /// the serial Device and this window (where its messages show).
+        /// </summary>
+        private Control CreateView(Type type)
+        {
+            ConstructorInfo constructor = type.GetConstructor(Type.EmptyTypes) ?? type.GetConstructors().First();
+            return (Control)constructor.Invoke(constructor.GetParameters().Select(p => p.ParameterType == typeof(Device) ? (object)SerialDevice : this).ToArray());
+        }
+
+        /// <summary>
+        /// The shown view's key goes into both registries the views compare with: its public
+        /// thisKeyName, or else its type's name.
+        /// </summary>
+        private void ShowViewKey()
+        {
+            Control view = tabViews.SelectedTab?.Controls[0];
+            PubBDC.KeyUI = CommonHelper.KeyUI = view == null ? "" : view.GetType().GetField("thisKeyName")?.GetValue(view) as string ?? view.GetType().Name;
+        }
+    }
+}
