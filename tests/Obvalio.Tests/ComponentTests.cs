@@ -54,7 +54,7 @@ namespace Obvalio.Tests
         /// While the returned timer runs, a save dialog that opens is given the path and saved, and a
         /// message box is closed: the clicks of a user.
         /// </summary>
-        static System.Windows.Forms.Timer AnswerDialogs(string path)
+        internal static System.Windows.Forms.Timer AnswerDialogs(string path)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>

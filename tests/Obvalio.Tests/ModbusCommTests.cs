@@ -32,12 +32,12 @@ namespace Obvalio.Tests
             Assert.True(Master.Open() && QuietMaster.Open());
         }
 
-        static string Here(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+        internal static string Here(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
 
-        static Process Start(string file, string arguments, bool readOutput = false) =>
+        internal static Process Start(string file, string arguments, bool readOutput = false) =>
             Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = readOutput });
 
-        static Process Cable(string masterEnd, string deviceEnd)
+        internal static Process Cable(string masterEnd, string deviceEnd)
         {
             var process = Start("sh", Here("pty-pair.sh") + " " + Path.Combine(Dir, masterEnd) + " " + Path.Combine(Dir, deviceEnd));
             for (int i = 0; i < 100 && !(File.Exists(Path.Combine(Dir, masterEnd)) && File.Exists(Path.Combine(Dir, deviceEnd))); i++)

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using DuiHelpers;
 using ModuleDevice;
 using Obvalio.Core;
@@ -12,6 +13,9 @@ using Obvalio.Core.DataModel;
 using Obvalio.Core.Interface;
 using Obvalio.Core.Protocol;
 using Obvalio.SQLite;
+using ShineBus.Frm;
+using ShineBus.Model;
+using ShineBus.UI;
 using Xunit;
 using Program = obvalio::Obvalio.Program;
 using FrmMain = obvalio::Obvalio.FrmMain;
@@ -185,6 +189,46 @@ namespace Obvalio.Tests
             Assert.IsType<Communication>(IOC.Default.GetInstance<ICommunication>());
             Assert.Same(IOC.Default.GetInstance<ICommunication>(), IOC.Default.GetInstance<ICommunication>());
             Assert.IsType<CommunicationLog>(IOC.Default.GetInstance<ICommunicationLog>());
+        }
+        [Fact]
+        public void TheSettingsSerialDeviceGoesToTheParameterPageWhoseTabIsTheKeyItAnswersUnder()
+        {
+            FrmMain main = Started.Value;
+            // the shipped settings: the link the README's pty pair makes, 9600 baud
+            Assert.Same(ShineBus.SerialPortHelper.Device.instance, main.SerialDevice);
+            Assert.Equal("/tmp/ttyObvalio", SystemSetting.Default.SerialPort);
+            Assert.Equal(9600, CommonHelper.BoudRate);
+
+            var menu = (ToolStripMenuItem)main.MainMenuStrip.Items["MainMenu_Menu"];
+            menu.DropDownItems.Cast<ToolStripItem>().First(i => (string)i.Tag == typeof(UC_Para).FullName).PerformClick();
+            var page = (TabPage)main.OnShowMenu(typeof(UC_Para).FullName, typeof(UC_Para).FullName, false);
+            Assert.Same(main.SerialDevice, typeof(UC_Para).GetField("device", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page.Controls[0]));
+            Assert.Equal("UC_Para", PubBDC.KeyUI);
+            Assert.Equal("UC_Para", CommonHelper.KeyUI);
+
+            // the serial configuration: the slave address typed reaches CommonHelper and the Device
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.OfType<FrmSerialPortConfig>().FirstOrDefault();
+                if (dialog != null)
+                {
+                    dialog.Controls.Find("textBox_Add", true)[0].Text = "2";
+                    ((Button)dialog.Controls.Find("buttonOK", true)[0]).PerformClick();
+                }
+            };
+            answer.Start();
+            try
+            {
+                menu.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == PubLangSer.Lang(Langs.Setting)).PerformClick();
+                Assert.Equal("02", CommonHelper.Address);
+                Assert.Equal("02", main.SerialDevice.Add);
+            }
+            finally
+            {
+                answer.Dispose();
+                CommonHelper.Address = "1";
+            }
         }
     }
 }

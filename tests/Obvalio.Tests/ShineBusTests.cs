@@ -1,0 +1,359 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Obvalio.Core;
+using ShineBus.Common;
+using ShineBus.Model;
+using ShineBus.SerialPortHelper;
+using ShineBus.UI;
+using Xunit;
+
+namespace Obvalio.Tests
+{
+    /// <summary>
+    /// A pty pair with the ModbusDevice stand-in answering as slave 1 from stubs/ModbusDevice/ShineBus.txt
+    /// (the registers of the shipped parameter list), and 007's Device, one a process, on the other
+    /// end. If the program made the Device, its port is put back afterwards.
+    /// </summary>
+    public sealed class ShineBusLine : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "obvalio-shinebus-" + Guid.NewGuid().ToString("N"));
+        readonly string programPort = Device.instance?.serialPortHelper.Port;
+        readonly Process cable, device;
+        public readonly Device Device;
+
+        public ShineBusLine()
+        {
+            Directory.CreateDirectory(dir);
+            string port = Path.Combine(dir, "master");
+            cable = SerialLine.Cable(port, Path.Combine(dir, "device"));
+            device = SerialLine.Start("mono", SerialLine.Here("ModbusDevice.exe") + " " + Path.Combine(dir, "device") + " " + SerialLine.Here("ShineBus.txt"), true);
+            Assert.StartsWith("ModbusDevice:", device.StandardOutput.ReadLine());
+            Device = Device.CreateInstance(port, 9600, 8, StopBits.One);
+            Device.serialPortHelper.ConfigSerialPort(port, 9600, 8, StopBits.One, Parity.None);
+            Assert.True(Device.serialPortHelper.openSerial());
+        }
+
+        /// <summary>
+        /// Runs the window messages of this thread until done: the page posts its updates to them.
+        /// </summary>
+        internal static void WaitFor(Func<bool> done, int ms = 10000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+            Assert.True(done());
+        }
+
+        public void Dispose()
+        {
+            Device.serialPortHelper.CloseCom();
+            if (programPort != null)
+                Device.serialPortHelper.ConfigSerialPort(programPort, 9600, 8, StopBits.One, Parity.None);
+            foreach (var process in new[] { device, cable })
+            {
+                if (!process.HasExited)
+                    process.Kill();
+            }
+            Directory.Delete(dir, true);
+        }
+    }
+
+    /// <summary>
+    /// The parameter page in a shown window on the line's Device, its key in PubBDC.KeyUI as when the
+    /// program shows its tab. The test host's StartupPath is not the program's folder, so the page is
+    /// pointed at the Config/ParaLst.xlsx shipped there.
+    /// </summary>
+    sealed class ParameterPage : IDisposable
+    {
+        readonly Form window = new Form { Width = 1100, Height = 600 };
+        public readonly UC_Para Page;
+        public readonly DataGridView Grid;
+
+        public ParameterPage(Device device)
+        {
+            HelperCommon.ls_ParaInfo.Clear();
+            PubBDC.KeyUI = "UC_Para";
+            Page = new UC_Para(device, window) { Dock = DockStyle.Fill };
+            typeof(UC_Para).GetField("allDataPath", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(Page, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "ParaLst.xlsx"));
+            window.Controls.Add(Page);
+            window.Show();
+            Grid = (DataGridView)Page.Controls.Find("dgv_SequenceRunState", true)[0];
+            WaitForResult("安规参数 读取成功");
+        }
+
+        string Text(string label) => Page.Controls.Find(label, true)[0].Text;
+
+        public void WaitForResult(string text) => ShineBusLine.WaitFor(() => Text("toolStripTextBox").Contains(text));
+
+        public void WaitForCommand(string text) => ShineBusLine.WaitFor(() => Text("toolStripTextBoxCMD").Contains(text));
+
+        public ParaInfo Para(string name) => HelperCommon.ls_ParaInfo.First(p => p.ParaName == name);
+
+        /// <summary>
+        /// Reads a group; the value columns open for input half a second after it succeeds.
+        /// </summary>
+        public void ShowGroup(string group)
+        {
+            ((RadioButton)Page.Controls.Find("TSB_" + group, true)[0]).PerformClick();
+            WaitForResult(group + " 读取成功");
+            ShineBusLine.WaitFor(() => !Grid.Columns[3].ReadOnly);
+        }
+
+        public void Select(string name, int column)
+        {
+            Grid.CurrentCell = Grid.Rows.Cast<DataGridViewRow>().First(r => r.DataBoundItem == Para(name)).Cells[column];
+        }
+
+        public void Menu(string text) => Grid.Parent.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
+
+        /// <summary>
+        /// Reads the selected row back from the device, its shown value cleared first.
+        /// </summary>
+        public string ReadBack(string name)
+        {
+            Para(name).Value = "";
+            Menu("读取");
+            ShineBusLine.WaitFor(() => Para(name).Value != "");
+            return Para(name).Value;
+        }
+
+        public void Dispose() => window.Dispose();
+    }
+
+    /// <summary>
+    /// The parameter page's jobs against the device stand-in.
+    /// </summary>
+    public class ParameterPageTests : IClassFixture<ShineBusLine>
+    {
+        readonly ShineBusLine line;
+
+        public ParameterPageTests(ShineBusLine line)
+        {
+            this.line = line;
+        }
+
+        [Fact]
+        public void ThePageReadsEachGroupFromTheDeviceIntoTheGrid()
+        {
+            using (var page = new ParameterPage(line.Device))
+            {
+                // the safety group, read on load: the state word in binary, its bits, the power
+                // factor's 10000 offset, ratios, a signed register, a low byte
+                string[] names = { "状态字", "使能位0", "使能位1", "功率因数", "过压保护值", "温度补偿", "有功比例", "恢复时间" };
+                Assert.Equal(names, page.Grid.Rows.Cast<DataGridViewRow>().Select(r => ((ParaInfo)r.DataBoundItem).ParaName));
+                Assert.Equal(new[] { "00000101", "1", "0", "0.05", "253", "-1", "52", "60" }, names.Select(n => page.Para(n).Value));
+
+                page.ShowGroup("其他参数");
+                Assert.Equal("2025-1-2 3:4:5", page.Para("系统时间").Value);
+                Assert.Equal("7", page.Para("备用参数").Value);
+            }
+        }
+
+        [Fact]
+        public void TheSearchBoxFiltersTheParametersByName()
+        {
+            using (var page = new ParameterPage(line.Device))
+            {
+                var strip = (ToolStrip)page.Page.Controls.Find("toolStrip2", true)[0];
+                strip.Items["tstxt_searchContent"].Text = "功率";
+                Assert.Equal(new[] { "功率因数", "额定功率", "功率设定", "无功功率" },
+                    page.Grid.Rows.Cast<DataGridViewRow>().Select(r => ((ParaInfo)r.DataBoundItem).ParaName));
+            }
+        }
+
+        [Fact]
+        public void EnterInTheInputCellWritesTheValue()
+        {
+            using (var page = new ParameterPage(line.Device))
+            {
+                page.ShowGroup("系统参数");
+                page.Select("额定功率", 3);
+                page.Grid.BeginEdit(true);
+                page.Grid.EditingControl.Text = "6.2";
+                // the grid turns Enter in an edited cell into the 'r' that writes it
+                object[] key = { new Message(), Keys.Return };
+                typeof(UC_Para.DataGridViewEx).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page.Grid, key);
+                page.WaitForCommand("Set succeed");
+                Assert.Equal("6.2", page.ReadBack("额定功率"));
+            }
+        }
+
+        [Fact]
+        public void TheContextMenuWritesTheSelectedRow()
+        {
+            using (var page = new ParameterPage(line.Device))
+            {
+                page.ShowGroup("控制参数");
+                page.Select("无功功率", 2);
+                page.Grid.CurrentRow.Cells[3].Value = "88";
+                page.Menu("设置");
+                page.WaitForCommand("Set succeed");
+                Assert.Equal("88", page.ReadBack("无功功率"));
+            }
+        }
+
+        [Fact]
+        public void ChoosingFromTheDropDownWritesTheChoice()
+        {
+            using (var page = new ParameterPage(line.Device))
+            {
+                page.ShowGroup("控制参数");
+                Assert.Equal("1", page.Para("波特率").Value);
+                page.Select("波特率", 4);
+                page.Grid.BeginEdit(true);
+                var combo = (ComboBox)page.Grid.EditingControl;
+                combo.SelectedIndex = 0;
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { EventArgs.Empty });
+                Assert.Equal("9600", page.Grid.CurrentRow.Cells[4].Value);
+                // the flag in register 2 goes first, the item's index 2 s later
+                Thread.Sleep(3000);
+                Assert.Equal("0", page.ReadBack("波特率"));
+            }
+        }
+
+        [Fact]
+        public void ExportWritesTheGridToCsv()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "para_" + Guid.NewGuid().ToString("N") + ".csv");
+            using (var page = new ParameterPage(line.Device))
+            using (ComponentTests.AnswerDialogs(path))
+                page.Menu("导出文档");
+            string[] lines = File.ReadAllLines(path);
+            File.Delete(path);
+            Assert.Equal("ParaProperty,ParameterName,ActualValue,Register(RTUOriginalValue),Register(ModifiedValue),Read,Remarks,", lines[0]);
+            Assert.Equal("电压频率保护参数,过压保护值,253,,,False,UnitAh:V,Ratio:10,TotalRange:,", lines[5]);
+            Assert.Equal(9, lines.Count(l => l != ""));
+        }
+    }
+
+    /// <summary>
+    /// The rules the page's reads and writes rest on, through Downloader as the page calls it.
+    /// </summary>
+    public class DownloaderTests : IClassFixture<ShineBusLine>
+    {
+        readonly ShineBusLine line;
+        readonly Downloader downloader;
+        readonly Dictionary<string, SenderModel> replies = new Dictionary<string, SenderModel>();
+        short blockAddress;
+        List<int> block;
+
+        public DownloaderTests(ShineBusLine line)
+        {
+            this.line = line;
+            downloader = new Downloader(line.Device);
+            downloader.OnReseiveModel += (s, e) => { lock (replies) replies[e.Sender.Name] = e.Sender; };
+            downloader.OnReceivedLst += (values, first, dic, last, code) => { if (first == blockAddress) block = values; };
+        }
+
+        SenderModel Reply(string name)
+        {
+            lock (replies)
+                return replies.TryGetValue(name, out SenderModel reply) ? reply : null;
+        }
+
+        void WaitForReply(string name, string flag, int ms = 10000)
+        {
+            ProtocolTests.WaitFor(() => Reply(name)?.Flag == flag, ms);
+        }
+
+        string Read(short address, double ratio, ReadType type)
+        {
+            // waits 2 s for the reply
+            downloader.ReadSingleRegisterData(3, "1", address, ratio, true, type);
+            return Reply(address.ToString()).Content;
+        }
+
+        List<int> Registers(short first)
+        {
+            block = null;
+            blockAddress = first;
+            downloader.ReadArrayRegisterData(3, "1", first, "", 125);
+            ProtocolTests.WaitFor(() => block != null);
+            return block;
+        }
+
+        [Fact]
+        public void ASingleReadIsDecodedByItsReadType()
+        {
+            Assert.Equal("253", Read(120, 10, ReadType.A));
+            Assert.Equal("-1", Read(123, 10, ReadType.A));
+            Assert.Equal("52", Read(300, 1, ReadType.A02L));
+            Assert.Equal("0.05", Read(5, 0, ReadType.Thousand));
+            Assert.Equal("1", Read(1, 2, ReadType.Bite));
+            Assert.Equal("131072", Read(1044, 10, ReadType.ElectricalEnergy));
+        }
+
+        [Fact]
+        public void AWriteIsScaledAndSentByItsReadType()
+        {
+            // A: the value times the ratio
+            downloader.SetSingleData("1", 1000, 10, "6.2", false, 0, "A");
+            WaitForReply("1000", "Set succeed");
+            // A02: first the flag in register 2, 2 s later the value
+            downloader.SetSingleData("1", 3021, 1, "15", true, 0, "A02");
+            Thread.Sleep(3000);
+            Assert.Equal(1, Registers(0)[2]);
+            // Read1000_0 at register 4: the size, then its sign in register 89 (5: negative)
+            downloader.SetSingleData("1", 4, 0, "-300", false, 0, "Read1000_0");
+            WaitForReply("89", "Set succeed", 8000);
+            List<int> low = Registers(0);
+            Assert.Equal(new[] { 0, 300, 5 }, new[] { low[2], low[4], low[89] });
+            Assert.Equal(62, Registers(1000)[0]);
+            Assert.Equal(15, Registers(3021)[0]);
+        }
+
+        [Fact]
+        public void ABitWriteChangesOnlyItsBitOfRegister1()
+        {
+            downloader.SetiBit("1", 3, false, "1");
+            WaitForReply("1", "Set succeed");
+            Assert.Equal("13", Reply("1").Content);
+            downloader.SetiBit("1", 0, false, "0");
+            ProtocolTests.WaitFor(() => Reply("1").Content == "12");
+            Assert.Equal(12, Registers(0)[1]);
+        }
+
+        [Fact]
+        public void TheClockIsWrittenInOneBlockWithTheYearsLastTwoDigitsAndReadFromSixRegisters()
+        {
+            downloader.SetSingleData("1", 45, 0, "2026-06-07 08:09:10", false, 0, "TIME");
+            WaitForReply("45", "Set succeed");
+            Assert.Equal(new[] { 26, 6, 7, 8, 9, 10 }, Registers(45).Take(6));
+            Assert.Equal("26-06-07 08:09:10", Read(45, 0, ReadType.TIME));
+        }
+
+        [Fact]
+        public void AWriteTheDeviceRefusesOrNeverAnswersIsReportedAsFailed()
+        {
+            // an address the device doesn't hold: its exception reply
+            downloader.SetSingleData("1", 2000, 1, "5", false, 0, "A");
+            WaitForReply("2000", "Set Unsucceed");
+
+            // a slave that isn't there: after the resends the port reports the time-out
+            string error = null;
+            Action<string> onError = text => { if (text.Contains("[Overtime]")) error = text; };
+            line.Device.OnSerialError += onError;
+            try
+            {
+                downloader.SetSingleData("9", 1000, 1, "5", false, 0, "A");
+                ProtocolTests.WaitFor(() => error != null);
+            }
+            finally
+            {
+                line.Device.OnSerialError -= onError;
+            }
+            Assert.Equal("253", Read(120, 10, ReadType.A));
+        }
+    }
+}
