@@ -81,7 +81,9 @@ namespace Obvalio
                 }
                 Control view = (Control)Activator.CreateInstance(type);
                 view.Dock = DockStyle.Fill;
-                page = new TabPage((view as IView)?.ViewTitle ?? view.Text) { Name = controlname };
+                // A view that is no IView is titled by its menu item.
+                string title = menuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).FirstOrDefault(i => (string)i.Tag == typefullname)?.Text;
+                page = new TabPage((view as IView)?.ViewTitle ?? title ?? view.Text) { Name = controlname };
                 page.Controls.Add(view);
                 tabViews.TabPages.Add(page);
             }

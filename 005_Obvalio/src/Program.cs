@@ -1,4 +1,6 @@
 using DuiHelpers;
+using Obvalio.Component.Cls;
+using Obvalio.Component.UC;
 using Obvalio.Core;
 using Obvalio.Core.Base;
 using Obvalio.Core.DataModel;
@@ -6,6 +8,7 @@ using Obvalio.Core.Interface;
 using Obvalio.Service;
 using Obvalio.SQLite;
 using System;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -62,6 +65,13 @@ namespace Obvalio
             }
             Core.Service.IsServiceInited = true;
             IOC.Default.GetInstance<ICommunicationDialogue>().Init();
+
+            // 004's screens: a menu item and a tool button each (blank placeholder images); a
+            // button opens the same tab as its menu item.
+            HelperMainUI.Single.Init();
+            HelperMainUI.Single.MainToolsButton_Click = (sender, e) => frmMain.OnShowMenu((string)((ToolStripItem)sender).Tag, (string)((ToolStripItem)sender).Tag, true);
+            HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.CommunicationDialogue, typeof(UC_CommunicationLog).FullName, new Bitmap(32, 32));
+            HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.SequenceManage, typeof(UC_SequenceConfig).FullName, new Bitmap(32, 32));
             return frmMain;
         }
 

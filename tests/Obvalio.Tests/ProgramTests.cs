@@ -28,7 +28,7 @@ namespace Obvalio.Tests
     /// </summary>
     public class ProgramTests
     {
-        static readonly Lazy<FrmMain> Started = new Lazy<FrmMain>(() =>
+        internal static readonly Lazy<FrmMain> Started = new Lazy<FrmMain>(() =>
         {
             File.Delete(Path.Combine(Service.ProgramDir, "Data", "NLog.db"));
             FrmMain main = Program.Start();
@@ -45,7 +45,7 @@ namespace Obvalio.Tests
             }
         }
 
-        static Module StartModule()
+        internal static Module StartModule()
         {
             var module = new Module(new IPEndPoint(IPAddress.Loopback, N3608.LocalPort), 0) { Log = TextWriter.Null };
             module.Start();
