@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using DuiHelpers;
 using Obvalio.Core;
@@ -29,11 +30,11 @@ namespace Obvalio.Tests
             string shipped = ControlCmdData.CmdAnalyseFilePath;
             try
             {
-                // the shipped table, where the program looks for it
+                // the shipped table, where the program looks for it: the frames the module sends
                 Assert.StartsWith(Service.ProgramDir, shipped);
                 Assert.True(File.Exists(shipped));
                 Assert.True(ControlCmdData.LoadSetting());
-                Assert.Empty(ControlCmdData.GetcmdTypeLst());
+                Assert.Equal(new[] { "0", "1", "32" }, ControlCmdData.GetcmdTypeLst().Select(c => c.Cmd));
 
                 ControlCmdData.CmdAnalyseFilePath = Path.Combine(Service.ProgramDir, "Data", "CmdAnalyse.dat");
                 Assert.True(ControlCmdData.LoadSetting());

@@ -50,6 +50,43 @@ namespace Obvalio.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
         }
 
+        /// <summary>
+        /// While it lives, each dialog that opens is answered by the next answer (the rest are
+        /// cancelled), and the texts of its labels are kept in Seen: the clicks of a user.
+        /// </summary>
+        sealed class Dialogs : IDisposable
+        {
+            readonly Timer timer = new Timer { Interval = 100 };
+            readonly HashSet<Form> answered = new HashSet<Form>();
+            public readonly List<string> Seen = new List<string>();
+
+            public Dialogs(params Action<Form>[] answers)
+            {
+                var queue = new Queue<Action<Form>>(answers);
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && !answered.Contains(f));
+                    if (dialog == null)
+                        return;
+                    answered.Add(dialog);
+                    Seen.Add(string.Join(" ", dialog.Controls.OfType<Label>().Select(c => c.Text)));
+                    (queue.Count > 0 ? queue.Dequeue() : f => f.DialogResult = DialogResult.Cancel)(dialog);
+                };
+                timer.Start();
+            }
+
+            public static readonly Action<Form> Ok = f => f.DialogResult = DialogResult.OK;
+
+            public static Action<Form> Type(string text)
+            {
+                return f => { f.Controls.OfType<TextBox>().Single().Text = text; f.DialogResult = DialogResult.OK; };
+            }
+
+            public void Dispose()
+            {
+                timer.Dispose();
+            }
+        }
 
         [Fact]
         public void EachScreensMenuItemAndToolButtonOpenOneTab()
@@ -66,6 +103,166 @@ namespace Obvalio.Tests
                 Assert.Same(page, Tabs.SelectedTab);
             }
             Assert.Equal(new[] { "通讯日志", "SequenceManage" }, Tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+        }
+
+        static string Today => "NL" + DateTime.Now.ToString("yyyyMMdd");
+
+        static HelperSQLite Log()
+        {
+            var db = new HelperSQLite();
+            db.Connection(Service.ProgramDir + "\\Data\\NLog.db");
+            return db;
+        }
+
+        /// <summary>
+        /// The rows a click on Query shows; a message it raises is closed and kept in told.
+        /// </summary>
+        static DataView Query(UC_CommunicationLog view, List<string> told = null)
+        {
+            using (var dialogs = new Dialogs(Dialogs.Ok))
+            {
+                Click(Find<Button>(view, "btn_query"));
+                if (told == null)
+                    Assert.Empty(dialogs.Seen);
+                else
+                    told.AddRange(dialogs.Seen);
+            }
+            return (DataView)Find<UC_Page>(view, "uc_Page").GetDataGridView.DataSource;
+        }
+
+        [Fact]
+        public void TheCommunicationLogShowsTheFramesTheProgramExchangedDecoded()
+        {
+            using (ProgramTests.StartModule())
+            {
+                new PublicCommand(ModulesType.N3608).Send03ReadCardIP();
+                // written with the next flush, about every 30 s
+                ProtocolTests.WaitFor(() => Log().GetCount(Today, "DType='S' and substr(hex(data), 7, 2)='03'") > 0, 45000);
+            }
+            var view = Open<UC_CommunicationLog>();
+            Find<ComboBox>(view, "cbb_projectName").Text = "N3608";
+            List<DataRowView> rows = Query(view).Cast<DataRowView>().ToList();
+            Assert.Contains(rows, r => (string)r["DType"] == "S" && ((byte[])r["Data"])[3] == 0x03);
+            int handshake = rows.FindIndex(r => (string)r["DType"] == "R" && ((byte[])r["Data"])[3] == 0x00);
+            DataGridView grid = Find<UC_Page>(view, "uc_Page").GetDataGridView;
+            Assert.Equal("55-01-10-00-56-31-2E-30-33-36-30-38-14-19-01-01-00-00-00", ((string)grid.Rows[handshake].Cells["Data"].FormattedValue).Substring(0, 56));
+            Assert.Equal("年(前两位) :20, 年(后两位) :25, 月 :1, 日 :1, 滚动码 :0, ", grid.Rows[handshake].Cells["Cmd"].FormattedValue);
+        }
+
+        /// <summary>
+        /// 120 frames of commands 70-73, which the module never sends, logged by the program's
+        /// Communication (S every third, a remark on every fifth); past 100 rows the log writes at once.
+        /// </summary>
+        static readonly Lazy<List<(string DType, byte Cmd, string Msg)>> Logged = new Lazy<List<(string, byte, string)>>(() =>
+        {
+            Assert.NotNull(ProgramTests.Started.Value);
+            var communication = (Communication)Service.GetCommunication(ModulesType.N3608);
+            var frames = new List<(string, byte, string)>();
+            for (int i = 0; i < 120; i++)
+            {
+                frames.Add((i % 3 == 0 ? "S" : "R", (byte)(0x70 + i % 4), i % 5 == 0 ? "remark" + i % 2 : null));
+                communication.AddLogSQL(frames[i].Item1, new byte[] { 0x55, 0x01, 0x04, frames[i].Item2, (byte)i, 0x00, 0x00, 0xFF, 0xFF, 0xAA }, frames[i].Item3);
+            }
+            ProtocolTests.WaitFor(() => Log().GetCount(Today, "substr(hex(data), 7, 1)='7'") == 120);
+            return frames;
+        });
+
+        static int Count(UC_CommunicationLog view, Action<UC_CommunicationLog> filter, List<string> told = null)
+        {
+            foreach (string box in new[] { "tb_cmd", "txt_mulCmd", "txt_exclude", "tb_remark" })
+                Find<TextBox>(view, box).Text = "";
+            Find<RadioButton>(view, "rab_All").Checked = true;
+            Find<CheckBox>(view, "ck_time").Checked = false;
+            Find<DateTimePicker>(view, "dtp_dateTime").Value = DateTime.Now;
+            filter(view);
+            return Query(view, told)?.Count ?? 0;
+        }
+
+        [Fact]
+        public void EachLogFilterNarrowsTheRowsAndTheyCombine()
+        {
+            var frames = Logged.Value;
+            var view = Open<UC_CommunicationLog>();
+            Find<UC_Page>(view, "uc_Page").FirstChangePageCount(500);
+            Assert.Equal(120, Count(view, v => Find<TextBox>(v, "txt_mulCmd").Text = "70,71,72,73"));
+            Assert.True(Find<CheckBox>(view, "cb_mulCmd").Checked);
+            Assert.Equal(frames.Count(f => f.DType == "S" && f.Cmd == 0x71), Count(view, v =>
+            {
+                Find<RadioButton>(v, "rab_OnlySend").Checked = true;
+                Find<TextBox>(v, "tb_cmd").Text = "71";
+            }));
+            // the command byte and the byte after it
+            Assert.Equal(1, Count(view, v => Find<TextBox>(v, "tb_cmd").Text = "70-04"));
+            Assert.Equal(frames.Count(f => f.Cmd == 0x70), Count(view, v =>
+            {
+                Find<TextBox>(v, "txt_mulCmd").Text = "70,72";
+                Find<TextBox>(v, "txt_exclude").Text = "72";
+            }));
+            Assert.Equal(frames.Count(f => f.DType == "R" && f.Msg == "remark1"), Count(view, v =>
+            {
+                Find<RadioButton>(v, "rab_OnlyRec").Checked = true;
+                Find<TextBox>(v, "tb_remark").Text = "remark1";
+            }));
+            // from a start time: the next minute holds none of them yet
+            DateTime next = DateTime.Now.AddMinutes(1);
+            Assert.Equal(next.Date == DateTime.Today ? 0 : 120, Count(view, v =>
+            {
+                Find<TextBox>(v, "txt_mulCmd").Text = "70,71,72,73";
+                Find<NumericUpDown>(v, "nud_hour").Value = next.Hour;
+                Find<NumericUpDown>(v, "nud_minutes").Value = next.Minute;
+                Assert.True(Find<CheckBox>(v, "ck_time").Checked);
+            }));
+            // a day without a log: the user is told, and no rows show
+            var told = new List<string>();
+            Assert.Equal(0, Count(view, v => Find<DateTimePicker>(v, "dtp_dateTime").Value = DateTime.Now.AddDays(-1), told));
+            Assert.Single(told);
+        }
+
+        [Fact]
+        public void LogPagesStayWithinTheRowsTheFilterSelects()
+        {
+            Assert.Equal(120, Logged.Value.Count);
+            var view = Open<UC_CommunicationLog>();
+            UC_Page page = Find<UC_Page>(view, "uc_Page");
+            page.FirstChangePageCount(50);
+            Assert.Equal(50, Count(view, v => Find<TextBox>(v, "txt_mulCmd").Text = "70,71,72,73"));
+            Button Pager(string text) => page.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == text);
+            byte First() => ((byte[])((DataView)page.GetDataGridView.DataSource)[0]["Data"])[4];
+            Click(Pager(">|"));
+            Assert.Equal(3, page.PageNo);
+            Assert.Equal(20, ((DataView)page.GetDataGridView.DataSource).Count);
+            Assert.Equal(100, First());
+            Click(Pager(">"));
+            Assert.Equal(3, page.PageNo);
+            Click(Pager("<"));
+            Assert.Equal(50, First());
+            Click(Pager("|<"));
+            Click(Pager("<"));
+            Assert.Equal(1, page.PageNo);
+            Assert.Equal(0, First());
+            // a filter that selects nothing still has its one, empty, page
+            Assert.Equal(0, Count(view, v => Find<TextBox>(v, "tb_cmd").Text = "7F"));
+            Click(Pager(">|"));
+            Assert.Equal(1, page.PageNo);
+        }
+
+        [Fact]
+        public void DeletingLogsOlderThanSomeMonthsDropsTheirDays()
+        {
+            Assert.NotNull(ProgramTests.Started.Value);
+            string old = "NL" + DateTime.Now.AddMonths(-3).ToString("yyyyMMdd");
+            Log().ExecuteNonQuery("CREATE TABLE " + old + " (Id INTEGER)");
+            Assert.True(Log().ExistsTable(old));
+            var view = Open<UC_CommunicationLog>();
+            Find<CheckBox>(view, "cb_delete").Checked = true;
+            Find<TextBox>(view, "tb_deletemonth").Text = "1";
+            using (var dialogs = new Dialogs(Dialogs.Ok))
+            {
+                Click(Find<Button>(view, "btn_delete"));
+                Assert.Single(dialogs.Seen);
+            }
+            ProtocolTests.WaitFor(() => !Log().ExistsTable(old));
+            Assert.True(Log().ExistsTable(Today));
         }
     }
 }

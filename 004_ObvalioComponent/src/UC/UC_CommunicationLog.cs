@@ -133,7 +133,7 @@ namespace Obvalio.Component.UC
                 if (helperSQLite == null)
                 {
                     helperSQLite = new HelperSQLite();
-                    helperSQLite.Connection(Service.ProgramDir + "\\Data\\Nlog.db");
+                    helperSQLite.Connection(Service.ProgramDir + "\\Data\\NLog.db");
                 }
                 uc_Page.FunGetTable = OnActonGetTable;
                 uc_Page.FunGetDataRowCount = OnFunGetDataRowCount;
