@@ -264,5 +264,94 @@ namespace Obvalio.Tests
             ProtocolTests.WaitFor(() => !Log().ExistsTable(old));
             Assert.True(Log().ExistsTable(Today));
         }
+
+        static List<SequenceConfigItem> Stored(int set)
+        {
+            return HelperDAL.HelperSQL.GetAll<SequenceConfigItem>($" SequeConfigID={set} order by No ");
+        }
+
+        /// <summary>
+        /// Adds a set by the tree's menu and selects it, then adds two items by the tool bar.
+        /// </summary>
+        static SequenceConfigList NewSet(UC_SequenceConfig view, string name)
+        {
+            TreeView tree = Find<TreeView>(view, "trv_SequenceConifgList");
+            using (new Dialogs(Dialogs.Type(name)))
+                tree.ContextMenuStrip.Items["Tree_Menu_ADD"].PerformClick();
+            SequenceConfigList set = HelperDAL.GetSequenceConfigList().Single(l => l.Name == name);
+            Assert.Equal(set.Id, tree.Nodes[0].Nodes[name].Tag);
+            // as a click on it: Mono raises AfterSelect only once the tree has a window
+            tree.SelectedNode = tree.Nodes[0].Nodes[name];
+            typeof(TreeView).GetMethod("OnAfterSelect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new TreeViewEventArgs(tree.SelectedNode) });
+            ToolStrip tools = Find<ToolStrip>(view, "tols_Tools");
+            using (new Dialogs(Dialogs.Ok, Dialogs.Ok))
+            {
+                tools.Items["tolBtn_Add"].PerformClick();
+                tools.Items["tolBtn_Add"].PerformClick();
+            }
+            return set;
+        }
+
+        [Fact]
+        public void SequenceConfigurationsAreMadeRenamedReorderedClonedAndDeletedOnTheScreen()
+        {
+            Assert.True(SQLiteTests.FreshBrilerelDb.Value);
+            var view = Open<UC_SequenceConfig>();
+            string name = "Set" + (HelperDAL.MaxID<SequenceConfigList>() + 2);
+            int set = NewSet(view, name).Id;
+            DataGridView grid = Find<DataGridView>(view, "dgv_SequenceConfig");
+            ToolStrip tools = Find<ToolStrip>(view, "tols_Tools");
+            // the one question asked: whether to delete
+            using (var dialogs = new Dialogs(Dialogs.Ok))
+            {
+                Assert.Equal(new[] { name + "1", name + "2" }, Stored(set).Select(i => i.Name));
+                Assert.Equal(2, grid.Rows.Count);
+
+                grid.Rows[0].Cells["Name"].Value = "First";
+                Assert.Equal(new[] { "First", name + "2" }, Stored(set).Select(i => i.Name));
+
+                grid.CurrentCell = grid.Rows[0].Cells["Name"];
+                tools.Items["tolBtn_MoveDwon"].PerformClick();
+                Assert.Equal(new[] { name + "2", "First" }, Stored(set).Select(i => i.Name));
+                Assert.Equal("First", grid.Rows[1].Cells["Name"].Value);
+
+                grid.CurrentCell = grid.Rows[1].Cells["Name"];
+                grid.Rows[1].Cells["Counts"].Value = 5;
+                grid.ContextMenuStrip.Items["Menu_Clone"].PerformClick();
+                Assert.Equal(new[] { name + "2", "First", name + "3" }, Stored(set).Select(i => i.Name));
+                Assert.Equal(5, Stored(set)[2].Counts);
+
+                grid.ClearSelection();
+                grid.Rows[0].Cells["Name"].Selected = true;
+                tools.Items["tolBtn_Delete"].PerformClick();
+                Assert.Equal("DelQuery '" + name + "2' ?", dialogs.Seen.Single());
+            }
+            Assert.Equal(new[] { "First", name + "3" }, Stored(set).Select(i => i.Name));
+            Assert.Equal(2, grid.Rows.Count);
+        }
+
+        [Fact]
+        public void DuplicateAndIllegalNamesAreRefused()
+        {
+            Assert.True(SQLiteTests.FreshBrilerelDb.Value);
+            var view = Open<UC_SequenceConfig>();
+            string name = "Twin" + (HelperDAL.MaxID<SequenceConfigList>() + 2);
+            int set = NewSet(view, name).Id;
+            using (var dialogs = new Dialogs(Dialogs.Type(name), Dialogs.Ok))
+            {
+                Find<TreeView>(view, "trv_SequenceConifgList").ContextMenuStrip.Items["Tree_Menu_ADD"].PerformClick();
+                Assert.Equal(new[] { "ConfigName", "RepeatName" }, dialogs.Seen);
+            }
+            Assert.Single(HelperDAL.GetSequenceConfigList(), l => l.Name == name);
+
+            DataGridView grid = Find<DataGridView>(view, "dgv_SequenceConfig");
+            using (var dialogs = new Dialogs(Dialogs.Ok, Dialogs.Ok))
+            {
+                grid.Rows[0].Cells["Name"].Value = "a/b";
+                grid.Rows[0].Cells["Name"].Value = name + "2";
+                Assert.Equal(new[] { "IllegalName " + DuiHelpers.DuiHelperCheck.FileNameSpecial, "RepeatColumnName" }, dialogs.Seen);
+            }
+            Assert.Equal(new[] { name + "1", name + "2" }, Stored(set).Select(i => i.Name));
+        }
     }
 }

@@ -20,8 +20,9 @@ namespace Obvalio.Component.Frm
         protected FlowLayoutPanel AddOkCancel(bool showCancel = true)
         {
             FlowLayoutPanel bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            Button cancel = new Button { Text = PubText("取消", "Cancel"), DialogResult = DialogResult.Cancel, Visible = showCancel };
-            Button ok = new Button { Text = PubText("确定", "OK"), DialogResult = DialogResult.OK };
+            // 30 high: Mono draws no Chinese text on a button of the default 23.
+            Button cancel = new Button { Text = PubText("取消", "Cancel"), DialogResult = DialogResult.Cancel, Visible = showCancel, Height = 30 };
+            Button ok = new Button { Text = PubText("确定", "OK"), DialogResult = DialogResult.OK, Height = 30 };
             bar.Controls.Add(cancel);
             bar.Controls.Add(ok);
             Controls.Add(bar);
