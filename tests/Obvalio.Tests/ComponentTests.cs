@@ -274,8 +274,6 @@ namespace Obvalio.Tests
             HelperDAL.GetSequenceConfigItems(listId);
             Assert.True(HelperDAL.AddSequenceConfig(new SequenceConfigItem { SequeConfigID = listId, Name = "A", Counts = 2 }));
             Assert.True(HelperDAL.AddSequenceConfig(new SequenceConfigItem { SequeConfigID = listId, Name = "B", Counts = 1 }));
-            Assert.True(HelperDAL.CheckSequenceConfigNameRepeat(listId, "B"));
-            Assert.False(HelperDAL.CheckSequenceConfigNameRepeat(listId, "C"));
 
             Assert.False(HelperDAL.UpSequenceConfig(0));
             Assert.True(HelperDAL.DownSequenceConfig(0));

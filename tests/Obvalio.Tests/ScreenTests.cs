@@ -347,6 +347,8 @@ namespace Obvalio.Tests
             DataGridView grid = Find<DataGridView>(view, "dgv_SequenceConfig");
             using (var dialogs = new Dialogs(Dialogs.Ok, Dialogs.Ok))
             {
+                // a cell left as it was (Mono reports it too) keeps its own name
+                grid.Rows[0].Cells["Name"].Value = name + "1";
                 grid.Rows[0].Cells["Name"].Value = "a/b";
                 grid.Rows[0].Cells["Name"].Value = name + "2";
                 Assert.Equal(new[] { "IllegalName " + DuiHelpers.DuiHelperCheck.FileNameSpecial, "RepeatColumnName" }, dialogs.Seen);

@@ -114,11 +114,13 @@ namespace Obvalio.Component.Cls
         }
 
         /// <summary>
-        /// Whether another item of the set already has this name in the database.
+        /// Whether another item of the set has this name: the grid has already put the name on the
+        /// item it edits, so a repeat is held twice by the loaded items (Mono also reports a cell
+        /// left as it was, whose name the item holds once).
         /// </summary>
         public static bool CheckSequenceConfigNameRepeat(int sequeConfigID, string name)
         {
-            return HelperSQL.GetAll<SequenceConfigItem>($" SequeConfigID={sequeConfigID} ").Exists(o => o.Name == name);
+            return ls_SequenceConfigItems.Count(o => o.SequeConfigID == sequeConfigID && o.Name == name) > 1;
         }
 
         /// <summary>

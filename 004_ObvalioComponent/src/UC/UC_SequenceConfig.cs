@@ -101,6 +101,9 @@ namespace Obvalio.Component.UC
    
         private void tolBtn_SequenceConfigOper_Click(object sender, EventArgs e)
         {
+            // Mono keeps a cell's edit open across a click here and, once the list has changed,
+            // commits it into the item then in that row; so the edit ends first.
+            this.dgv_SequenceConfig.EndEdit();
             // Stays -1 when the grid has no current row, and MoveUp and MoveDown then skip the
             // move.
             int selRow = -1;
@@ -455,7 +458,9 @@ namespace Obvalio.Component.UC
                     // Field, value and id are passed as text. A null value interpolates as an
                     // empty string.
                     HelperDAL.UpdateSequenceConfigItem(fieldname, $"{newvalue}", $"{sci.Id}");
-                    this.BindingListSequenceConfig.ResetBindings();
+                    // Reset once the grid has ended its edit: Mono ends it again on a reset here,
+                    // which raises this event anew, without end.
+                    this.BeginInvoke(new Action(this.BindingListSequenceConfig.ResetBindings));
                 }
             }
             catch (Exception ex)
@@ -486,6 +491,7 @@ namespace Obvalio.Component.UC
         }
         private void Menu_Oper_Click(object sender, EventArgs e)
         {
+            this.dgv_SequenceConfig.EndEdit();
             ToolStripMenuItem menu = sender as ToolStripMenuItem;
             switch (menu.Name)
             {
