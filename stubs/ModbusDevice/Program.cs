@@ -1,7 +1,8 @@
 // Stand-in for the serial device: a Modbus-RTU slave on the device end of a pty pair
 // (stubs/SerialLink/pty-pair.sh). It keeps coils, discrete inputs, input registers and holding
-// registers in memory, seeded from a register file, and answers reads 01-04 and writes 05, 06,
-// 0F, 10 from that table; an address it doesn't hold gets exception 02, another function 01.
+// registers in memory, seeded from a register file, and answers reads 01-04 and 39 (the fault
+// registers) and writes 05, 06, 0F, 10 from that table; an address it doesn't hold gets exception
+// 02, another function 01.
 // Usage: mono ModbusDevice.exe <device end of the pty pair> <register file> [slave address, 1]
 using System;
 using System.IO;

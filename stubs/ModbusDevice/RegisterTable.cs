@@ -3,7 +3,8 @@
 //   <area> <start address> <value> <value> ...
 // area: coils, inputs (bit areas: each value is a run of 0/1, one bit a character, first bit at
 // the start address) or input_registers, holding_registers (each value a 16-bit number, decimal
-// or 0x hex). "value*n" repeats a value n times.
+// or 0x hex). "value*n" repeats a value n times. fault_registers: the registers function 0x39 reads
+// (007's fault records), 16-bit numbers as holding_registers.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,6 +19,7 @@ namespace ModbusDevice
         public readonly Dictionary<ushort, bool> Inputs = new Dictionary<ushort, bool>();
         public readonly Dictionary<ushort, ushort> InputRegisters = new Dictionary<ushort, ushort>();
         public readonly Dictionary<ushort, ushort> HoldingRegisters = new Dictionary<ushort, ushort>();
+        public readonly Dictionary<ushort, ushort> FaultRegisters = new Dictionary<ushort, ushort>();
 
         public static RegisterTable Load(string path)
         {
@@ -35,6 +37,7 @@ namespace ModbusDevice
                     case "inputs": SetBits(table.Inputs, address, values); break;
                     case "input_registers": SetRegisters(table.InputRegisters, address, values); break;
                     case "holding_registers": SetRegisters(table.HoldingRegisters, address, values); break;
+                    case "fault_registers": SetRegisters(table.FaultRegisters, address, values); break;
                     default: throw new FormatException("unknown area: " + fields[0]);
                 }
             }

@@ -54,7 +54,7 @@ namespace ModbusDevice
             int length;
             switch (buffer[1])
             {
-                case 0x01: case 0x02: case 0x03: case 0x04: case 0x05: case 0x06:
+                case 0x01: case 0x02: case 0x03: case 0x04: case 0x05: case 0x06: case 0x39:
                     length = 8;
                     break;
                 case 0x0F: case 0x10:
@@ -88,7 +88,8 @@ namespace ModbusDevice
                     break;
                 case 0x03:
                 case 0x04:
-                    var registers = function == 0x03 ? table.HoldingRegisters : table.InputRegisters;
+                case 0x39:
+                    var registers = function == 0x03 ? table.HoldingRegisters : function == 0x04 ? table.InputRegisters : table.FaultRegisters;
                     if (!Holds(registers, start, quantity))
                         return Exception(function, IllegalDataAddress);
                     data.Add((byte)(quantity * 2));
