@@ -1176,5 +1176,7 @@ namespace Obvalio.Core
         // Titles of the serial device's settings (SystemSetting.SerialPort, BoudRate).
         SerialPort,
         BoudRate,
+        // Title of the dry contacts' screen (UC_DryContactFunction).
+        DryContact,
     }
 }

@@ -21,8 +21,9 @@ namespace Obvalio
         public Device SerialDevice { get; private set; }
 
         /// <summary>
-        /// Creates the Device (the port opens on the first request), the parameter page's and the
-        /// serial configuration's menu items in the system menu, and follows the shown tab.
+        /// Creates the Device (the port opens on the first request), the menu items of the parameter
+        /// page, the fault records, the dry contacts and the serial configuration in the system
+        /// menu, and follows the shown tab.
         /// </summary>
         public void OpenSerialDevice()
         {
@@ -33,6 +34,8 @@ namespace Obvalio
             CommonHelper.OnChangeAddr += address => SerialDevice.Add = address;
             AddMenu("MainMenu_Menu", "系统菜单");
             AddMenuItem("MainMenu_Menu", PubLangSer.Lang(Langs.Para), typeof(UC_Para).FullName);
+            AddMenuItem("MainMenu_Menu", PubLangSer.Lang(Langs.Fault), typeof(UC_FaultRecord).FullName);
+            AddMenuItem("MainMenu_Menu", PubLangSer.Lang(Langs.DryContact), typeof(UC_DryContactFunction).FullName);
             ToolStripItem config = ((ToolStripMenuItem)menuStrip.Items["MainMenu_Menu"]).DropDownItems.Add(PubLangSer.Lang(Langs.Setting));
             config.Click += (sender, e) =>
             {

@@ -248,6 +248,8 @@ namespace ShineBus.SerialPortHelper
                             case ReadType.AO0:
                                 str_03 = readResolveA02(Ratio, rcvd);
                                 break;
+                            // UC_FaultRecord's count: a signed 16-bit value over the ratio, as AO.
+                            case ReadType.ReadInt_2:
                             case ReadType.AO:
                                 str_03 = readResolveA(Addr, Ratio, rcvd);
                                 break;
@@ -524,6 +526,10 @@ namespace ShineBus.SerialPortHelper
                     case ReadType.AO0:
                     case ReadType.AO0L:
                     case ReadType.READ1000:
+                    // "ReadFoalt", the screens' plain writes, isn't one of Downloader's own kinds:
+                    // like any Remark that isn't (READ1000 above), the flag in register 2, then the
+                    // value times the ratio.
+                    case ReadType.ReadFoalt:
                         Task.Factory.StartNew(() =>
                         {
                             // Register 2 is written first with isImmediateDelivery as 0 or 1.

@@ -281,10 +281,10 @@ namespace ShineBus.UI
                         this.BeginInvoke(new Action(() =>
                         {
                             labelReadAResult.Text = "一键读取成功";
-                            // Only the first 10 words of each reply are mapped, even though 125
-                            // are requested. Register arg2+i is shown only if a model property was
-                            // registered at that address.
-                            var length = 10;
+                            // Each word of the reply is mapped (662 to 672 are eleven). Register
+                            // arg2+i is shown only if a model property was registered at that
+                            // address.
+                            var length = arg1.Count;
                             for (int i = 0; i < length; i++)
                             {
                                 /*转换为可显示的内容，按照有符号还是无符号装换，以及Function ，公倍数，格式化，给EncodingModel 赋值*/
@@ -413,7 +413,8 @@ namespace ShineBus.UI
                     // The reply handler matches replies to this panel through this address, so it
                     // must be set before the frame is sent.
                     downloader.Add = startAdd.ToString();/*需要设置成功与寄存器地址相关*/
-                    ShinebusDevice.SendDataMethod(bytes);
+                    // Its echo is one frame, not part of a block the next read would collect.
+                    ShinebusDevice.SendDataMethod(bytes, true);
                 }
             }
             else

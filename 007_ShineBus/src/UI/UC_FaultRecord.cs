@@ -125,8 +125,9 @@ namespace ShineBus.UI
             {
                 // Name "0" marks the count reply. For a count N it builds faults 1..N and then
                 // reads 125 registers from address 1 to get their contents, so counts above 125
-                // leave the later faults with no content.
-                if (e.Sender.Name == "0")
+                // leave the later faults with no content. As with the blocks, only while this
+                // control is the active page: the Device's other Downloaders' replies reach it too.
+                if (e.Sender.Name == "0" && PubBDC.KeyUI == thisKeyName)
                 {
                     if (!ShinebusDevice.serialPortHelper.IsOpened)
                     {
@@ -607,9 +608,9 @@ namespace ShineBus.UI
                 if (CurrentPageCount < faultCodeModels.Count)
                 {
                     // Page start = page size × (offsetcount / page size), so offsetcount is
-                    // rounded down to a whole page. GetRange throws if the last page is shorter
-                    // than the page size.
-                    listFaultCodeModel = faultCodeModels.GetRange(CurrentPageCount * (offsetcount / CurrentPageCount), CurrentPageCount);
+                    // rounded down to a whole page. The last page holds the rest.
+                    int start = CurrentPageCount * (offsetcount / CurrentPageCount);
+                    listFaultCodeModel = faultCodeModels.GetRange(start, Math.Min(CurrentPageCount, faultCodeModels.Count - start));
 
                 }
                 else
@@ -709,10 +710,11 @@ namespace ShineBus.UI
 
                                     // Writes the fault's number into register 200 to pick which
                                     // history record the detail registers show. The waits let the
-                                    // device switch records before the eight reads start.
+                                    // device switch records before the eight reads start: the
+                                    // number goes 2 s after the flag in register 2, then 1 s.
                                     short aadd = short.Parse("200");
                                     downloader.SetSingleData(downloader.deviceShinebus.Add, aadd, 1, faultCodeModels[i].Address.ToString(), false, 1, "ReadFoalt");
-                                    Thread.Sleep(1000);
+                                    Thread.Sleep(3000);
 
                                     dicData.Clear();
                                     // The spreadsheet rows are copied again for each of the eight
@@ -875,7 +877,7 @@ namespace ShineBus.UI
         #region DataGridView相关事件
         private void GetDataGridView_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            // The rows are paged, so RowIndex + 1 is the fault Address only on the first page.
+            // The rows are paged: a row's fault is the Address of the item it shows.
             if (e.RowIndex >= 0 && e.RowIndex != -1 && !uC_Page1.GetDataGridView.Rows[e.RowIndex].IsNewRow)
             {
 
@@ -891,7 +893,7 @@ namespace ShineBus.UI
                     {
                         if ((bool)uC_Page1.GetDataGridView[e.ColumnIndex, e.RowIndex].Value)
                         {
-                            string name = (e.RowIndex + 1).ToString();
+                            string name = ((DataRowView)dgvr.DataBoundItem)["Address"].ToString();
                             var model3 = faultCodeModels.Find(o => o.Address == short.Parse(name));
                             if (model3 != null)
                             {
@@ -900,7 +902,7 @@ namespace ShineBus.UI
                         }
                         else
                         {
-                            string name = (e.RowIndex + 1).ToString();
+                            string name = ((DataRowView)dgvr.DataBoundItem)["Address"].ToString();
                             var model3 = faultCodeModels.Find(o => o.Address == short.Parse(name));
                             if (model3 != null)
                             {

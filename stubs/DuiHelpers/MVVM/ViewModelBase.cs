@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 
 namespace DuiHelpers.MVVM
 {
-    public class ViewModelBase : INotifyPropertyChanged
+    public partial class ViewModelBase : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
