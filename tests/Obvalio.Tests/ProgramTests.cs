@@ -230,5 +230,22 @@ namespace Obvalio.Tests
                 CommonHelper.Address = "1";
             }
         }
+
+        [Fact]
+        public void TheSystemMenuOpensTheFaultRecordsAndDryContactsOnTheSerialDeviceUnderTheirKeys()
+        {
+            FrmMain main = Started.Value;
+            var menu = (ToolStripMenuItem)main.MainMenuStrip.Items["MainMenu_Menu"];
+            foreach (Type type in new[] { typeof(UC_FaultRecord), typeof(UC_DryContactFunction) })
+            {
+                ToolStripItem item = menu.DropDownItems.Cast<ToolStripItem>().First(i => (string)i.Tag == type.FullName);
+                item.PerformClick();
+                Control view = ((TabPage)main.OnShowMenu(type.FullName, type.FullName, false)).Controls[0];
+                Assert.Same(main.SerialDevice, type.GetField("ShinebusDevice", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view));
+                Assert.Equal(type.Name, PubBDC.KeyUI);
+                Assert.Equal(type.Name, CommonHelper.KeyUI);
+            }
+            Assert.Equal(new[] { "故障记录", "干接点" }, menu.DropDownItems.Cast<ToolStripItem>().Skip(1).Take(2).Select(i => i.Text));
+        }
     }
 }

@@ -54,6 +54,21 @@ namespace Obvalio.Tests
             Assert.True(done());
         }
 
+        /// <summary>
+        /// Waits until nothing has come over the line for 1.5 s. Every view's Downloader on the one
+        /// Device goes on sending what it queued after its test; a reply is taken for the request
+        /// sent last, so the next view starts on a quiet line.
+        /// </summary>
+        internal static void WaitQuiet(Device device)
+        {
+            var quiet = Stopwatch.StartNew();
+            Action<byte[]> onBytes = bytes => quiet.Restart();
+            device.OnShowReceivedByte += onBytes;
+            while (quiet.ElapsedMilliseconds < 1500)
+                Thread.Sleep(50);
+            device.OnShowReceivedByte -= onBytes;
+        }
+
         public void Dispose()
         {
             Device.serialPortHelper.CloseCom();
@@ -81,6 +96,7 @@ namespace Obvalio.Tests
 
         public ParameterPage(Device device)
         {
+            ShineBusLine.WaitQuiet(device);
             HelperCommon.ls_ParaInfo.Clear();
             PubBDC.KeyUI = "UC_Para";
             Page = new UC_Para(device, window) { Dock = DockStyle.Fill };
