@@ -103,10 +103,11 @@ namespace Obvalio.Core
         ReadBits,
         ReadChar,
         ReadTime,
-        Secrecy,
         // UC_Para decodes its register blocks by the names on the left, Downloader reads and writes
         // single registers by those on the right with the same decoders, and UC_SequenceRunState
         // writes bits as ReadBit: one kind, one value, so a parameter's Marker serves all three.
+        // UC_UpdateProcess reads its progress register as Secrecy: the plain value over the ratio.
+        Secrecy = AO,
         DO = ReadBit,
         Bite = ReadBit,
         A02L = AO0L,

@@ -74,6 +74,7 @@ namespace Obvalio
             HelperMainUI.Single.MainToolsButton_Click = (sender, e) => frmMain.OnShowMenu((string)((ToolStripItem)sender).Tag, (string)((ToolStripItem)sender).Tag, true);
             HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.CommunicationDialogue, typeof(UC_CommunicationLog).FullName, new Bitmap(32, 32));
             HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.SequenceManage, typeof(UC_SequenceConfig).FullName, new Bitmap(32, 32));
+            frmMain.AddShineBusTools();
             return frmMain;
         }
 

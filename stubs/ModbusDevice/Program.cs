@@ -3,6 +3,8 @@
 // registers in memory, seeded from a register file, and answers reads 01-04 and 39 (the fault
 // registers) and writes 05, 06, 0F, 10 from that table; an address it doesn't hold gets exception
 // 02, another function 01.
+// 007_ShineBus's file upload (0x17) and IPMOS frames (0x41-0x43) are answered from it too
+// (Upload.cs); the last file uploaded is kept at <port>.upload.
 // Usage: mono ModbusDevice.exe <device end of the pty pair> <register file> [slave address, 1]
 using System;
 using System.IO;
@@ -18,7 +20,7 @@ namespace ModbusDevice
                 Console.Error.WriteLine("usage: ModbusDevice <port> <register file> [slave address]");
                 return 2;
             }
-            var slave = new Slave(RegisterTable.Load(args[1]), args.Length > 2 ? byte.Parse(args[2]) : (byte)1);
+            var slave = new Slave(RegisterTable.Load(args[1]), args.Length > 2 ? byte.Parse(args[2]) : (byte)1) { UploadPath = args[0] + ".upload" };
             using (var port = new FileStream(args[0], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
             {
                 Console.WriteLine("ModbusDevice: slave " + (args.Length > 2 ? args[2] : "1") + " on " + args[0]);

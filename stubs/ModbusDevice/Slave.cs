@@ -1,6 +1,6 @@
 // Part of the ModbusDevice stand-in: reads request frames from the port, answers each from the
-// register table. Frames for another slave address and frames with a bad CRC get no reply, as on
-// a real line.
+// register table (Upload.cs: 007's file upload and IPMOS frames). Frames for another slave address
+// and frames with a bad CRC get no reply, as on a real line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace ModbusDevice
 {
-    public class Slave
+    public partial class Slave
     {
         private const byte IllegalFunction = 0x01, IllegalDataAddress = 0x02, IllegalDataValue = 0x03;
 
@@ -47,7 +47,7 @@ namespace ModbusDevice
 
         // The length of the request at the start of the buffer, or 0 while it is incomplete.
         // Another function code is taken to end at the first place where a CRC fits.
-        private static int FrameLength(List<byte> buffer)
+        private int FrameLength(List<byte> buffer)
         {
             if (buffer.Count < 4)
                 return 0;
@@ -60,6 +60,12 @@ namespace ModbusDevice
                 case 0x0F: case 0x10:
                     length = buffer.Count < 7 ? int.MaxValue : 9 + buffer[6];
                     break;
+                case 0x17:
+                    length = UploadFrameLength(buffer);
+                    break;
+                case 0x41:
+                    length = 10;
+                    break;
                 default:
                     byte[] bytes = buffer.ToArray();
                     length = Enumerable.Range(4, bytes.Length - 3).FirstOrDefault(n => Crc(bytes, n - 2).SequenceEqual(bytes.Skip(n - 2).Take(2)));
@@ -71,6 +77,10 @@ namespace ModbusDevice
         private byte[] Answer(byte[] request)
         {
             byte function = request[1];
+            if (function == 0x17)
+                return Upload(request);
+            if (function >= 0x41 && function <= 0x43)
+                return Chip(request);
             ushort start = Word(request, 2), quantity = Word(request, 4);
             var data = new List<byte>();
             switch (function)
@@ -109,6 +119,8 @@ namespace ModbusDevice
                         return Exception(function, IllegalDataAddress);
                     table.HoldingRegisters[start] = quantity;
                     data.AddRange(request.Skip(2).Take(4));
+                    if (start == 31 || start == 20001)
+                        certificate = start == 20001;
                     break;
                 case 0x0F:
                     if (!Holds(table.Coils, start, quantity))

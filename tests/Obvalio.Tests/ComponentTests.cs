@@ -51,8 +51,8 @@ namespace Obvalio.Tests
         }
 
         /// <summary>
-        /// While the returned timer runs, a save dialog that opens is given the path and saved, and a
-        /// message box is closed: the clicks of a user.
+        /// While the returned timer runs, a save or open dialog that opens is given the path and saved
+        /// or opened, and a message box is closed: the clicks of a user.
         /// </summary>
         internal static System.Windows.Forms.Timer AnswerDialogs(string path)
         {
@@ -65,7 +65,7 @@ namespace Obvalio.Tests
                     {
                         Label label = form.Controls.OfType<Label>().First(l => l.Text == "File name:");
                         form.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
-                        form.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                        form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
                     }
                     else if (form.GetType().Name == "MessageBoxForm")
                         form.Close();

@@ -27,6 +27,7 @@ namespace Obvalio.Tests
         readonly string programPort = Device.instance?.serialPortHelper.Port;
         readonly Process cable, device;
         public readonly Device Device;
+        public string DevicePort => Path.Combine(dir, "device");
 
         public ShineBusLine()
         {

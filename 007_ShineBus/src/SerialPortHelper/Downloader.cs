@@ -96,12 +96,12 @@ namespace ShineBus.SerialPortHelper
             };
             if (arg2)
             {
-                OnReceivedRecfile(arg1, modle, senderResetEvent);
+                OnReceivedRecfile?.Invoke(arg1, modle, senderResetEvent);
             }
             else
             {
                 modle.State = SenderState.发送失败;
-                OnReceivedRecfile(arg1, modle, senderResetEvent);
+                OnReceivedRecfile?.Invoke(arg1, modle, senderResetEvent);
             }
         }
         /// <summary>
@@ -154,6 +154,10 @@ namespace ShineBus.SerialPortHelper
                     int data1 = Convert.ToInt32(arg1.Substring(4, 2), 16);
                     int data2 = Convert.ToInt32(arg1.Substring(6, 2), 16);
                     int data = data1 * 256 + data2;
+                    // The flag in register 2 written before another register's value answers for
+                    // the flag, not for that register.
+                    if (data == 2 && Addr != 2)
+                        return;
 
                     // For echoed addresses 1, 4 and 89, the value the device echoed is reported.
                     // For every other address, the caller's SetData text is reported instead.

@@ -564,6 +564,9 @@ namespace ShineBus.SerialPortHelper
                                         // strTemp is cleared before the write so that only bytes
                                         // arriving after this send can mark the frame as answered.
                                         strTemp = "";
+                                        // Marked sent before the reply monitor starts, so that a
+                                        // reply it sees at once is not overwritten.
+                                        CurrentsendModel.State = SenderState.已发送;
                                         serialPort.Write(byteData, 0, byteData.Length);
                                         OnShowSendByte?.Invoke(byteData);
                                         // The WaitRec object is built with 1 and waiteTimeout/300. The monitor
@@ -592,7 +595,6 @@ namespace ShineBus.SerialPortHelper
                                         // still queued are not sent until the port is reopened.
                                         return;
                                     }
-                                    CurrentsendModel.State = SenderState.已发送;
                                     // The monitor thread has 500 ms to see a reply before the
                                     // state is checked.
                                     Thread.Sleep(500);  //发送完睡眠500毫秒，接收到数据以后CurrentsendModel.State有变化。始终没有变化，则循环。
@@ -863,9 +865,11 @@ namespace ShineBus.SerialPortHelper
                     this.IsConnected = false;
                     return this.IsConnected;
                 }
-                // Closes any port that is already open before reopening. The old threads stop once
-                // they see IsOpen false.
+                // Closes any port that is already open before reopening, and lets the old threads
+                // end (they loop while the port is open) unless it is one of them that reopens.
                 this.CloseCom();
+                foreach (Thread thread in new[] { threadSerialCacheReceived, threadSerialDataReceived, threadSerialDataWrite })
+                    if (thread != null && thread.IsAlive && thread != Thread.CurrentThread) thread.Join(3000);
                 try
                 {
                     this.serialPort.Open();

@@ -13,7 +13,9 @@ namespace ShineBus.UI
     /// The IPMOS screen of FrmIPMOS: reads a chip's parameter page and shows it five to a row
     /// (IPMOsDataMonitorModel), writes the edited values back (IPMOSDataSettingModel), and reads
     /// the four-channel waveform into UC_DataCure with each channel's max, min and average
-    /// (IPMOSAverModel). The frames are IPMOCMDProvider's, sent through Device:
+    /// (IPMOSAverModel); each channel's box shows or hides its curve, 保存图片 saves the curves as
+    /// a picture, and the curve's Sampling Length starts at the saved one. The frames are
+    /// IPMOCMDProvider's, sent through Device:
     /// - 0x41 read: answer [id][41][byte count][registers, high byte first][CRC];
     /// - 0x42 write: answer the request's first six bytes [id][42][reg][chip][page][CRC];
     /// - 0x43 waveform: answer [id][43][chip][wave index][sample rate][points][channel 1 points…
@@ -52,6 +54,7 @@ namespace ShineBus.UI
             AddField(top, "长度", numLength);
             top.Controls.Add(NewButton("读取", (s, e) => Send(ReadFunction, IPMOCMDProvider.ReadParaData(CommonHelper.Address, ReadFunction, (short)numAddr.Value, (byte)numChip.Value, (byte)numPage.Value, (short)numLength.Value))));
             top.Controls.Add(NewButton("设置", (s, e) => Send(SetFunction, IPMOCMDProvider.SetParaData(CommonHelper.Address, SetFunction, (short)numAddr.Value, (byte)numChip.Value, (byte)numPage.Value, SettingValues()))));
+            top.Controls.Add(NewButton("保存图片", SavePicture_Click));
             top.SetFlowBreak(top.Controls[top.Controls.Count - 1], true);
             AddField(top, "波形", numWave);
             Dictionary<string, string> waveIDs = CommonHelper.OnGetWaveID?.Invoke() ?? CommonHelper.dicWaveID;
@@ -59,7 +62,11 @@ namespace ShineBus.UI
             {
                 cbChannels[i] = new ComboBox { Width = 90, DisplayMember = nameof(WaveID.Label), ValueMember = nameof(WaveID.ChannelWaveID) };
                 cbChannels[i].DataSource = waveIDs.Select(o => new WaveID { Label = o.Key, ChannelWaveID = o.Value }).ToList();
-                AddField(top, "通道" + (i + 1), cbChannels[i]);
+                string channel = "Channel" + (i + 1);
+                CheckBox visible = new CheckBox { Text = "通道" + (i + 1), Checked = true, AutoSize = true, Margin = new Padding(6, 6, 0, 3) };
+                visible.CheckedChanged += (s, e) => uC_DataCure.OnVIsible(channel, visible.Checked);
+                top.Controls.Add(visible);
+                top.Controls.Add(cbChannels[i]);
             }
             AddField(top, "采样率", numRate);
             AddField(top, "点数", numPoints);
@@ -80,8 +87,18 @@ namespace ShineBus.UI
             Controls.Add(split);
             Controls.Add(top);
             Load += (s, e) => { split.SplitterDistance = Width * 2 / 5; right.SplitterDistance = right.Height * 3 / 4; };
+            uC_DataCure.Load += (s, e) => uC_DataCure.OnchangeSamplingLength();
             device.OnShowReceivedByte += OnReceivedBytes;
             Disposed += (s, e) => device.OnShowReceivedByte -= OnReceivedBytes;
+        }
+
+        private void SavePicture_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = "图片|*.png", FileName = "IPMOS_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png" })
+            {
+                if (dialog.ShowDialog() == DialogResult.OK)
+                    uC_DataCure.SavePic(dialog.FileName);
+            }
         }
 
         private static NumericUpDown Number(int max, int value)

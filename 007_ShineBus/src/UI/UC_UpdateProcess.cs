@@ -84,6 +84,9 @@ namespace ShineBus.UI
             classSend = new RecordProcess.ClassSend();
             this.Load += UC_BDCInfo_Load;
             downloader.OnReseiveModel += OnSingleData_OnResive;
+            // The upload's answers (0x17) come back through the resolver of the file's kind, as
+            // the model named "17" that the steps wait for.
+            RecordProcess.Common.OnCMDEvent += model => OnSingleData_OnResive(downloader, new AllEvent.SendEventArgs(model));
             ShinebusDevice.OnReceivedError += OnSerialError;
             ShinebusDevice.serialPortHelper.waiteTimeout = 2000;
             ShinebusDevice.serialPortHelper.OnShowSendByte += OnShowByte;
@@ -351,6 +354,7 @@ namespace ShineBus.UI
 
                     classSendAbstract = classSend.GetClassSendAbstract(recordFileType);
                     Provides = classSendAbstract.SendParament(recordFileType);
+                    downloader.OnReceivedRecfile = new RecordProcess.ClassResolve().GetClassResolveAbstract(recordFileType).Resolve;
                     ShinebusDevice.reSingleOrMore = true;
                     FileDataCount = 0;
                     if (textBoxFilePath.Text.Trim() != "")
