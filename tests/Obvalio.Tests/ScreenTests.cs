@@ -99,7 +99,7 @@ namespace Obvalio.Tests
                 item.PerformClick();
                 TabPage page = Tabs.SelectedTab;
                 Assert.Equal(item.Tag, page.Controls[0].GetType().FullName);
-                Tabs.SelectedIndex = 1 - Tabs.SelectedIndex;
+                Tabs.SelectedIndex = Tabs.SelectedIndex == 0 ? 1 : 0;
                 HelperMainUI.Single.mainToolsBar.Items.Cast<ToolStripItem>().Single(b => b.Tag == item.Tag).PerformClick();
                 Assert.Same(page, Tabs.SelectedTab);
             }

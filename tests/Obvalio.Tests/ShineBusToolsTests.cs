@@ -65,7 +65,7 @@ namespace Obvalio.Tests
 
             public UpdatePage(ProgramLine program)
             {
-                program.Menu(PubLang("U更新")).PerformClick();
+                program.Menu(Obvalio.Core.PubLangSer.Lang(Obvalio.Core.Langs.U更新)).PerformClick();
                 Assert.Equal("UC_RecordFIle", CommonHelper.KeyUI);
                 page = (TabPage)program.Main.OnShowMenu(typeof(UC_UpdateProcess).FullName, typeof(UC_UpdateProcess).FullName, false);
                 View = (UC_UpdateProcess)page.Controls[0];
@@ -73,16 +73,12 @@ namespace Obvalio.Tests
                 window.Show();
             }
 
-            public T Find<T>(string name) where T : Control => ShineBusToolsTests.Find<T>(View, name);
-
             public void Dispose()
             {
                 page.Controls.Add(View);
                 window.Dispose();
             }
         }
-
-        static string PubLang(string key) => Obvalio.Core.PubLangSer.Lang((Obvalio.Core.Langs)Enum.Parse(typeof(Obvalio.Core.Langs), key));
 
         static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
 
@@ -407,7 +403,9 @@ namespace Obvalio.Tests
                     Find<Button>(view, "button1").PerformClick();
                 using (ComponentTests.AnswerDialogs(null))
                     Find<Button>(view, "btn_ok").PerformClick();
-                Console.WriteLine("STATUS:" + Find<Label>(view, "lb_status").Text);
+                // the batch is started as a document: here, where no program opens a .bat, the
+                // start fails (its message box closed) after the status of the batch written
+                Assert.Contains(Find<Label>(view, "lb_status").Text, new[] { "创建.bat文件成功!", "操作完成!" });
                 Assert.Equal(new[] { "cd /d \"" + tool + "\"", "JFlash.exe -openprj\"" + project + "\" -open\"" + bin + "\",0x08000000 -auto -exit " }, File.ReadAllLines(bat).Take(2));
             });
         }
