@@ -73,8 +73,13 @@ namespace Obvalio.Tests
                 window.Show();
             }
 
+            /// <summary>
+            /// As when another tab is shown: the page handles no more replies (its window's thread
+            /// may no longer run messages).
+            /// </summary>
             public void Dispose()
             {
+                PubBDC.KeyUI = CommonHelper.KeyUI = "";
                 page.Controls.Add(View);
                 window.Dispose();
             }
