@@ -47,12 +47,14 @@ namespace Obvalio
 
         /// <summary>
         /// A view of the type, through its parameterless constructor or else its first one, given
-        /// the serial Device and this window (where its messages show).
+        /// the serial Device, this window (where its messages show), and 0 for a number: the count
+        /// of UC_ScottPlot's channels, which no caller or setting names and nothing feeds; it shows
+        /// the channels of the history files it opens.
         /// </summary>
         private Control CreateView(Type type)
         {
             ConstructorInfo constructor = type.GetConstructor(Type.EmptyTypes) ?? type.GetConstructors().First();
-            return (Control)constructor.Invoke(constructor.GetParameters().Select(p => p.ParameterType == typeof(Device) ? (object)SerialDevice : this).ToArray());
+            return (Control)constructor.Invoke(constructor.GetParameters().Select(p => p.ParameterType == typeof(Device) ? SerialDevice : p.ParameterType == typeof(int) ? 0 : (object)this).ToArray());
         }
 
         /// <summary>

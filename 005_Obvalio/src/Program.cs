@@ -1,4 +1,5 @@
 using DuiHelpers;
+using Obvalio.Component.Chromatogram;
 using Obvalio.Component.Cls;
 using Obvalio.Component.UC;
 using Obvalio.Core;
@@ -74,6 +75,11 @@ namespace Obvalio
             HelperMainUI.Single.MainToolsButton_Click = (sender, e) => frmMain.OnShowMenu((string)((ToolStripItem)sender).Tag, (string)((ToolStripItem)sender).Tag, true);
             HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.CommunicationDialogue, typeof(UC_CommunicationLog).FullName, new Bitmap(32, 32));
             HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.SequenceManage, typeof(UC_SequenceConfig).FullName, new Bitmap(32, 32));
+            HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.RealTimeIntegral, typeof(UC_Integral).FullName, new Bitmap(32, 32));
+            HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.Chromatogram, typeof(UC_ComponentTree).FullName, new Bitmap(32, 32));
+            HelperMainUI.Single.AddMenuItemAndToolsButton("MainMenu_Menu", Langs.HistoryData, typeof(UC_ScottPlot).FullName, new Bitmap(32, 32));
+            // The chromatogram screen and the component names of the first module.
+            frmMain.OpenChromatogram((ModulesType)Enum.Parse(typeof(ModulesType), SystemSetting.Default.Modules.Split(',')[0]));
             return frmMain;
         }
 

@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Obvalio.Component.Chromatogram;
 using Obvalio.Component.Cls;
 using Obvalio.Component.UC;
 using Obvalio.Core;
@@ -92,18 +93,21 @@ namespace Obvalio.Tests
         public void EachScreensMenuItemAndToolButtonOpenOneTab()
         {
             ToolStripItem[] withButtons = MenuItems.Where(i => HelperMainUI.Single.mainToolsBar.Items.Cast<ToolStripItem>().Any(b => Equals(b.Tag, i.Tag))).ToArray();
-            Assert.Equal(new[] { typeof(UC_CommunicationLog).FullName, typeof(UC_SequenceConfig).FullName }, withButtons.Select(i => (string)i.Tag));
-            Assert.Equal(new[] { "CommunicationDialogue", "SequenceManage" }, withButtons.Select(i => i.Text));
+            Assert.Equal(new[] { typeof(UC_CommunicationLog), typeof(UC_SequenceConfig), typeof(UC_Integral), typeof(UC_ComponentTree), typeof(UC_ScottPlot) }.Select(t => t.FullName), withButtons.Select(i => (string)i.Tag));
+            Assert.Equal(new[] { "CommunicationDialogue", "SequenceManage", "RealTimeIntegral", "Chromatogram", "HistoryData" }, withButtons.Select(i => i.Text));
+            var titles = new List<string>();
             foreach (ToolStripItem item in withButtons)
             {
                 item.PerformClick();
                 TabPage page = Tabs.SelectedTab;
                 Assert.Equal(item.Tag, page.Controls[0].GetType().FullName);
-                Tabs.SelectedIndex = 1 - Tabs.SelectedIndex;
+                titles.Add(page.Text);
+                Tabs.SelectedIndex = Tabs.SelectedIndex == 0 ? 1 : 0;
                 HelperMainUI.Single.mainToolsBar.Items.Cast<ToolStripItem>().Single(b => b.Tag == item.Tag).PerformClick();
                 Assert.Same(page, Tabs.SelectedTab);
             }
-            Assert.Equal(new[] { "通讯日志", "SequenceManage" }, Tabs.TabPages.Cast<TabPage>().Select(p => p.Text).Where(t => t == "通讯日志" || t == "SequenceManage"));
+            Assert.Equal(new[] { "通讯日志", "SequenceManage", " C2201_3FID ", "Chromatogram", "HistoryData" }, titles);
+            Assert.Equal(titles.Count, Tabs.TabPages.Cast<TabPage>().Count(p => titles.Contains(p.Text)));
         }
 
         static string Today => "NL" + DateTime.Now.ToString("yyyyMMdd");
