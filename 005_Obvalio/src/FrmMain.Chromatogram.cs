@@ -46,14 +46,15 @@ namespace Obvalio
         }
 
         /// <summary>
-        /// Shows on the chromatogram screen the sample file of the integration of this name, where
+        /// Brings forward the chromatogram screen, showing the sample file of the integration of this name, where
         /// UCChromatogram submitted it (the sample folder, then the sequence's name or the day).
         /// </summary>
         public void ShowChromatogram(string name)
         {
             OnUpdateUI(() =>
             {
-                TabPage page = (TabPage)OnShowMenu(typeof(UC_ComponentTree).FullName, typeof(UC_ComponentTree).FullName, false);
+                // shown, so the chromatogram has loaded (its Load clears the chart) before the sample
+                TabPage page = (TabPage)OnShowMenu(typeof(UC_ComponentTree).FullName, typeof(UC_ComponentTree).FullName, true);
                 UCChromatogram chromatogram = ((UC_ComponentTree)page.Controls[0]).ucChromatogram;
                 string folder = HelperDAL.SelExperSet.sequenceList.SequenceName;
                 while (FileSerializer.IsAsyncSaving)

@@ -23,7 +23,7 @@ namespace Obvalio.Tests
     /// controls. The window is never shown, so each screen's Load is raised once, and the dialogs
     /// are answered as a user would.
     /// </summary>
-    public class ScreenTests
+    public partial class ScreenTests
     {
         static readonly HashSet<Control> Loaded = new HashSet<Control>();
 
@@ -36,9 +36,17 @@ namespace Obvalio.Tests
         {
             MenuItems.Single(i => (string)i.Tag == typeof(T).FullName).PerformClick();
             T view = (T)Tabs.SelectedTab.Controls[0];
+            Load(view);
+            return view;
+        }
+
+        /// <summary>
+        /// Raises the view's Load once, as its tab's first showing would.
+        /// </summary>
+        static void Load(UserControl view)
+        {
             if (Loaded.Add(view))
                 typeof(UserControl).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { EventArgs.Empty });
-            return view;
         }
 
         static T Find<T>(Control view, string name) where T : Control
@@ -70,13 +78,30 @@ namespace Obvalio.Tests
                     if (dialog == null)
                         return;
                     answered.Add(dialog);
-                    Seen.Add(string.Join(" ", dialog.Controls.OfType<Label>().Select(c => c.Text)));
+                    // Mono's message box draws its text, held in a field
+                    Seen.Add(dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) as string
+                        ?? string.Join(" ", dialog.Controls.OfType<Label>().Select(c => c.Text)));
                     (queue.Count > 0 ? queue.Dequeue() : f => f.DialogResult = DialogResult.Cancel)(dialog);
                 };
                 timer.Start();
             }
 
             public static readonly Action<Form> Ok = f => f.DialogResult = DialogResult.OK;
+
+            public static readonly Action<Form> Yes = f => f.DialogResult = DialogResult.Yes;
+
+            /// <summary>
+            /// Mono's file dialog: the path typed as the file name, then its Save or Open button.
+            /// </summary>
+            public static Action<Form> File(string path)
+            {
+                return f =>
+                {
+                    Label label = f.Controls.OfType<Label>().First(l => l.Text == "File name:");
+                    f.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+                    f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                };
+            }
 
             public static Action<Form> Type(string text)
             {

@@ -184,6 +184,15 @@ namespace ExpandableGridView
             }
         }
 
+        /// <summary>
+        /// Wide enough for the text after the indent and box, so an autosized column shows it.
+        /// </summary>
+        protected override Size GetPreferredSize(Graphics graphics, DataGridViewCellStyle cellStyle, int rowIndex, Size constraintSize)
+        {
+            Size size = base.GetPreferredSize(graphics, cellStyle, rowIndex, constraintSize);
+            return new Size(size.Width + GlyphLeft + Indent, size.Height);
+        }
+
         protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
         {
             base.OnMouseDown(e);
