@@ -213,6 +213,10 @@ namespace Obvalio.Component.UC
                         plotModel.YAxis.Color(color);
                     }
                 }
+                // The auto-axis handler is called here, before the channel's radio button fixes its
+                // Y axis (a fixed axis keeps its limits), so that the new axis gets the same limits
+                // as the others when cbAutoAxis is unchecked.
+                cbAutoAxis_CheckedChanged(cbAutoAxis, new EventArgs());
                 // The radio button and the check box are both named after the signal.
                 // FixedYcheckBox_CheckedChanged finds the model by that name, so two signals with
                 // the same name resolve to the first match.
@@ -242,9 +246,6 @@ namespace Obvalio.Component.UC
 
                 //IsVis
                 VischeckBox.CheckedChanged += VisiblecheckBox_CheckedChanged;
-                // The auto-axis handler is called here so that the new axis gets the same limits
-                // as the others when cbAutoAxis is unchecked.
-                cbAutoAxis_CheckedChanged(cbAutoAxis, new EventArgs());
 
                 formsPlot1.Refresh(lowQuality: false, skipIfCurrentlyRendering: false);
             }
