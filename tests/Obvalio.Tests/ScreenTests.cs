@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Obvalio.Component.Chromatogram;
 using Obvalio.Component.Cls;
 using Obvalio.Component.UC;
 using Obvalio.Core;
@@ -22,7 +23,7 @@ namespace Obvalio.Tests
     /// controls. The window is never shown, so each screen's Load is raised once, and the dialogs
     /// are answered as a user would.
     /// </summary>
-    public class ScreenTests
+    public partial class ScreenTests
     {
         static readonly HashSet<Control> Loaded = new HashSet<Control>();
 
@@ -35,9 +36,17 @@ namespace Obvalio.Tests
         {
             MenuItems.Single(i => (string)i.Tag == typeof(T).FullName).PerformClick();
             T view = (T)Tabs.SelectedTab.Controls[0];
+            Load(view);
+            return view;
+        }
+
+        /// <summary>
+        /// Raises the view's Load once, as its tab's first showing would.
+        /// </summary>
+        static void Load(UserControl view)
+        {
             if (Loaded.Add(view))
                 typeof(UserControl).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { EventArgs.Empty });
-            return view;
         }
 
         static T Find<T>(Control view, string name) where T : Control
@@ -69,13 +78,30 @@ namespace Obvalio.Tests
                     if (dialog == null)
                         return;
                     answered.Add(dialog);
-                    Seen.Add(string.Join(" ", dialog.Controls.OfType<Label>().Select(c => c.Text)));
+                    // Mono's message box draws its text, held in a field
+                    Seen.Add(dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) as string
+                        ?? string.Join(" ", dialog.Controls.OfType<Label>().Select(c => c.Text)));
                     (queue.Count > 0 ? queue.Dequeue() : f => f.DialogResult = DialogResult.Cancel)(dialog);
                 };
                 timer.Start();
             }
 
             public static readonly Action<Form> Ok = f => f.DialogResult = DialogResult.OK;
+
+            public static readonly Action<Form> Yes = f => f.DialogResult = DialogResult.Yes;
+
+            /// <summary>
+            /// Mono's file dialog: the path typed as the file name, then its Save or Open button.
+            /// </summary>
+            public static Action<Form> File(string path)
+            {
+                return f =>
+                {
+                    Label label = f.Controls.OfType<Label>().First(l => l.Text == "File name:");
+                    f.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+                    f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                };
+            }
 
             public static Action<Form> Type(string text)
             {
@@ -92,18 +118,21 @@ namespace Obvalio.Tests
         public void EachScreensMenuItemAndToolButtonOpenOneTab()
         {
             ToolStripItem[] withButtons = MenuItems.Where(i => HelperMainUI.Single.mainToolsBar.Items.Cast<ToolStripItem>().Any(b => Equals(b.Tag, i.Tag))).ToArray();
-            Assert.Equal(new[] { typeof(UC_CommunicationLog).FullName, typeof(UC_SequenceConfig).FullName }, withButtons.Select(i => (string)i.Tag));
-            Assert.Equal(new[] { "CommunicationDialogue", "SequenceManage" }, withButtons.Select(i => i.Text));
+            Assert.Equal(new[] { typeof(UC_CommunicationLog), typeof(UC_SequenceConfig), typeof(UC_Integral), typeof(UC_ComponentTree), typeof(UC_ScottPlot) }.Select(t => t.FullName), withButtons.Select(i => (string)i.Tag));
+            Assert.Equal(new[] { "CommunicationDialogue", "SequenceManage", "RealTimeIntegral", "Chromatogram", "HistoryData" }, withButtons.Select(i => i.Text));
+            var titles = new List<string>();
             foreach (ToolStripItem item in withButtons)
             {
                 item.PerformClick();
                 TabPage page = Tabs.SelectedTab;
                 Assert.Equal(item.Tag, page.Controls[0].GetType().FullName);
+                titles.Add(page.Text);
                 Tabs.SelectedIndex = Tabs.SelectedIndex == 0 ? 1 : 0;
                 HelperMainUI.Single.mainToolsBar.Items.Cast<ToolStripItem>().Single(b => b.Tag == item.Tag).PerformClick();
                 Assert.Same(page, Tabs.SelectedTab);
             }
-            Assert.Equal(new[] { "通讯日志", "SequenceManage" }, Tabs.TabPages.Cast<TabPage>().Select(p => p.Text).Where(t => t == "通讯日志" || t == "SequenceManage"));
+            Assert.Equal(new[] { "通讯日志", "SequenceManage", " C2201_3FID ", "Chromatogram", "HistoryData" }, titles);
+            Assert.Equal(titles.Count, Tabs.TabPages.Cast<TabPage>().Count(p => titles.Contains(p.Text)));
         }
 
         static string Today => "NL" + DateTime.Now.ToString("yyyyMMdd");
