@@ -143,6 +143,8 @@ namespace Obvalio.Tests
             Assert.Equal(6, his.Propane);
             Assert.Equal(1.5, his.Benzene);
             Assert.Equal(9.5, his.TVOC);
+            // the names of the program's module (the first of the shipped settings) again
+            HelperComponent.Single.Init(ModulesType.N3608);
         }
 
         [Fact]
