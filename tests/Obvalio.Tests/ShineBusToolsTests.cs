@@ -74,11 +74,27 @@ namespace Obvalio.Tests
             }
 
             /// <summary>
-            /// As when another tab is shown: the page handles no more replies (its window's thread
-            /// may no longer run messages).
+            /// Once the writes its steps still have queued are sent (a value goes 2 s after its flag,
+            /// a baud reset 1.5 s after its step) and nothing more for 5 s, as when another tab is
+            /// shown: the page handles no more replies (its window's thread may no longer run
+            /// messages).
             /// </summary>
             public void Dispose()
             {
+                RichTextBox frames = Find<RichTextBox>(View, "rtbRunByte");
+                string seen = frames.Text;
+                var quiet = System.Diagnostics.Stopwatch.StartNew();
+                var all = System.Diagnostics.Stopwatch.StartNew();
+                while (quiet.ElapsedMilliseconds < 5000 && all.ElapsedMilliseconds < 60000)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                    if (frames.Text != seen)
+                    {
+                        seen = frames.Text;
+                        quiet.Restart();
+                    }
+                }
                 PubBDC.KeyUI = CommonHelper.KeyUI = "";
                 page.Controls.Add(View);
                 window.Dispose();
