@@ -76,8 +76,7 @@ namespace Obvalio.Tests
             /// <summary>
             /// Once the writes its steps still have queued are sent (a value goes 2 s after its flag,
             /// a baud reset 1.5 s after its step) and nothing more for 5 s, as when another tab is
-            /// shown: the page handles no more replies (its window's thread may no longer run
-            /// messages).
+            /// shown: the page handles no more replies.
             /// </summary>
             public void Dispose()
             {
@@ -98,6 +97,9 @@ namespace Obvalio.Tests
                 PubBDC.KeyUI = CommonHelper.KeyUI = "";
                 page.Controls.Add(View);
                 window.Dispose();
+                // Its handle, made on this thread, goes too: shown again in its tab (another test
+                // may select it), the page would wait for this thread to show a reply.
+                typeof(Control).GetMethod("DestroyHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(View, null);
             }
         }
 
