@@ -54,6 +54,30 @@ namespace Obvalio.Tests
             Assert.True(done());
         }
 
+        /// <summary>
+        /// Closes a test's window of views. The program keeps each view for good, a test makes its
+        /// own: once the views' downloaders have sent what they hold and a round under way (2 s)
+        /// has passed, they leave the Device, or they would go on handling every reply.
+        /// </summary>
+        internal static void Close(Form window, params Downloader[] downloaders)
+        {
+            window.Dispose();
+            FieldInfo queue = typeof(Downloader).GetField("senderQueue", BindingFlags.NonPublic | BindingFlags.Instance);
+            WaitFor(() => downloaders.All(d => ((Queue<SenderModel>)queue.GetValue(d)).Count == 0));
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 2500)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            foreach (FieldInfo field in typeof(Device).GetFields().Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+            {
+                var handlers = (Delegate)field.GetValue(Device.instance);
+                if (handlers != null)
+                    field.SetValue(Device.instance, Delegate.Combine(handlers.GetInvocationList().Where(h => !downloaders.Contains(h.Target)).ToArray()));
+            }
+        }
+
         public void Dispose()
         {
             Device.serialPortHelper.CloseCom();
@@ -128,7 +152,8 @@ namespace Obvalio.Tests
             return Para(name).Value;
         }
 
-        public void Dispose() => window.Dispose();
+        public void Dispose() => ShineBusLine.Close(window, ((UC_SequenceRunState)typeof(UC_Para)
+            .GetField("uC_SequenceRunState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page)).Downloader);
     }
 
     /// <summary>
