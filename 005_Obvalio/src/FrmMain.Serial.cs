@@ -21,8 +21,9 @@ namespace Obvalio
         public Device SerialDevice { get; private set; }
 
         /// <summary>
-        /// Creates the Device (the port opens on the first request), the parameter page's and the
-        /// serial configuration's menu items in the system menu, and follows the shown tab.
+        /// Creates the Device (the port opens on the first request), the menu items of the
+        /// parameter, BDC (Monitor) and SYN (OffGrid) pages and of the serial configuration in the
+        /// system menu, and follows the shown tab.
         /// </summary>
         public void OpenSerialDevice()
         {
@@ -33,6 +34,8 @@ namespace Obvalio
             CommonHelper.OnChangeAddr += address => SerialDevice.Add = address;
             AddMenu("MainMenu_Menu", "系统菜单");
             AddMenuItem("MainMenu_Menu", PubLangSer.Lang(Langs.Para), typeof(UC_Para).FullName);
+            AddMenuItem("MainMenu_Menu", PubLangSer.Lang(Langs.Monitor), typeof(UC_BDCInfo).FullName);
+            AddMenuItem("MainMenu_Menu", PubLangSer.Lang(Langs.OffGrid), typeof(UC_SYNInfo).FullName);
             ToolStripItem config = ((ToolStripMenuItem)menuStrip.Items["MainMenu_Menu"]).DropDownItems.Add(PubLangSer.Lang(Langs.Setting));
             config.Click += (sender, e) =>
             {
@@ -43,6 +46,19 @@ namespace Obvalio
                 }
             };
             tabViews.SelectedIndexChanged += (sender, e) => ShowViewKey();
+            // The page left stops polling the device (SetStop(false) of the BDC and SYN pages):
+            // its replies would mix with the shown page's.
+            tabViews.Deselected += (sender, e) =>
+            {
+                Control view = e.TabPage?.Controls[0];
+                view?.GetType().GetMethod("SetStop")?.Invoke(view, new object[] { false });
+            };
+            // The unit selection (机组选择) on the tool bar, over the program's page list: 主界面
+            // (this window) and the pages of the system menu.
+            UC_MultiCombobox units = new UC_MultiCombobox();
+            toolBar.Items.Add(new ToolStripControlHost(units) { Name = "UC_MultiCombobox" });
+            units.CreatItem(new[] { "主界面" }.Concat(((ToolStripMenuItem)menuStrip.Items["MainMenu_Menu"]).DropDownItems
+                .Cast<ToolStripItem>().Where(i => i.Tag != null).Select(i => i.Text)).ToList());
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using Obvalio.Core.DataModel;
 using ShineBus.WinHelper;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -89,6 +90,15 @@ namespace ShineBus.UI
                 uIComp.Actio = index => ActionComboChanged?.Invoke(p.Name, index);
                 flow.Controls.Add(uIComp);
                 uIComp.Create(attr, p.Name, title, IsOnlyShow ? CtrlType.Label : attr.ctrlType, bindobj);
+                // Mono's Binding doesn't follow INotifyPropertyChanged: the row reads its value
+                // again when the model announces its property.
+                if (bindobj is INotifyPropertyChanged notify && uIComp.ctl_Content != null)
+                    notify.PropertyChanged += (s, e) =>
+                    {
+                        if (e.PropertyName == p.Name)
+                            foreach (Binding binding in uIComp.ctl_Content.DataBindings)
+                                binding.ReadValue();
+                    };
                 int i = groups.FindIndex(g => g.Item1.Controls[0] == flow);
                 groups[i] = Tuple.Create(groups[i].Item1, groups[i].Item2 + 1, Math.Max(groups[i].Item3, uIComp.Height + 4));
             }

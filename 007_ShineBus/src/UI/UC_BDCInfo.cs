@@ -466,11 +466,6 @@ namespace ShineBus.UI
                                 #region BM局域变量
                                 List<string> BMlist;
                                 #endregion
-                                // This removes five trailing entries and leaves the very last
-                                // entry in place. With 131 values it takes out indexes 125 to 129,
-                                // and index 130 stays. A list shorter than six makes RemoveRange
-                                // throw, and the catch below logs it.
-                                redata.RemoveRange(redata.Count - 6, 5);
                                 for (int i = 0; i < redata.Count; i++)
                                 {
                                     //有多个4041、4149、4257地址，这里需要处理一下
@@ -568,7 +563,7 @@ namespace ShineBus.UI
                                                             }
                                                             break;
                                                         case ReadType.readResolveA:
-                                                            content = readResolveA(Convert.ToInt16(bDCModelBM.StartAddress), bDCModelBM.Ratio, redata[i]);
+                                                            content = readResolveA(Convert.ToInt16(bDCModelBM.StartAddress.Split('_')[0]), bDCModelBM.Ratio, redata[i]);
                                                             break;
                                                         case ReadType.getHigh4:
                                                             int high = gethigh4(redata[i], bDCModelBM.Count);
@@ -689,7 +684,7 @@ namespace ShineBus.UI
                                                             }
                                                             break;
                                                         case ReadType.readResolveA:
-                                                            content = readResolveA(Convert.ToInt16(bDCPM.StartAddress), bDCPM.Ratio, redata[i]);
+                                                            content = readResolveA(Convert.ToInt16(bDCPM.StartAddress.Split('_')[0]), bDCPM.Ratio, redata[i]);
                                                             break;
                                                         case ReadType.getHigh4:
                                                             int high = gethigh4(redata[i], bDCPM.Count);

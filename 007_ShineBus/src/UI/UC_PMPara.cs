@@ -32,6 +32,11 @@ namespace ShineBus.UI
                 if (name == nameof(VM_PMModelcs.PMModel2)) OnselectChange?.Invoke(index);
             };
             hub_state.CreateInputTypeUIBind(pl_PM, false, PMModels, ContentAlignment.MiddleLeft);
+            // Mono squeezes a table's rows into its height instead of scrolling it: the groups
+            // keep their heights and the header scrolls.
+            pl_PM.AutoScroll = true;
+            hub_state.tableLayoutPanel.Dock = DockStyle.Top;
+            hub_state.tableLayoutPanel.AutoSize = true;
         }
 
         /// <summary>

@@ -63,6 +63,7 @@ namespace ShineBus.UI
             tsbRead.Location = new Point(10, 5);
             tsbRead.Click += StartRead_Click;
             plTop.Controls.Add(tsbRead);
+            BtnRead = tsbRead;
 
         }
         /// <summary>
