@@ -117,7 +117,7 @@ namespace Obvalio.Tests
         [Fact]
         public void EachScreensMenuItemAndToolButtonOpenOneTab()
         {
-            ToolStripItem[] withButtons = MenuItems.Where(i => HelperMainUI.Single.mainToolsBar.Items.Cast<ToolStripItem>().Any(b => Equals(b.Tag, i.Tag))).ToArray();
+            ToolStripItem[] withButtons = MenuItems.Where(i => i.Tag != null && HelperMainUI.Single.mainToolsBar.Items.Cast<ToolStripItem>().Any(b => Equals(b.Tag, i.Tag))).ToArray();
             Assert.Equal(new[] { typeof(UC_CommunicationLog), typeof(UC_SequenceConfig), typeof(UC_Integral), typeof(UC_ComponentTree), typeof(UC_ScottPlot) }.Select(t => t.FullName), withButtons.Select(i => (string)i.Tag));
             Assert.Equal(new[] { "CommunicationDialogue", "SequenceManage", "RealTimeIntegral", "Chromatogram", "HistoryData" }, withButtons.Select(i => i.Text));
             var titles = new List<string>();
