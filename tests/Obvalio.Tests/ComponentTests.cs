@@ -65,7 +65,10 @@ namespace Obvalio.Tests
                     {
                         Label label = form.Controls.OfType<Label>().First(l => l.Text == "File name:");
                         form.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
-                        form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                        // clicked from the dialog's loop, not in this tick, which a message box
+                        // the click opens would hold: the next tick closes it and clicks again
+                        Button button = form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                        form.BeginInvoke((Action)button.PerformClick);
                     }
                     else if (form.GetType().Name == "MessageBoxForm")
                         form.Close();
