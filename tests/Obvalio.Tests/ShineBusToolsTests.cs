@@ -107,15 +107,24 @@ namespace Obvalio.Tests
 
         /// <summary>
         /// Browses for the file (the dialog answered) and waits for the baud rate that browsing
-        /// resets; then Update, and waits for the end the step log shows.
+        /// resets; returns the step log.
         /// </summary>
-        static void Update(UC_UpdateProcess view, string file, string end)
+        static RichTextBox Browse(UC_UpdateProcess view, string file)
         {
             RichTextBox steps = Find<RichTextBox>(view, "richTextBuffer");
             using (ComponentTests.AnswerDialogs(file))
                 Find<Button>(view, "buttonBrowse").PerformClick();
             Assert.Equal(file, Find<TextBox>(view, "textBoxFilePath").Text);
             ShineBusLine.WaitFor(() => steps.Text.Contains("重置波特率成功!"));
+            return steps;
+        }
+
+        /// <summary>
+        /// Browses for the file, then Update, and waits for the end the step log shows.
+        /// </summary>
+        static void Update(UC_UpdateProcess view, string file, string end)
+        {
+            RichTextBox steps = Browse(view, file);
             Find<Button>(view, "buttonUpdate").PerformClick();
             ShineBusLine.WaitFor(() => steps.Text.Contains(end), 60000);
             ShineBusLine.WaitFor(() => steps.Text.Contains("重置波特率成功!"), 10000);
@@ -199,10 +208,7 @@ namespace Obvalio.Tests
             using (var page = new UpdatePage(program))
             {
                 UC_UpdateProcess view = page.View;
-                RichTextBox steps = Find<RichTextBox>(view, "richTextBuffer");
-                using (ComponentTests.AnswerDialogs(file))
-                    Find<Button>(view, "buttonBrowse").PerformClick();
-                ShineBusLine.WaitFor(() => steps.Text.Contains("重置波特率成功!"));
+                RichTextBox steps = Browse(view, file);
                 // the frames are cut when Update is pressed, the length and CRC-32 read at their steps
                 Find<Button>(view, "buttonUpdate").PerformClick();
                 File.WriteAllBytes(file, FileOf(201));
@@ -221,10 +227,7 @@ namespace Obvalio.Tests
             using (var page = new UpdatePage(program))
             {
                 UC_UpdateProcess view = page.View;
-                RichTextBox steps = Find<RichTextBox>(view, "richTextBuffer");
-                using (ComponentTests.AnswerDialogs(file))
-                    Find<Button>(view, "buttonBrowse").PerformClick();
-                ShineBusLine.WaitFor(() => steps.Text.Contains("重置波特率成功!"));
+                RichTextBox steps = Browse(view, file);
                 // as after the first two frames were sent, the answer to the first comes again
                 var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 typeof(UC_UpdateProcess).GetField("recordFileState", flags).SetValue(view, ShineBus.RecordProcess.Common.RecordFileState.UPdateFlash);
