@@ -44,7 +44,6 @@ namespace Obvalio
             plugin.RegisterService();
             plugin.Init();
 
-            Core.Service.SettingConfig = IOC.Default.GetInstance<IIniConfig>();
             LoadSystemSetting(Core.Service.ProgramDir + @"\Config\SystemSetting.ini");
 
             // One communication per module, each listening on its own LocalIP:LocalPort.
@@ -92,12 +91,13 @@ namespace Obvalio
         /// <summary>
         /// Reads the ini that IniConfig.SaveIniFile writes ([group] of each UIHelp property,
         /// Name=value, bool as 1/0) into SystemSetting.Default; a key the file lacks keeps its
-        /// default.
+        /// default. That IniConfig is Service.SettingConfig, which SystemSetting.Save writes to.
         /// </summary>
         private static void LoadSystemSetting(string path)
         {
             IniConfig ini = new IniConfig();
             ini.LoadIniFile(path);
+            Core.Service.SettingConfig = ini;
             foreach (PropertyInfo p in typeof(SystemSetting).GetProperties())
             {
                 UIHelpAttribute attribute = p.GetCustomAttribute<UIHelpAttribute>();

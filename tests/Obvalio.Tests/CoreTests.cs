@@ -10,18 +10,6 @@ using Xunit;
 
 namespace Obvalio.Tests
 {
-    class RecordingIniConfig : IIniConfig
-    {
-        public int Saves;
-        public string IniFileName => "Setting.ini";
-        public System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<SafetyParaModel>> dicParalst => null;
-        public string IniRead(string groupname, string key) => null;
-        public string IniRead(string key) => null;
-        public bool SaveIniFile() { Saves++; return true; }
-        public BaseResponse LoadIniFile(string pathname, bool ishasgroupname = true) => new BaseResponse();
-        public BaseResponse ReadFile(bool ishasgroupname = true) => new BaseResponse();
-    }
-
     public class CoreTests
     {
         [Fact]
@@ -58,17 +46,6 @@ namespace Obvalio.Tests
             {
                 ControlCmdData.CmdAnalyseFilePath = shipped;
             }
-        }
-
-        [Fact]
-        public void SystemSettingSavesThroughTheIniConfig()
-        {
-            var ini = new RecordingIniConfig();
-            Service.SettingConfig = ini;
-            Assert.True(SystemSetting.Default.Save());
-            Assert.Equal(1, ini.Saves);
-            Service.SettingConfig = null;
-            Assert.False(SystemSetting.Default.Save());
         }
 
         [Fact]

@@ -190,6 +190,38 @@ namespace Obvalio.Tests
             Assert.Same(IOC.Default.GetInstance<ICommunication>(), IOC.Default.GetInstance<ICommunication>());
             Assert.IsType<CommunicationLog>(IOC.Default.GetInstance<ICommunicationLog>());
         }
+
+        [Fact]
+        public void TheSettingsSaveToTheirFileAndTheNextStartReadsThem()
+        {
+            Assert.NotNull(Started.Value);
+            string path = Path.Combine(Service.ProgramDir, "Config", "SystemSetting.ini");
+            string shipped = File.ReadAllText(path);
+            try
+            {
+                SystemSetting.Default.SampleFlowMultiple = 20;
+                SystemSetting.Default.IsShowOperLog = true;
+                Assert.True(SystemSetting.Default.Save());
+                string saved = File.ReadAllText(path);
+                Assert.Contains("[SystemSetting]", saved);
+                Assert.Contains("SampleFlowMultiple=20", saved);
+                Assert.Contains("IsShowOperLog=1", saved);
+                Assert.Contains("SerialPort=/tmp/ttyObvalio", saved);
+
+                SystemSetting.Default.SampleFlowMultiple = 10;
+                SystemSetting.Default.IsShowOperLog = false;
+                typeof(Program).GetMethod("LoadSystemSetting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                    .Invoke(null, new object[] { Service.SettingConfig.IniFileName });
+                Assert.Equal(20, SystemSetting.Default.SampleFlowMultiple);
+                Assert.True(SystemSetting.Default.IsShowOperLog);
+            }
+            finally
+            {
+                File.WriteAllText(path, shipped);
+                SystemSetting.Default.SampleFlowMultiple = 10;
+                SystemSetting.Default.IsShowOperLog = false;
+            }
+        }
         [Fact]
         public void TheSettingsSerialDeviceGoesToTheParameterPageWhoseTabIsTheKeyItAnswersUnder()
         {

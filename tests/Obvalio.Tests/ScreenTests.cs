@@ -163,13 +163,17 @@ namespace Obvalio.Tests
         [Fact]
         public void TheCommunicationLogShowsTheFramesTheProgramExchangedDecoded()
         {
-            using (ProgramTests.StartModule())
+            var view = Open<UC_CommunicationLog>();
+            using (ModuleDevice.Module module = ProgramTests.StartModule())
             {
                 new PublicCommand(ModulesType.N3608).Send03ReadCardIP();
+                // 请求握手 asks the module for its information again
+                Service.DicOnlineDriveInfo[ModulesType.N3608].IsHandShake = false;
+                Find<ToolStrip>(view, "toolStrip1").Items["toolStripButton1"].PerformClick();
+                ProtocolTests.WaitFor(() => module.Received.Any(f => f[3] == 0x08) && Service.DicOnlineDriveInfo[ModulesType.N3608].IsHandShake);
                 // written with the next flush, about every 30 s
                 ProtocolTests.WaitFor(() => Log().GetCount(Today, "DType='S' and substr(hex(data), 7, 2)='03'") > 0, 45000);
             }
-            var view = Open<UC_CommunicationLog>();
             Find<ComboBox>(view, "cbb_projectName").Text = "N3608";
             List<DataRowView> rows = Query(view).Cast<DataRowView>().ToList();
             Assert.Contains(rows, r => (string)r["DType"] == "S" && ((byte[])r["Data"])[3] == 0x03);

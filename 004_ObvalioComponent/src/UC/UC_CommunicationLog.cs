@@ -255,7 +255,7 @@ namespace Obvalio.Component.UC
         #region 轮询获取数据
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
-
+            new Obvalio.Core.Protocol.PublicCommand(Obvalio.Component.Cls.HelperDAL.ModuleType).Send08HandShake();
         }
         #region 分页数据
         /// <summary>
