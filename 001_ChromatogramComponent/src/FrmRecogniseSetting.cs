@@ -189,6 +189,9 @@ namespace ChromatogramComponent
         internal FrmRecogniseSetting()
         {
             InitializeComponent();
+            // Made here: Mono makes it on its first read, by the type column's editing control,
+            // and the grid's rebinding then ends that edit.
+            this.BindingContext = new BindingContext();
             this.language.SetFormUILanguage(this, this.dgvCalibrationSet);
         }
 

@@ -55,12 +55,6 @@ namespace Obvalio
                 Control view = e.TabPage?.Controls[0];
                 view?.GetType().GetMethod("SetStop")?.Invoke(view, new object[] { false });
             };
-            // The unit selection (机组选择) on the tool bar, over the program's page list: 主界面
-            // (this window) and the pages of the system menu.
-            UC_MultiCombobox units = new UC_MultiCombobox();
-            toolBar.Items.Add(new ToolStripControlHost(units) { Name = "UC_MultiCombobox" });
-            units.CreatItem(new[] { "主界面" }.Concat(((ToolStripMenuItem)menuStrip.Items["MainMenu_Menu"]).DropDownItems
-                .Cast<ToolStripItem>().Where(i => i.Tag != null).Select(i => i.Text)).ToList());
         }
 
         /// <summary>

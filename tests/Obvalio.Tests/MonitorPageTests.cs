@@ -181,29 +181,6 @@ namespace Obvalio.Tests
             }
         }
 
-        [Fact]
-        public void TheUnitSelectionListsThePagesButTheMainOneAndFollowsTheDevice()
-        {
-            using (var window = new ProgramWindow())
-            {
-                var host = (ToolStripControlHost)((ToolStrip)window.Main.MainWinToolBar).Items["UC_MultiCombobox"];
-                var units = (UC_MultiCombobox)host.Control;
-                var combo = (ComboBox)units.Controls.Find("cmb_ProjectCMDItems", true)[0];
-                Assert.Equal(new[] { "Para", "故障记录", "干接点", "Monitor", "OffGrid" }, combo.Items.Cast<UC_MultiCombobox.CommboboxObject>().Select(o => o.ComboboxName));
-                // 主界面 is position 0: the first unit, at 1, starts ticked
-                Assert.Equal(new Dictionary<int, bool> { { 1, true } }, units.DicCheck);
-
-                ((Button)units.Controls.Find("btn_SelectAll", true)[0]).PerformClick();
-                Assert.Equal(new[] { true, true, true }, new[] { 1, 2, 3 }.Select(i => units.DicCheck[i]));
-                ((Button)units.Controls.Find("btnClear", true)[0]).PerformClick();
-                Assert.Equal(new[] { false, false, false }, new[] { 1, 2, 3 }.Select(i => units.DicCheck[i]));
-
-                CommonHelper.OnchangeMultipleDeviceId(2);
-                Assert.Equal(new[] { false, true, false }, new[] { 1, 2, 3 }.Select(i => units.DicCheck[i]));
-                Assert.Equal("故障记录", combo.Text);
-            }
-        }
-
         /// <summary>
         /// A PM's BMs are numbered on from the BMs of the PMs before it: PM2's first BM is the
         /// device's ninth (5400 + 8 * 20, 5080 + 8 * 20) after PM1's eight. PM1's blocks run into
