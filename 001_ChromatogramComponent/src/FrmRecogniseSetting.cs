@@ -435,6 +435,9 @@ namespace ChromatogramComponent
                 // Writes the selection into the cell at once instead of waiting for the edit to
                 // end, so the value cells unlock as soon as a type is picked.
                 this.dgvCalibrationSet.CurrentCell.Value = (sender as ComboBox).SelectedValue;
+                // Mono parses the shown text as the value and can't end this edit: it is dropped,
+                // the value just set stays.
+                this.dgvCalibrationSet.CancelEdit();
             }
         }
         #endregion

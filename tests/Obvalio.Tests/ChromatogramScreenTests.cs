@@ -231,7 +231,8 @@ namespace Obvalio.Tests
             Assert.All(Column(tree, "Concentration"), v => Assert.InRange(Convert.ToDouble(v), 14.8, 15.2));
             Assert.Equal(Common.CalibrationMngr.CalElementDic.Values.Select(e => (object)e.ExpressionList.Last().Expression), Column(tree, "CalibrationFormula"));
 
-            // a retention window's type, chosen in the calibration's 识别区间 and kept when it closes
+            // a retention window, its type chosen and its value typed in the calibration's 识别区间,
+            // kept when it closes
             Menu(tree, "标定处理");
             calibration = Application.OpenForms["FrmCalibration"];
             Click(calibration.Controls.Find("btnRecognise", true)[0]);
@@ -239,10 +240,12 @@ namespace Obvalio.Tests
             DataGridView windows = (DataGridView)recognise.Controls.Find("dgvCalibrationSet", true)[0];
             windows.CurrentCell = windows.Rows[0].Cells["IdentifyOffsetType"];
             ((ComboBox)windows.EditingControl).SelectedIndex = 1;
-            Assert.False(windows.Rows[0].Cells["FixedNum"].ReadOnly);
+            windows.CurrentCell = windows.Rows[0].Cells["FixedNum"];
+            windows.EditingControl.Text = "2.5";
             recognise.Close();
             calibration.Close();
             Assert.Equal(SelfIdentifyOffsetType.CaFixed, Common.CalibrationMngr.CalElementDic["乙烯"].CaEmTopIdentifyOffsetType);
+            Assert.Equal(2.5f, Common.CalibrationMngr.CalElementDic["乙烯"].CaFixedNum);
         }
 
         [Fact]
