@@ -229,7 +229,7 @@ namespace Obvalio.Tests
             times[0].Text = start;
             times[1].Text = stop;
             Button($"Time{window}设置").PerformClick();
-            ShineBusLine.WaitQuiet(Line.Device);
+            ShineBusLine.WaitFor(() => Result == "设置成功!");
             times[0].Text = times[1].Text = "";
             ReadAll();
             return times.Select(t => t.Text).ToArray();
@@ -271,6 +271,7 @@ namespace Obvalio.Tests
             screen.Click("btn_Set");
             // six writes, each after the flag in register 2
             ShineBusLine.WaitQuiet(screen.Line.Device);
+            ShineBusLine.WaitFor(() => screen.Result == "设置成功!");
             screen.Text("uwDryTurnOnPower").Text = "";
             screen.Text("uwDryRunMinTime").Text = "";
             screen.ReadAll();

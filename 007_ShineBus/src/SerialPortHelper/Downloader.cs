@@ -172,6 +172,7 @@ namespace ShineBus.SerialPortHelper
                         {
                             Name = str_09,
                             Flag = "Set succeed",
+                            Function = 0x06,
                             Content = dataSet.ToString(),
                             State = SenderState.已成功
                         };
@@ -184,6 +185,7 @@ namespace ShineBus.SerialPortHelper
                         {
                             Name = Addr.ToString(),
                             Flag = "Set succeed",
+                            Function = 0x06,
                             Content = SetData,
                             State = SenderState.已成功
                         };
@@ -193,10 +195,13 @@ namespace ShineBus.SerialPortHelper
                 }
                 else
                 {
+                    // A 10 write (UC_DryContactFunction's time window) answers for the first
+                    // register it echoes, not for the last single request's.
                     SenderModel modle = new SenderModel()
                     {
-                        Name = Addr.ToString(),
+                        Name = spstr == "10" ? Convert.ToInt32(arg1.Substring(4, 4), 16).ToString() : Addr.ToString(),
                         Flag = "Set succeed",
+                        Function = Convert.ToByte(spstr, 16),
                         Content = SetData,
                         State = SenderState.已成功
                     };

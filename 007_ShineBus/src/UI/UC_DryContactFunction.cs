@@ -224,7 +224,7 @@ namespace ShineBus.UI
                     {
                         this.BeginInvoke(new Action(() =>
                         {
-                            // Function 6 is a single-register write and function 10 is a
+                            // Function 6 is a single-register write and function 0x10 is a
                             // multi-register write. Both report success or failure through the
                             // Flag text.
                             if (e.Sender.Name == "3019" && e.Sender.Function == 6)
@@ -238,7 +238,7 @@ namespace ShineBus.UI
 
                             }
 
-                            else if (e.Sender.Function == 10)
+                            else if (e.Sender.Function == 0x10)
                             {
                                 if (e.Sender.Flag == "Set succeed")
                                 {
