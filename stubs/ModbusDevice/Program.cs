@@ -5,9 +5,11 @@
 // 02, another function 01.
 // 007_ShineBus's file upload (0x17) and IPMOS frames (0x41-0x43) are answered from it too
 // (Upload.cs); the last file uploaded is kept at <port>.upload.
-// Usage: mono ModbusDevice.exe <device end of the pty pair> <register file> [slave address, 1]
+// Usage: mono ModbusDevice.exe <device end of the pty pair> <register file> [slave addresses, 1]
+// (several, e.g. 1,2, answer each from the one table)
 using System;
 using System.IO;
+using System.Linq;
 
 namespace ModbusDevice
 {
@@ -17,10 +19,10 @@ namespace ModbusDevice
         {
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("usage: ModbusDevice <port> <register file> [slave address]");
+                Console.Error.WriteLine("usage: ModbusDevice <port> <register file> [slave addresses]");
                 return 2;
             }
-            var slave = new Slave(RegisterTable.Load(args[1]), args.Length > 2 ? byte.Parse(args[2]) : (byte)1) { UploadPath = args[0] + ".upload" };
+            var slave = new Slave(RegisterTable.Load(args[1]), args.Length > 2 ? args[2].Split(',').Select(byte.Parse).ToArray() : new byte[] { 1 }) { UploadPath = args[0] + ".upload" };
             using (var port = new FileStream(args[0], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
             {
                 Console.WriteLine("ModbusDevice: slave " + (args.Length > 2 ? args[2] : "1") + " on " + args[0]);

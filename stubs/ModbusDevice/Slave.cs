@@ -1,6 +1,6 @@
 // Part of the ModbusDevice stand-in: reads request frames from the port, answers each from the
-// register table (Upload.cs: 007's file upload and IPMOS frames). Frames for another slave address
-// and frames with a bad CRC get no reply, as on a real line.
+// register table (Upload.cs: 007's file upload and IPMOS frames) as the slave it names. Frames for
+// a slave address not given and frames with a bad CRC get no reply, as on a real line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,12 +13,13 @@ namespace ModbusDevice
         private const byte IllegalFunction = 0x01, IllegalDataAddress = 0x02, IllegalDataValue = 0x03;
 
         private readonly RegisterTable table;
-        private readonly byte address;
+        private readonly byte[] addresses;
+        private byte address;
 
-        public Slave(RegisterTable table, byte address)
+        public Slave(RegisterTable table, byte[] addresses)
         {
             this.table = table;
-            this.address = address;
+            this.addresses = addresses;
         }
 
         public void Serve(Stream port)
@@ -34,8 +35,9 @@ namespace ModbusDevice
                 {
                     byte[] frame = received.Take(length).ToArray();
                     received.RemoveRange(0, length);
-                    if (frame[0] != address || !Crc(frame, length - 2).SequenceEqual(frame.Skip(length - 2)))
+                    if (!addresses.Contains(frame[0]) || !Crc(frame, length - 2).SequenceEqual(frame.Skip(length - 2)))
                         continue;
+                    address = frame[0];
                     byte[] reply = Answer(frame);
                     port.Write(reply, 0, reply.Length);
                     port.Flush();

@@ -17,7 +17,7 @@ using Xunit;
 namespace Obvalio.Tests
 {
     /// <summary>
-    /// A pty pair with the ModbusDevice stand-in answering as slave 1 from stubs/ModbusDevice/ShineBus.txt
+    /// A pty pair with the ModbusDevice stand-in answering as slaves 1 and 2 from stubs/ModbusDevice/ShineBus.txt
     /// (the registers of the shipped parameter list), and 007's Device, one a process, on the other
     /// end. If the program made the Device, its port is put back afterwards.
     /// </summary>
@@ -34,7 +34,7 @@ namespace Obvalio.Tests
             Directory.CreateDirectory(dir);
             string port = Path.Combine(dir, "master");
             cable = SerialLine.Cable(port, Path.Combine(dir, "device"));
-            device = SerialLine.Start("mono", SerialLine.Here("ModbusDevice.exe") + " " + Path.Combine(dir, "device") + " " + SerialLine.Here("ShineBus.txt"), true);
+            device = SerialLine.Start("mono", SerialLine.Here("ModbusDevice.exe") + " " + Path.Combine(dir, "device") + " " + SerialLine.Here("ShineBus.txt") + " 1,2", true);
             Assert.StartsWith("ModbusDevice:", device.StandardOutput.ReadLine());
             Device = Device.CreateInstance(port, 9600, 8, StopBits.One);
             Device.serialPortHelper.ConfigSerialPort(port, 9600, 8, StopBits.One, Parity.None);
@@ -188,18 +188,39 @@ namespace Obvalio.Tests
         [Fact]
         public void ThePageReadsEachGroupFromTheDeviceIntoTheGrid()
         {
-            using (var page = new ParameterPage(line.Device))
+            // the groups are read from the slave address 系统菜单 → Setting sets, here 2
+            string address = CommonHelper.Address, add = line.Device.Add;
+            var slaves = new List<byte>();
+            Action<byte[]> onSend = frame => { lock (slaves) slaves.Add(frame[0]); };
+            line.Device.serialPortHelper.OnShowSendByte += onSend;
+            CommonHelper.Address = "02";
+            try
             {
-                // the safety group, read on load: the state word in binary, its bits, the power
-                // factor's 10000 offset, ratios, a signed register, a low byte
-                string[] names = { "状态字", "使能位0", "使能位1", "功率因数", "过压保护值", "温度补偿", "有功比例", "恢复时间" };
-                Assert.Equal(names, page.Grid.Rows.Cast<DataGridViewRow>().Select(r => ((ParaInfo)r.DataBoundItem).ParaName));
-                Assert.Equal(new[] { "00000101", "1", "0", "0.05", "253", "-1", "52", "60" }, names.Select(n => page.Para(n).Value));
+                using (var page = new ParameterPage(line.Device))
+                {
+                    // the safety group, read on load: the state word in binary, its bits, the power
+                    // factor's 10000 offset, ratios, a signed register, a low byte
+                    string[] names = { "状态字", "使能位0", "使能位1", "功率因数", "过压保护值", "温度补偿", "有功比例", "恢复时间" };
+                    Assert.Equal(names, page.Grid.Rows.Cast<DataGridViewRow>().Select(r => ((ParaInfo)r.DataBoundItem).ParaName));
+                    // the success text comes with the block the page names last, which its tasks
+                    // may queue before another
+                    ShineBusLine.WaitFor(() => names.All(n => page.Para(n).Value != ""));
+                    Assert.Equal(new[] { "00000101", "1", "0", "0.05", "253", "-1", "52", "60" }, names.Select(n => page.Para(n).Value));
 
-                page.ShowGroup("其他参数");
-                Assert.Equal("2025-1-2 3:4:5", page.Para("系统时间").Value);
-                Assert.Equal("7", page.Para("备用参数").Value);
+                    page.ShowGroup("其他参数");
+                    ShineBusLine.WaitFor(() => page.Para("系统时间").Value != "");
+                    Assert.Equal("2025-1-2 3:4:5", page.Para("系统时间").Value);
+                    Assert.Equal("7", page.Para("备用参数").Value);
+                }
             }
+            finally
+            {
+                line.Device.serialPortHelper.OnShowSendByte -= onSend;
+                CommonHelper.Address = address;
+                line.Device.Add = add;
+            }
+            lock (slaves)
+                Assert.Equal(new byte[] { 2 }, slaves.Distinct());
         }
 
         [Fact]

@@ -389,9 +389,9 @@ namespace ShineBus.SerialPortHelper
                 {
                     if (count < 1)
                     {
-                        // The single retry always asks slave "1" for 125 registers with function
+                        // The single retry asks the configured slave for 125 registers with function
                         // 0x03, whatever the failed request used, and it keeps the current strDic.
-                        ReadArrayRegisterData(0x03, "1", (short)sAdd, strDic, 125);
+                        ReadArrayRegisterData(0x03, CommonHelper.Address, (short)sAdd, strDic, 125);
                     }
                     count++;
                 }

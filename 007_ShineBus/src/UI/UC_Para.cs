@@ -655,8 +655,8 @@ namespace ShineBus.UI
                                     readPara(loadPara3);
                                     break;
                                 case ParaType.Para_OtherParameters:
-                                    uC_SequenceRunState.Downloader.ReadArrayRegisterData(3, "1", 45, strDicname, 125);
-                                    uC_SequenceRunState.Downloader.ReadArrayRegisterData(3, "1", 368, strDicname, 125);
+                                    uC_SequenceRunState.Downloader.ReadArrayRegisterData(3, CommonHelper.Address, 45, strDicname, 125);
+                                    uC_SequenceRunState.Downloader.ReadArrayRegisterData(3, CommonHelper.Address, 368, strDicname, 125);
                                     break;
                                 default:
                                     break;
@@ -942,7 +942,7 @@ namespace ShineBus.UI
                     }
                     // The port is reopened if needed before each block. Each request uses function
                     // code 3 for 125 registers starting at the given address.
-                    uC_SequenceRunState.Downloader.ReadArrayRegisterData(3, "1", vs4[i], strDicname, 125);
+                    uC_SequenceRunState.Downloader.ReadArrayRegisterData(3, CommonHelper.Address, vs4[i], strDicname, 125);
                 }
 
             }
