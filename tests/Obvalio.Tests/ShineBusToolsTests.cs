@@ -301,10 +301,16 @@ namespace Obvalio.Tests
                 Assert.Equal(new[] { "Reg120", "2530", "Reg123", "-10" }, new[] { rows[0].ParaName, rows[0].ValueData, rows[0].ParaName3, rows[0].ValueData3 });
                 Assert.Equal(2, rows.Count);
 
-                // the setting grid's values go back from the first register on
-                var setting = (System.Collections.Generic.List<ShineBus.Model.IPMOSDataSettingModel>)Field<DataGridView>(view, "dgvSetting").DataSource;
-                setting[0].ValueData = "2600";
-                setting[1].ValueData1 = "77";
+                // the values typed into the setting grid go back from the first register on
+                DataGridView setting = Field<DataGridView>(view, "dgvSetting");
+                ((TabControl)setting.Parent.Parent).SelectedIndex = 1;
+                foreach (var (row, column, text) in new[] { (0, "ValueData", "2600"), (1, "ValueData1", "77") })
+                {
+                    setting.CurrentCell = setting.Rows[row].Cells[column];
+                    Assert.True(setting.BeginEdit(true));
+                    setting.EditingControl.Text = text;
+                    setting.EndEdit();
+                }
                 ButtonOf(view, "设置").PerformClick();
                 ShineBusLine.WaitFor(() => result.Text == "设置成功");
                 ButtonOf(view, "读取").PerformClick();

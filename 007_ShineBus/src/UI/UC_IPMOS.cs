@@ -3,6 +3,7 @@ using ShineBus.Model;
 using ShineBus.SerialPortHelper;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -140,7 +141,7 @@ namespace ShineBus.UI
         private List<short> SettingValues()
         {
             List<short> values = new List<short>();
-            foreach (IPMOSDataSettingModel row in (dgvSetting.DataSource as List<IPMOSDataSettingModel>) ?? new List<IPMOSDataSettingModel>())
+            foreach (IPMOSDataSettingModel row in (dgvSetting.DataSource as BindingList<IPMOSDataSettingModel>) ?? new BindingList<IPMOSDataSettingModel>())
                 foreach (string value in new[] { row.ValueData, row.ValueData1, row.ValueData2, row.ValueData3, row.ValueData4 })
                 {
                     if (!short.TryParse(value, out short v)) return values;
@@ -219,7 +220,8 @@ namespace ShineBus.UI
         private void ShowValues(List<short> values)
         {
             List<IPMOsDataMonitorModel> monitor = new List<IPMOsDataMonitorModel>();
-            List<IPMOSDataSettingModel> setting = new List<IPMOSDataSettingModel>();
+            // Mono makes a grid bound to a List<T> read-only, so the settings are a BindingList.
+            BindingList<IPMOSDataSettingModel> setting = new BindingList<IPMOSDataSettingModel>();
             int addr = (int)numAddr.Value;
             for (int row = 0; row * 5 < values.Count; row++)
             {
