@@ -48,6 +48,9 @@ namespace Obvalio.Tests
 
         public virtual void Dispose()
         {
+            // as when another tab is shown: the view, whose Downloader stays on the Device, handles
+            // no more replies (a fault list read once took another test's reply for its count)
+            PubBDC.KeyUI = CommonHelper.KeyUI = "";
             window.Dispose();
             Line.Dispose();
         }
