@@ -48,6 +48,9 @@ namespace Obvalio.Tests
 
         public virtual void Dispose()
         {
+            // as when another tab is shown: the view, whose Downloader stays on the Device, handles
+            // no more replies (a fault list read once took another test's reply for its count)
+            PubBDC.KeyUI = CommonHelper.KeyUI = "";
             window.Dispose();
             Line.Dispose();
         }
@@ -229,7 +232,7 @@ namespace Obvalio.Tests
             times[0].Text = start;
             times[1].Text = stop;
             Button($"Time{window}设置").PerformClick();
-            ShineBusLine.WaitQuiet(Line.Device);
+            ShineBusLine.WaitFor(() => Result == "设置成功!");
             times[0].Text = times[1].Text = "";
             ReadAll();
             return times.Select(t => t.Text).ToArray();
@@ -271,6 +274,7 @@ namespace Obvalio.Tests
             screen.Click("btn_Set");
             // six writes, each after the flag in register 2
             ShineBusLine.WaitQuiet(screen.Line.Device);
+            ShineBusLine.WaitFor(() => screen.Result == "设置成功!");
             screen.Text("uwDryTurnOnPower").Text = "";
             screen.Text("uwDryRunMinTime").Text = "";
             screen.ReadAll();

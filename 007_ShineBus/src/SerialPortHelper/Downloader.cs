@@ -172,6 +172,7 @@ namespace ShineBus.SerialPortHelper
                         {
                             Name = str_09,
                             Flag = "Set succeed",
+                            Function = 0x06,
                             Content = dataSet.ToString(),
                             State = SenderState.已成功
                         };
@@ -184,6 +185,7 @@ namespace ShineBus.SerialPortHelper
                         {
                             Name = Addr.ToString(),
                             Flag = "Set succeed",
+                            Function = 0x06,
                             Content = SetData,
                             State = SenderState.已成功
                         };
@@ -193,10 +195,13 @@ namespace ShineBus.SerialPortHelper
                 }
                 else
                 {
+                    // A 10 write (UC_DryContactFunction's time window) answers for the first
+                    // register it echoes, not for the last single request's.
                     SenderModel modle = new SenderModel()
                     {
-                        Name = Addr.ToString(),
+                        Name = spstr == "10" ? Convert.ToInt32(arg1.Substring(4, 4), 16).ToString() : Addr.ToString(),
                         Flag = "Set succeed",
+                        Function = Convert.ToByte(spstr, 16),
                         Content = SetData,
                         State = SenderState.已成功
                     };
@@ -384,9 +389,9 @@ namespace ShineBus.SerialPortHelper
                 {
                     if (count < 1)
                     {
-                        // The single retry always asks slave "1" for 125 registers with function
+                        // The single retry asks the configured slave for 125 registers with function
                         // 0x03, whatever the failed request used, and it keeps the current strDic.
-                        ReadArrayRegisterData(0x03, "1", (short)sAdd, strDic, 125);
+                        ReadArrayRegisterData(0x03, CommonHelper.Address, (short)sAdd, strDic, 125);
                     }
                     count++;
                 }
