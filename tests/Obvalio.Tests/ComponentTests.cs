@@ -59,23 +59,37 @@ namespace Obvalio.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                List<Form> forms = Application.OpenForms.Cast<Form>().ToList();
+                // a message box first: a click queued now would run in its loop and open another
+                Form box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box != null)
                 {
-                    if (form.GetType().Name == "DialogForm")
-                    {
-                        Label label = form.Controls.OfType<Label>().First(l => l.Text == "File name:");
-                        form.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
-                        // clicked from the dialog's loop, not in this tick, which a message box
-                        // the click opens would hold: the next tick closes it and clicks again
-                        Button button = form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
-                        form.BeginInvoke((Action)button.PerformClick);
-                    }
-                    else if (form.GetType().Name == "MessageBoxForm")
-                        form.Close();
+                    box.Close();
+                    return;
+                }
+                foreach (Form form in forms.Where(f => f.GetType().Name == "DialogForm"))
+                {
+                    Label label = form.Controls.OfType<Label>().First(l => l.Text == "File name:");
+                    ToHome(form);
+                    form.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+                    // clicked from the dialog's loop, not in this tick, which a message box
+                    // the click opens would hold: the next tick closes it and clicks again
+                    Button button = form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                    form.BeginInvoke((Action)button.PerformClick);
                 }
             };
             timer.Start();
             return timer;
+        }
+
+        /// <summary>
+        /// Mono opens a file dialog in the last folder used, which a test may have deleted, and
+        /// refuses to save or open from there: the dialog goes to Personal (the home folder) first.
+        /// </summary>
+        internal static void ToHome(Form dialog)
+        {
+            Control personal = ShineBusToolsTests.Descendants(dialog).First(c => c.Text == "Personal");
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(personal, new object[] { EventArgs.Empty });
         }
 
         static DataGridView Grid()

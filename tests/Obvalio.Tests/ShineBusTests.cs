@@ -142,13 +142,15 @@ namespace Obvalio.Tests
         public ParaInfo Para(string name) => HelperCommon.ls_ParaInfo.First(p => p.ParaName == name);
 
         /// <summary>
-        /// Reads a group; the value columns open for input half a second after it succeeds.
+        /// Reads a group; the value columns open for input half a second after it succeeds. The
+        /// success text comes with the block the page names last, which its tasks may queue before
+        /// another: each row's value is waited for.
         /// </summary>
         public void ShowGroup(string group)
         {
             ((RadioButton)Page.Controls.Find("TSB_" + group, true)[0]).PerformClick();
             WaitForResult(group + " 读取成功");
-            ShineBusLine.WaitFor(() => !Grid.Columns[3].ReadOnly);
+            ShineBusLine.WaitFor(() => !Grid.Columns[3].ReadOnly && Grid.Rows.Cast<DataGridViewRow>().All(r => ((ParaInfo)r.DataBoundItem).Value != ""));
         }
 
         public void Select(string name, int column)
@@ -208,7 +210,6 @@ namespace Obvalio.Tests
                     Assert.Equal(new[] { "00000101", "1", "0", "0.05", "253", "-1", "52", "60" }, names.Select(n => page.Para(n).Value));
 
                     page.ShowGroup("其他参数");
-                    ShineBusLine.WaitFor(() => page.Para("系统时间").Value != "");
                     Assert.Equal("2025-1-2 3:4:5", page.Para("系统时间").Value);
                     Assert.Equal("7", page.Para("备用参数").Value);
                 }

@@ -283,7 +283,7 @@ namespace Obvalio.Tests
 
         static Button ButtonOf(Control parent, string text) => Descendants(parent).OfType<Button>().First(b => b.Text == text);
 
-        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
+        internal static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         [Fact]
