@@ -131,7 +131,14 @@ namespace Obvalio.Tests
             window.Show();
             Grid = (DataGridView)Page.Controls.Find("dgv_SequenceRunState", true)[0];
             WaitForResult("安规参数 读取成功");
+            WaitForValues();
         }
+
+        /// <summary>
+        /// The success text comes with the block the page names last, which its tasks may queue
+        /// before another: each row's value is waited for.
+        /// </summary>
+        void WaitForValues() => ShineBusLine.WaitFor(() => Grid.Rows.Cast<DataGridViewRow>().All(r => ((ParaInfo)r.DataBoundItem).Value != ""));
 
         string Text(string label) => Page.Controls.Find(label, true)[0].Text;
 
@@ -142,15 +149,14 @@ namespace Obvalio.Tests
         public ParaInfo Para(string name) => HelperCommon.ls_ParaInfo.First(p => p.ParaName == name);
 
         /// <summary>
-        /// Reads a group; the value columns open for input half a second after it succeeds. The
-        /// success text comes with the block the page names last, which its tasks may queue before
-        /// another: each row's value is waited for.
+        /// Reads a group; the value columns open for input half a second after it succeeds.
         /// </summary>
         public void ShowGroup(string group)
         {
             ((RadioButton)Page.Controls.Find("TSB_" + group, true)[0]).PerformClick();
             WaitForResult(group + " 读取成功");
-            ShineBusLine.WaitFor(() => !Grid.Columns[3].ReadOnly && Grid.Rows.Cast<DataGridViewRow>().All(r => ((ParaInfo)r.DataBoundItem).Value != ""));
+            WaitForValues();
+            ShineBusLine.WaitFor(() => !Grid.Columns[3].ReadOnly);
         }
 
         public void Select(string name, int column)
@@ -204,9 +210,6 @@ namespace Obvalio.Tests
                     // factor's 10000 offset, ratios, a signed register, a low byte
                     string[] names = { "状态字", "使能位0", "使能位1", "功率因数", "过压保护值", "温度补偿", "有功比例", "恢复时间" };
                     Assert.Equal(names, page.Grid.Rows.Cast<DataGridViewRow>().Select(r => ((ParaInfo)r.DataBoundItem).ParaName));
-                    // the success text comes with the block the page names last, which its tasks
-                    // may queue before another
-                    ShineBusLine.WaitFor(() => names.All(n => page.Para(n).Value != ""));
                     Assert.Equal(new[] { "00000101", "1", "0", "0.05", "253", "-1", "52", "60" }, names.Select(n => page.Para(n).Value));
 
                     page.ShowGroup("其他参数");
