@@ -69,12 +69,9 @@ namespace Obvalio.Tests
                 }
                 foreach (Form form in forms.Where(f => f.GetType().Name == "DialogForm"))
                 {
-                    Label label = form.Controls.OfType<Label>().First(l => l.Text == "File name:");
-                    ToHome(form);
-                    form.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
                     // clicked from the dialog's loop, not in this tick, which a message box
                     // the click opens would hold: the next tick closes it and clicks again
-                    Button button = form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                    Button button = TypePath(form, path);
                     form.BeginInvoke((Action)button.PerformClick);
                 }
             };
@@ -83,13 +80,17 @@ namespace Obvalio.Tests
         }
 
         /// <summary>
-        /// Mono opens a file dialog in the last folder used, which a test may have deleted, and
+        /// Mono's file dialog: the path typed as the file name; returns its Save or Open button.
+        /// Mono opens the dialog in the last folder used, which a test may have deleted, and
         /// refuses to save or open from there: the dialog goes to Personal (the home folder) first.
         /// </summary>
-        internal static void ToHome(Form dialog)
+        internal static Button TypePath(Form dialog, string path)
         {
             Control personal = ShineBusToolsTests.Descendants(dialog).First(c => c.Text == "Personal");
             typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(personal, new object[] { EventArgs.Empty });
+            Label label = dialog.Controls.OfType<Label>().First(l => l.Text == "File name:");
+            dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
+            return dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
         }
 
         static DataGridView Grid()

@@ -95,13 +95,7 @@ namespace Obvalio.Tests
             /// </summary>
             public static Action<Form> File(string path)
             {
-                return f =>
-                {
-                    ComponentTests.ToHome(f);
-                    Label label = f.Controls.OfType<Label>().First(l => l.Text == "File name:");
-                    f.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => Math.Abs(c.Top - label.Top)).First().Text = path;
-                    f.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
-                };
+                return f => ComponentTests.TypePath(f, path).PerformClick();
             }
 
             public static Action<Form> Type(string text)
