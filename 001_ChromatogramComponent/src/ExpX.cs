@@ -13,9 +13,9 @@ namespace ChromatogramComponent{
         protected override void Create(double[] xArr, double[] yArr){
             modulus = FittingFunc.Polyfit(yArr,xArr, 1);
             if (modulus != null && modulus.Length >= 2){
-                // This tests the constant before the reverse, i.e. the lowest-order coefficient; a
-                // negative intercept is also below 1E-09 and is zeroed.
-                if (this.forceZero && modulus[0] < 1E-09){//强制零时，常数项过小则置零
+                // This tests the constant before the reverse, i.e. the lowest-order coefficient; only
+                // an intercept whose magnitude is below 1E-09 is zeroed.
+                if (this.forceZero && Math.Abs(modulus[0]) < 1E-09){//强制零时，常数项过小则置零
                     modulus[0] = 0;   
                 }
                 // After reversing, modulus[0] is the slope and modulus[1] the intercept.
