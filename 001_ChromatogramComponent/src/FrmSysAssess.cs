@@ -732,7 +732,7 @@ namespace ChromatogramComponent
                 conbl.Add(new BaselineData(bl[k].Min < bl[k + 1].Min ? bl[k].Min : bl[k + 1].Min, bl[k].Max > bl[k + 1].Max ? bl[k].Max : bl[k + 1].Max, (bl[k].Avg + bl[k + 1].Avg) / 2));
             }
             // Noise is the largest max-minus-min spread over all merged windows. If no merged
-            // window exists it stays Decimal.MinValue, which still compares below any limit.
+            // window exists no judgement is made.
             Decimal baselineNoise = Decimal.MinValue;//判断时间内噪声值
             Decimal avgMin = Decimal.MaxValue, avgMax = Decimal.MinValue;//0.5秒内的平均值
             conbl.ForEach(it =>
@@ -742,7 +742,11 @@ namespace ChromatogramComponent
                 if (it.Avg > avgMax) avgMax = it.Avg;
             });
             // Drift is the spread of the merged window averages, e.g. averages 10.2, 10.8 and 11.5
-            // give a drift of 1.3. With no merged windows this subtracts MaxValue from MinValue.
+            // give a drift of 1.3. With no merged windows the last shown values stay.
+            if (conbl.Count == 0)
+            {
+                return;
+            }
             Decimal baselineDrift = avgMax - avgMin;//判断时间内漂移值
             txtCurrentBlNoise.Text = baselineNoise.ToString("0.0");
             txtCurrentBlDrift.Text = baselineDrift.ToString("0.0");

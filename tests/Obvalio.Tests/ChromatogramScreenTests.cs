@@ -337,5 +337,28 @@ namespace Obvalio.Tests
             Assert.Equal(new object[] { 0m, 0m, 0m }, Column(tree, "Concentration"));
             Assert.Equal(new object[] { "1", "2", "3" }, Column(tree, "Name"));
         }
+
+        [Fact]
+        public void TheEvaluationJudgesNoBaselineWhileItsWindowHoldsTooFewPoints()
+        {
+            UCChromatogram chromatogram = OpenChromatogram().ucChromatogram;
+            var running = new Sample("Running" + ++runs, EmSampleType.Analysis, false);
+            running.ReadDataRange(Enumerable.Range(0, 200).Select(i => i * 0.01 + "/0.5").ToList());
+            chromatogram.ShowCurrentSample(running, false);
+            decimal judgeTime = GlobalParam.BaselineJudgeTime;
+            GlobalParam.BaselineJudgeTime = 0;
+            chromatogram.OpenFrmSysAssess();
+            Form assess = Application.OpenForms["FrmSysAssess"];
+            try
+            {
+                Call(assess, "timer1_Tick", null, EventArgs.Empty);
+                Assert.Equal("", Find<TextBox>(assess, "txtCurrentBlNoise").Text);
+            }
+            finally
+            {
+                assess.Close();
+                GlobalParam.BaselineJudgeTime = judgeTime;
+            }
+        }
     }
 }
