@@ -287,7 +287,7 @@ namespace ChromatogramComponent
         {
             get
             {
-                return LeftSignal;
+                return cd.GetCpsSignalData(leftBottom.IdChg);
             }
         }
         /// <summary>峰终点信号值对应改变区间值</summary>
@@ -295,7 +295,7 @@ namespace ChromatogramComponent
         {
             get
             {
-                return RightSignal;
+                return cd.GetCpsSignalData(rightBottom.IdChg);
             }
         }
         /// <summary>峰的组管理类，用于处理峰的归属关系，处理合并峰识别管理</summary>
