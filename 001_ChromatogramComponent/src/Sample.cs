@@ -258,8 +258,11 @@ namespace ChromatogramComponent
                 this.testOver = true;
                 if (isUsefulSample)
                 {
-                    SetSignalFromZero();
-                    ReIdentifyPeaks();
+                    lock (cData)
+                    {
+                        SetSignalFromZero();
+                        ReIdentifyPeaks();
+                    }
                 }
                 // The timer and thread are stopped after the final pass, so the thread is aborted
                 // only after processing.

@@ -757,7 +757,9 @@ namespace ChromatogramComponent
                     {
                         Sample sample = sampleObj as Sample;
                         // Live auto-scaling happens only while the user has not zoomed in during
-                        // the test.
+                        // the test. The lock keeps the sample's end-of-run pass from changing the
+                        // data while it is drawn.
+                        lock (sample.CData)
                         if (!isChartEnLargedWhenTesting && !sample.TestOver && sample.CData.Idx.Count > 0)
                         {
                             if (currentSample != null && currentSample.Id == sample.Id)
