@@ -245,6 +245,7 @@ namespace ChromatogramComponent
             var ms = new MemoryStream();
             chart1.SaveImage(ms, System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp);
             ms.Flush();
+            ms.Position = 0;
             Image img = Image.FromStream(ms, true);
             return img;
         }
@@ -2847,7 +2848,7 @@ namespace ChromatogramComponent
                     // value if it is blank, which speeds up entering equal values.
                     if (dgvPeakList.SelectedCells.Count > 0 && dgvPeakList.SelectedCells[0].RowIndex == e.RowIndex && dgvPeakList.SelectedCells[0].ColumnIndex == e.ColumnIndex && e.RowIndex + 1 < dgvPeakList.Rows.Count)
                     {
-                        p = spl.CData.PeakList.Find(ptmp => ptmp.ID == dgvPeakList.Rows[e.RowIndex + 1].Cells["PeakId"].Value.ToString());
+                        p = overLaySampleList.Find(splp => splp.Id == dgvPeakList.Rows[e.RowIndex + 1].Cells["SampleId"].Value.ToString()).CData.PeakList.Find(ptmp => ptmp.ID == dgvPeakList.Rows[e.RowIndex + 1].Cells["PeakId"].Value.ToString());
                         if (dgvPeakList.Rows[e.RowIndex + 1].Cells["PeakWeight"].Value == null || string.IsNullOrEmpty(dgvPeakList.Rows[e.RowIndex + 1].Cells["PeakWeight"].Value.ToString()))
                         {                            
                             p.Concentration = val;

@@ -360,5 +360,25 @@ namespace Obvalio.Tests
                 GlobalParam.BaselineJudgeTime = judgeTime;
             }
         }
+
+        [Fact]
+        public void InAnOverlayAStandardsConcentrationFillsTheNextSamplesBlankPeak()
+        {
+            UCChromatogram chromatogram = OpenChromatogram().ucChromatogram;
+            List<Sample> samples = new[] { "A", "B" }.Select(id =>
+            {
+                var s = new Sample("Overlay" + id + ++runs, EmSampleType.Standard);
+                s.ReadDataOnceOnly(Enumerable.Range(0, 1001).Select(i => i * 0.01 + "/" + Signal(i * 0.01, 1)).ToList());
+                return s;
+            }).ToList();
+            chromatogram.ShowMultiSample(samples);
+            DataGridView grid = Find<DataGridView>(chromatogram, "dgvPeakList");
+            int last = samples[0].PeakList.Count - 1, column = grid.Columns["PeakWeight"].Index;
+            grid.CurrentCell = grid.Rows[last].Cells[column];
+            grid.CurrentCell.Value = "10";
+            Call(chromatogram, "dgvPeakList_CellEndEdit", grid, new DataGridViewCellEventArgs(column, last));
+            Assert.Equal(10m, samples[1].PeakList[0].Concentration);
+            Assert.Equal(10m, grid.Rows[last + 1].Cells[column].Value);
+        }
     }
 }
