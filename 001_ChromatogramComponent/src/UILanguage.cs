@@ -78,7 +78,7 @@ namespace ChromatogramComponent
                     var settingName = item.Name;
 
                     //跳过不是本窗口的配置
-                    if (!settingName.StartsWith(this.formName)) continue;
+                    if (!settingName.StartsWith(this.formName + "_")) continue;
 
                     if (settingName.EndsWith("_Text") || settingName.EndsWith("_HeaderText"))
                     {
@@ -230,10 +230,8 @@ namespace ChromatogramComponent
                     }
                     else//第一次读取配置文件，更新覆盖配置
                     {
-                        // The flag is saved before the import, so if the import throws the next
-                        // run will still treat the file as loaded.
-                        xmlDom.SetXmlElement(xmlDom.XmlDoc.DocumentElement, "IsLoaded", true.ToString());
-                        xmlDom.Save();
+                        // The flag is saved only after the import succeeds, so a failed import is
+                        // retried on the next run.
                         //读取所有的窗口
                         var windowNodeList = xmlDom.XmlDoc.GetElementsByTagName("Window");
                         foreach (XmlNode node in windowNodeList)
@@ -258,6 +256,8 @@ namespace ChromatogramComponent
                         // Persists the imported texts to the user config that later runs read
                         // back.
                         Properties.Settings.Default.Save();
+                        xmlDom.SetXmlElement(xmlDom.XmlDoc.DocumentElement, "IsLoaded", true.ToString());
+                        xmlDom.Save();
                     }
                 }
                 catch (Exception ex)
