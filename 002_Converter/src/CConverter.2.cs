@@ -207,7 +207,7 @@ namespace Converter
             string ReorderHexStrData;
             if (Constants.InitializeTimers())
                 ReorderHexStrData = null;
-            else if (HexStrValue == null || HexStrValue.Length < (long)StartIndex + (byte)TargetByteCount * 2 + 1L)
+            else if (HexStrValue == null || HexStrValue.Length < (long)StartIndex + (byte)TargetByteCount * 2)
                 ReorderHexStrData = "";
             else
             {

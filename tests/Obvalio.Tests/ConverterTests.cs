@@ -135,5 +135,11 @@ namespace Obvalio.Tests
                 return CConverter.ToInt32(B4, BytesFormat.ABCD) + "|" + bytes + "|" + chinese;
             }
         }
+
+        [Fact]
+        public void ValuesFromAnOffsetOrOfExactLength()
+        {
+            Assert.Equal("3412", CConverter.ReorderHexStrData("1234", BytesFormat.DCBA, ByteCount.Short));
+        }
     }
 }
