@@ -85,7 +85,7 @@ namespace Converter
                       default:
                       throw new Exception(); } } }
             catch (Exception)
-            { }
+            { throw; }
 
             // The largest reachable value is 15*16 + 15 = 255, so the conversion stays within byte
             // range.
