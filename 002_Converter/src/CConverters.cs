@@ -221,7 +221,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pDoubleBuffer = CopyBytes(BytesValue, (uint)iDoubleSize, (uint)(nTDoubleIndex * iDoubleSize));
+                pDoubleBuffer = CopyBytes(BytesValue, (uint)iDoubleSize, StartIndex + (uint)(nTDoubleIndex * iDoubleSize));
 
                 //
                 // Reorder the temp memory as required
@@ -283,7 +283,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pBuffer = CopyBytes(BytesValue, 8, (uint)(Index * iInt64Size));
+                pBuffer = CopyBytes(BytesValue, 8, StartIndex + (uint)(Index * iInt64Size));
 
                 //
                 // Reorder the temp memory as required
@@ -343,7 +343,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pBuffer = CopyBytes(BytesValue, 8, (uint)(Index * iUInt64Size));
+                pBuffer = CopyBytes(BytesValue, 8, StartIndex + (uint)(Index * iUInt64Size));
 
                 //
                 // Reorder the temp memory as required
@@ -404,7 +404,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pBuffer = CopyBytes(BytesValue, iUInt16Size, (uint)(UInt16Index * iUInt16Size));
+                pBuffer = CopyBytes(BytesValue, iUInt16Size, StartIndex + (uint)(UInt16Index * iUInt16Size));
 
                 //
                 // Reorder the temp memory as required
@@ -463,7 +463,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pBuffer = CopyBytes(BytesValue, iInt16Size, (uint)(Index * iInt16Size));
+                pBuffer = CopyBytes(BytesValue, iInt16Size, StartIndex + (uint)(Index * iInt16Size));
 
                 //
                 // Reorder the temp memory as required

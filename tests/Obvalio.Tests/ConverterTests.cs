@@ -139,6 +139,7 @@ namespace Obvalio.Tests
         [Fact]
         public void ValuesFromAnOffsetOrOfExactLength()
         {
+            Assert.Equal(new short[] { 0x0201 }, CConverter.ToInt16Array(new byte[] { 9, 9, 1, 2 }, BytesFormat.ABCD, 2));
             Assert.Equal("3412", CConverter.ReorderHexStrData("1234", BytesFormat.DCBA, ByteCount.Short));
         }
     }
