@@ -119,7 +119,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "还没有";
+                string result = "Not Yet Available";
                 return result;
             }
         }
@@ -128,7 +128,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "没有这类型";
+                string result = "No Such Type";
                 return result;
             }
         }
@@ -137,7 +137,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "读功能码";
+                string result = "Illegal Function";
                 return result;
             }
         }
@@ -146,7 +146,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "不是合法的数据地址";
+                string result = "Illegal Data Address";
                 return result;
             }
         }
@@ -155,7 +155,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "读内容长度超限";
+                string result = "Read Length Out Of Range";
                 return result;
             }
         }
@@ -164,7 +164,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "不是合法读内容";
+                string result = "Illegal Data Value";
                 return result;
             }
         }
@@ -173,7 +173,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "没有响应";
+                string result = "Acknowledge";
                 return result;
             }
         }
@@ -182,7 +182,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "没有响应";
+                string result = "Slave Device Busy";
                 return result;
             }
         }
@@ -191,7 +191,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "地址 使用了不可用的存储单元";
+                string result = "Memory Parity Error";
                 return result;
             }
         }
@@ -200,7 +200,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "对应该请求的网关设备分配的端口数量";
+                string result = "Gateway Path Unavailable";
                 return result;
             }
         }
@@ -217,7 +217,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "对应该请求的网关设备分配的端口数量";
+                string result = "Gateway Target Device Failed To Respond";
                 return result;
             }
         }
