@@ -81,8 +81,8 @@ namespace Obvalio.Tests
         [Fact]
         public void ModbusAsciiLrc()
         {
-            // The check value comes back as the decimal text of the byte.
-            Assert.Equal("252", LrcCalculator.CalcLRCString(":0103"));
+            // The check value comes back as two hex characters of the byte.
+            Assert.Equal("FC", LrcCalculator.CalcLRCString(":0103"));
             Assert.Equal("", LrcCalculator.CalcLRCString("010"));
         }
 
@@ -134,6 +134,16 @@ namespace Obvalio.Tests
                 catch (InvalidOperationException e) { chinese = e.GetType().Name; }
                 return CConverter.ToInt32(B4, BytesFormat.ABCD) + "|" + bytes + "|" + chinese;
             }
+        }
+
+        [Fact]
+        public void ModbusAsciiFramesCheckOut()
+        {
+            Assert.Equal("FC", LrcCalculator.CalcLRCString("0103\r\n"));
+            byte[] frame = LrcCalculator.CalcResultsIncludeLRC("0103");
+            Assert.Equal(":0103FC\r\n", System.Text.Encoding.ASCII.GetString(frame));
+            Assert.True(LrcCalculator.CalcLRCForReceivedBytesFromSlave(frame));
+            Assert.True(LrcCalculator.CalcLRCForReceivedStringFromSlave(":0103FC\r\n"));
         }
 
         [Fact]

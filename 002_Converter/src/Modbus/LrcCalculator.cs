@@ -85,7 +85,7 @@ namespace Converter.Modbus
         }
 
         /// <summary>
-        /// Returns the check value as the decimal text of a byte, or "" on any failure, including
+        /// Returns the check value as two hex characters of a byte, or "" on any failure, including
         /// empty input or an odd count of hex characters.
         /// </summary>
         public static string CalcLRCString(string ModbusAsciiCommand)
@@ -114,9 +114,9 @@ namespace Converter.Modbus
                     HasPrefixChar = false;
                 }
 
-                // Strings.Left tests the first two characters, and the removal below drops the
+                // EndsWith tests the last two characters, and the removal below drops the
                 // last two.
-                if (Strings.Left(ModbusAsciiCommand, 2) == Constants.vbCrLf)
+                if (ModbusAsciiCommand.EndsWith(Constants.vbCrLf))
                 {
                     HasSuffix = true;
                 }
@@ -158,12 +158,12 @@ namespace Converter.Modbus
                     LRCValue = Bits[0];
                     // Flipping all bits and adding one gives the two's complement, so the byte
                     // plus this value is 0 modulo 256. For 01 03 the sum is 4, 255 ^ 4 is 251, and
-                    // adding 1 gives 252, returned as "252".
+                    // adding 1 gives 252, returned as "FC".
                     LRCValue = Convert.ToByte(255 ^ LRCValue);
                     // The byte wraps unchecked, so a low byte of 0 becomes 255 + 1 = 0 and gives
-                    // "0".
+                    // "00".
                     LRCValue += 1;
-                    Result = LRCValue.ToString();
+                    Result = LRCValue.ToString("X2");
                 }
             }
             catch (Exception)
@@ -194,17 +194,17 @@ namespace Converter.Modbus
                     {
                         throw new Exception("Recv lrc characters are not present");
                     }
-                    // This drops the first byte and the last two bytes, keeping the command bytes
-                    // together with the two check characters.
-                    ReceivedData = new byte[ReceivedBytesFromSlave.Length - 3];
+                    // This drops the first byte and the last four bytes, keeping only the command
+                    // characters, which are decoded as hex like the string check does.
+                    ReceivedData = new byte[ReceivedBytesFromSlave.Length - 5];
                     Array.Copy(ReceivedBytesFromSlave, 1, ReceivedData, 0, ReceivedData.Length);
-                    LRC = CalcLRCBytes(ReceivedData);
+                    LRC = CalcLRCBytes(System.Text.Encoding.ASCII.GetString(ReceivedData));
 
                     if (LRC == null || LRC.Length != 2)
                     {
                         Result = false;
                     }
-                    else if (ReceivedBytesFromSlave[ReceivedBytesFromSlave.Length - 2] == LRC[0])
+                    else if (ReceivedBytesFromSlave[ReceivedBytesFromSlave.Length - 4] == LRC[0] && ReceivedBytesFromSlave[ReceivedBytesFromSlave.Length - 3] == LRC[1])
                     {
                         Result = true;
                     }
@@ -260,9 +260,9 @@ namespace Converter.Modbus
         }
 
         /// <summary>
-        /// Returns the first two characters of the decimal check value as ASCII bytes, or null on
-        /// failure. A value under 10 has a single digit, so reading LRC[1] throws and the result is
-        /// null.
+        /// Returns the two hex characters of the check value as ASCII bytes, or null on
+        /// failure. A value under 16 is written with a leading zero, so there are always two
+        /// characters.
         /// </summary>
         public static byte[] CalcLRCBytes(string ModbusAsciiCommand)
         {
@@ -290,7 +290,7 @@ namespace Converter.Modbus
                     HasPrefixChar = false;
                 }
 
-                if (Strings.Left(ModbusAsciiCommand, 2) == Constants.vbCrLf)
+                if (ModbusAsciiCommand.EndsWith(Constants.vbCrLf))
                 {
                     HasSuffix = true;
                 }
@@ -349,10 +349,10 @@ namespace Converter.Modbus
                     LRCValue = Convert.ToByte(255 ^ LRCValue);
                     LRCValue += 1;
                     string LRC;
-                    LRC = LRCValue.ToString();
+                    LRC = LRCValue.ToString("X2");
 
-                    // Convert.ToByte on a char gives its character code, so "252" yields the bytes
-                    // for '2' and '5'.
+                    // Convert.ToByte on a char gives its character code, so "FC" yields the bytes
+                    // for 'F' and 'C'.
                     Result = new byte[2];
                     for (int i = 0, loopTo2 = Result.Length - 1; i <= loopTo2; i++)
                         Result[i] = Convert.ToByte(LRC[i]);
@@ -389,10 +389,9 @@ namespace Converter.Modbus
                 // of ':'.
                 if (DataUsedToCalcLRC[0] == Prefix)
                 {
-                    // Clipped refers to the same array, so the copy shifts the contents left by
-                    // one in place. The length stays unchanged, and the last byte stays
-                    // duplicated.
-                    Clipped = DataUsedToCalcLRC;
+                    // Clipped is a new array one byte shorter, so the copy drops the first byte
+                    // and leaves the caller's array as it was.
+                    Clipped = new byte[DataUsedToCalcLRC.Length - 1];
                     System.Array.Copy(DataUsedToCalcLRC, DataUsedToCalcLRC.GetLowerBound(0) + 1, Clipped, 0, DataUsedToCalcLRC.Length - 1);
                     DataUsedToCalcLRC = Clipped;
                     HasPrefixChar = true;
@@ -413,15 +412,15 @@ namespace Converter.Modbus
 
                 if (HasSuffix)
                 {
-                    // Again the copy targets the same array. Copying from index 0 onto itself
-                    // leaves the contents and length as they were.
-                    Clipped = DataUsedToCalcLRC;
+                    // Again the copy goes into a new array one byte shorter, which drops the
+                    // last byte.
+                    Clipped = new byte[DataUsedToCalcLRC.Length - 1];
                     System.Array.Copy(DataUsedToCalcLRC, DataUsedToCalcLRC.GetLowerBound(0), Clipped, 0, DataUsedToCalcLRC.Length - 1);
                     DataUsedToCalcLRC = Clipped;
 
                     if (DataUsedToCalcLRC[DataUsedToCalcLRC.Length - 1] == 13 || DataUsedToCalcLRC[DataUsedToCalcLRC.Length - 1] == 10)
                     {
-                        Clipped = DataUsedToCalcLRC;
+                        Clipped = new byte[DataUsedToCalcLRC.Length - 1];
                         System.Array.Copy(DataUsedToCalcLRC, DataUsedToCalcLRC.GetLowerBound(0), Clipped, 0, DataUsedToCalcLRC.Length - 1);
                         DataUsedToCalcLRC = Clipped;
                     }
@@ -448,7 +447,7 @@ namespace Converter.Modbus
                 LRCValue = Convert.ToByte(255 ^ LRCValue);
                 LRCValue += 1;
                 string LRC;
-                LRC = LRCValue.ToString();
+                LRC = LRCValue.ToString("X2");
 
                 Result = new byte[2];
                 for (int i = 0, loopTo1 = Result.Length - 1; i <= loopTo1; i++)
