@@ -283,10 +283,9 @@ namespace Obvalio.Core.Base
                 foreach (PropertyInfo item in propertyInfos)
                 {
                     Type fieldType = item.PropertyType;
-                    // The default is inserted through string.Format, so a value type writes the
-                    // ToString text of its default instance, and a reference type writes the word
-                    // null.
-                    sb.AppendLine(string.Format("{0} = {1};", item.Name, DefaultForType(fieldType)));
+                    // A value type writes a default(...) expression of its type, and a reference
+                    // type writes the word null.
+                    sb.AppendLine(string.Format("{0} = {1};", item.Name, fieldType.IsValueType ? "default(" + CSharpTypeName(fieldType) + ")" : DefaultForType(fieldType)));
                 }
             }
             else
@@ -295,7 +294,7 @@ namespace Obvalio.Core.Base
                 foreach (FieldInfo item in fieldInfos)
                 {
                     Type fieldType = item.FieldType;
-                    sb.AppendLine(string.Format("{0} = {1};", item.Name, DefaultForType(fieldType)));
+                    sb.AppendLine(string.Format("{0} = {1};", item.Name, fieldType.IsValueType ? "default(" + CSharpTypeName(fieldType) + ")" : DefaultForType(fieldType)));
                 }
             }
             sb.AppendLine("}");
@@ -346,7 +345,7 @@ namespace Obvalio.Core.Base
                             firstUIHelp = item.Name;
                         }
                     }
-                    sb.AppendLine("public " + item.PropertyType.Name + " " + item.Name + " {get { return  _DataModel." + item.Name + ";} set { Set(ref _DataModel." + item.Name + ", value); } }");
+                    sb.AppendLine("public " + CSharpTypeName(item.PropertyType) + " " + item.Name + " {get { return  _DataModel." + item.Name + ";} set { if (!Equals(_DataModel." + item.Name + ", value)) { _DataModel." + item.Name + " = value; RaisePropertyChanged(\"" + item.Name + "\"); } } }");
                     sb.AppendLine("");
                 }
             }
@@ -367,7 +366,7 @@ namespace Obvalio.Core.Base
                         }
                     }
 
-                    sb.AppendLine("public " + item.FieldType.Name + " " + item.Name + " {get { return  _DataModel." + item.Name + ";} set { Set(ref _DataModel." + item.Name + ", value); } }");
+                    sb.AppendLine("public " + CSharpTypeName(item.FieldType) + " " + item.Name + " {get { return  _DataModel." + item.Name + ";} set { Set(ref _DataModel." + item.Name + ", value); } }");
                     sb.AppendLine("");
                 }
             }
@@ -408,6 +407,14 @@ namespace Obvalio.Core.Base
             // Value types are boxed default instances, for example 0 for int. Reference types get
             // the literal text "null".
             return targetType.IsValueType ? Activator.CreateInstance(targetType) : "null";
+        }
+
+        private static string CSharpTypeName(Type t)
+        {
+            if (!t.IsGenericType) return t.Name;
+            int tick = t.Name.IndexOf('`');
+            string name = tick < 0 ? t.Name : t.Name.Substring(0, tick);
+            return name + "<" + string.Join(", ", t.GetGenericArguments().Select(CSharpTypeName).ToArray()) + ">";
         }
 
         /// <summary>
