@@ -307,5 +307,22 @@ namespace Obvalio.Tests
             HelperDAL.DelSequenceConfig(HelperDAL.ls_SequenceConfigItems[0]);
             Assert.Equal(new[] { "A'1" }, HelperDAL.GetSequenceConfigItems(listId).Select(i => i.Name));
         }
+
+        [Fact]
+        public void HelperComponentSplitsAMergedEntryWrittenWithoutARatioEqually()
+        {
+            string config = Path.Combine(Service.ProgramDir, "Config");
+            Directory.CreateDirectory(config);
+            File.WriteAllLines(Path.Combine(config, "CompNameN6500.txt"), new[] { "Ethylene/乙烯/Ethylene", "Propene/丙烯/Propene" });
+            File.WriteAllLines(Path.Combine(config, "ComponentNamesN6500.txt"), new[] { "乙烯+丙烯/Ethylene+Propene/" });
+            HelperComponent.Single.Init(ModulesType.N6500);
+
+            var sample = new Sample("S1", EmSampleType.Analysis);
+            sample.PeakList.Add(new Peak("S1", "乙烯+丙烯") { Concentration = 3 });
+            var his = HelperComponent.Single.PeakListToHistoryData(sample);
+            Assert.Equal(1.5, his.Ethylene);
+            Assert.Equal(1.5, his.Propene);
+            HelperComponent.Single.Init(ModulesType.N3608);
+        }
     }
 }

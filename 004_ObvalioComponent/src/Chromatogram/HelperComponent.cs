@@ -166,11 +166,15 @@ namespace Obvalio.Component.Chromatogram
                 }
                 else
                 {
-                    // This check passes for a one-part line too, and then index 1 is out of range,
-                    // so a non-CN name is only read safely when the line has at least two parts.
-                    if (cnName.Length >= 1)
+                    // A non-CN name is only read when the line has at least two parts, and other
+                    // lines are skipped.
+                    if (cnName.Length > 1)
                     {
                         cItem.Name = cnName[1];
+                    }
+                    else
+                    {
+                        continue;
                     }
                 }
                 // A name joined with '+' stands for several co-eluting components sharing one
@@ -198,6 +202,12 @@ namespace Obvalio.Component.Chromatogram
                     if (string.IsNullOrEmpty(cItem.Ratio))
                     {
                         cItem.Ratio = ratio;
+                        cItem.RatioVals = new double[namesLen];
+                        for (int k = 0; k < namesLen; k++)
+                        {
+                            cItem.RatioVals[k] = 1.0;
+                        }
+                        cItem.RatioTotalVal = namesLen;
                     }
                 }
                 else
@@ -214,21 +224,22 @@ namespace Obvalio.Component.Chromatogram
                     if (!string.IsNullOrEmpty(cItem.Ratio))
                     {
                         string[] strRatio = cItem.Ratio.Split(':');
-                        // A ratio whose count differs from the item count leaves RatioVals unset.
+                        // A ratio whose count differs from the item count keeps the equal default shares.
                         // A part that fails to parse counts as 0 and adds nothing to the total, so
                         // "2:x" gives values {2,0} with a total of 2.
                         if (strRatio.Length == cItem.Items.Length)
                         {
                             int strRatioLen = strRatio.Length;
                             double[] ratioVals = new double[strRatioLen];
+                            cItem.RatioTotalVal = 0;
                             for (int g = 0; g < strRatioLen; g++)
                             {
                                 double val;
                                 if (double.TryParse(strRatio[g], out val))
                                 {
                                     ratioVals[g] = val;
-                                    // RatioTotalVal is added to here without being reset first, so
-                                    // this relies on a fresh ComponentName starting at 0.
+                                    // RatioTotalVal is reset above before summing, because it may
+                                    // already hold the equal default total.
                                     cItem.RatioTotalVal += val;
                                 }
                             }
@@ -501,6 +512,7 @@ namespace Obvalio.Component.Chromatogram
                     fusion.Ratio = ratio;
                     // If nameList[0] is not in the list, index is -1 and this throws. The catch
                     // hides the error, but the map changes made above stay in place.
+                    index = lsComponentNames.IndexOf(nameList[0]);
                     lsComponentNames[index] = fusion;
                 }
                 catch (Exception)
@@ -606,10 +618,10 @@ namespace Obvalio.Component.Chromatogram
                                 for (int z = 0; z < mfItem.Items.Length; z++)
                                 {
                                     // A merged peak is split by ratio. For example, 10 with a
-                                    // ratio of 1:3 gives 2.5 and 7.5. This depends on RatioVals
-                                    // having been set; otherwise it fails and the whole conversion
-                                    // returns null.
-                                    resultList.Add(HelperComponent.Single.GetComponentItemByName(names[z]).Field, Math.Round((Double)peak.Concentration * mfItem.RatioVals[z] / mfItem.RatioTotalVal, 2));
+                                    // ratio of 1:3 gives 2.5 and 7.5.
+                                    ComponentItem partItem = HelperComponent.Single.GetComponentItemByName(names[z]);
+                                    if (partItem != null)
+                                        resultList.Add(partItem.Field, Math.Round((Double)peak.Concentration * mfItem.RatioVals[z] / mfItem.RatioTotalVal, 2));
                                 }
                             }
                             else
@@ -618,7 +630,9 @@ namespace Obvalio.Component.Chromatogram
                                 {
                                     // With no configured entry, the peak is split equally, so 9
                                     // across three names gives 3 each.
-                                    resultList.Add(HelperComponent.Single.GetComponentItemByName(str).Field, Convert.ToDouble(Math.Round(peak.Concentration / names.Length, 2)));
+                                    ComponentItem strItem = HelperComponent.Single.GetComponentItemByName(str);
+                                    if (strItem != null)
+                                        resultList.Add(strItem.Field, Convert.ToDouble(Math.Round(peak.Concentration / names.Length, 2)));
                                 }
                             }
 
