@@ -384,5 +384,21 @@ namespace Obvalio.Tests
             }
             Assert.Equal(new[] { name + "1", name + "2" }, Stored(set).Select(i => i.Name));
         }
+
+        [Fact]
+        public void ABatchConcentrationOnASortedGridGoesOnThePeaksOfTheChosenRows()
+        {
+            NoCalibration();
+            UC_ComponentTree tree = Standard(1, "10");
+            DataGridView grid = Peaks(tree);
+            // heights 6, 9 and 4: the rows become 乙烷, 乙烯, 乙炔
+            grid.Sort(grid.Columns["Height"], System.ComponentModel.ListSortDirection.Ascending);
+            grid.ClearSelection();
+            grid.Rows[0].Cells["Concentration"].Selected = true;
+            grid.Rows[1].Cells["Concentration"].Selected = true;
+            using (new Dialogs(Dialogs.Type("5")))
+                Menu(tree, "批量修改浓度");
+            Assert.Equal(new[] { 5m, 10m, 5m }, tree.ucChromatogram.CurrentSample.PeakList.Select(p => p.Concentration));
+        }
     }
 }

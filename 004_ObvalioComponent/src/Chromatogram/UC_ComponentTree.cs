@@ -207,6 +207,9 @@ namespace Obvalio.Component.Chromatogram
                     TGV_Comp.CurrentCellChanged -= TGV_Comp_CurrentCellChanged;
                     this.SelSample = selSample;
                     int n = peaks.Count;
+                    // Mono's grid throws when the current row is removed, which would leave the
+                    // old sample's rows in place, so the current cell is dropped first.
+                    TGV_Comp.CurrentCell = null;
                     this.TGV_Comp.Nodes.Clear();
 
                     for (int i = 0; i < n; i++)
@@ -316,7 +319,7 @@ namespace Obvalio.Component.Chromatogram
                                 for (int r = 0; r < leg; r++)
                                 {
                                     node.Nodes.Add(new object[] {
-                                                            names[r],(double)peakConcentration*component.RatioVals[r]/component.RatioTotalVal});
+                                                            names[r],node.Cells[1].Value,(double)peakConcentration*component.RatioVals[r]/component.RatioTotalVal});
                                 }
                             }
                         }
@@ -326,7 +329,7 @@ namespace Obvalio.Component.Chromatogram
                             for (int r = 0; r < leg; r++)
                             {
                                 node.Nodes.Add(new object[] {
-                                                                names[r],(peakConcentration/leg).ToString("f2")
+                                                                names[r],node.Cells[1].Value,(peakConcentration/leg).ToString("f2")
                                                            });
                             }
                         }
@@ -373,13 +376,15 @@ namespace Obvalio.Component.Chromatogram
                                         // Each child gets its ratio share of the new total.
                                         // RatioVals needs at least as many entries as there are
                                         // child rows.
-                                        node.Nodes[i].Cells[1].Value = ConVal * component.RatioVals[i] / component.RatioTotalVal;
+                                        node.Nodes[i].Cells[(int)concentrationIndex].Value = ConVal * component.RatioVals[i] / component.RatioTotalVal;
                                     }
                                 }
                             }
-                            // The grid row index is used as the position in peakLists. This holds
-                            // only while rows stay in the order they were added from that list.
-                            peakLists[e.RowIndex].Concentration = Convert.ToDecimal(val);
+                            // The peak in peakLists is found by the row's Id value.
+                            var rowPeakId = string.Format("{0}", this.TGV_Comp.Rows[e.RowIndex].Cells[1].Value);
+                            var rowPeak = peakLists.Find(pk => pk.ID == rowPeakId);
+                            if (rowPeak != null)
+                                rowPeak.Concentration = Convert.ToDecimal(val);
 
                         }
                         else
@@ -650,7 +655,10 @@ namespace Obvalio.Component.Chromatogram
                                             // multiplied by the name count. For example, 1.5
                                             // entered on "A+B+C" stores 4.5. Empty parts are
                                             // dropped, so "A++B" counts as 2.
-                                            peakLists[cells[i].RowIndex].Concentration = (decimal)fInputValue * names.Length;
+                                            var rowPeakId = string.Format("{0}", this.TGV_Comp.Rows[cells[i].RowIndex].Cells["Id"].Value);
+                                            var rowPeak = peakLists.Find(pk => pk.ID == rowPeakId);
+                                            if (rowPeak != null)
+                                                rowPeak.Concentration = (decimal)fInputValue * names.Length;
                                             var  conCell = this.TGV_Comp.Rows[cells[i].RowIndex].Cells["Concentration"];
                                             conCell.Value = fInputValue * names.Length;
                                         }
