@@ -84,10 +84,10 @@ namespace Obvalio.Component.Cls
 
                 while ((str = sr.ReadLine()) != null)
                 {
-                    // RemoveEmptyEntries drops empty fields, so the remaining values move left.
-                    // For example, "a,,b" splits into ["a","b"], and "b" lands in the second
-                    // column.
-                    string[] mstr = str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);//csv分割符
+                    // Empty fields are kept, so each value stays in its own column; the
+                    // delimiter that ends each exported line is trimmed first. For example,
+                    // "a,,b," splits into ["a","","b"], and "b" lands in the third column.
+                    string[] mstr = str.TrimEnd(',').Split(new char[] { ',' }, StringSplitOptions.None);//csv分割符
                     Console.WriteLine(str);
 
                     if (IsColumns)
@@ -666,7 +666,7 @@ namespace Obvalio.Component.Cls
 
             for (int i = 0; i < dgv.Columns.Count; i++)
             {
-                if (lstVisibleColumn == null || lstVisibleColumn.Find(o => o.ToString() == i.ToString()) > 0)
+                if (lstVisibleColumn == null || lstVisibleColumn.Contains(i))
                 {
                     // Columns whose Tag is "DisVisible" are never written, even when they are
                     // listed in lstVisibleColumn.
@@ -751,7 +751,7 @@ namespace Obvalio.Component.Cls
             {
                 for (int k = 0; k < lstcol.Count; k++)
                 {
-                    if (lstVisibleCol != null && lstVisibleCol.Find(o => o.ToString() == k.ToString()) > 0)
+                    if (lstVisibleCol != null && !lstVisibleCol.Contains(lstcol[k]))
                     {
                         continue;
                     }
@@ -817,8 +817,7 @@ namespace Obvalio.Component.Cls
                         // the table and the grid must have the same row order and count.
                         var temp = dgv.Rows[i].Cells[lst[k]].Value;
 
-                        if (temp != null)
-                            strtype = temp.ToString();
+                        strtype = temp != null ? temp.ToString() : "";
 
                         var dt = dgv.Columns[lst[k]] as DataGridViewComboBoxColumn;
                         if (dt != null)
@@ -829,7 +828,8 @@ namespace Obvalio.Component.Cls
                             if (!string.IsNullOrEmpty(type))
                             {
                                 var sl = DuiHelperSetting.GetDataType(type);
-                                strtype = sl.Find(o => o.Key == strtype).CN;
+                                var item = sl.Find(o => o.Key == strtype);
+                                if (item != null) strtype = item.CN;
                             }
                         }
 
@@ -890,7 +890,7 @@ namespace Obvalio.Component.Cls
                         {
                             if (lstVisibleColumn != null)
                             {
-                                if (lstVisibleColumn.Find(o => o.ToString() == k.ToString()) > 0)
+                                if (lstVisibleColumn.Contains(k))
                                 {
                                     // Each cell's ToString() is written unquoted, so values
                                     // containing commas or line breaks will split into extra
@@ -979,8 +979,8 @@ namespace Obvalio.Component.Cls
                         string strRowValue = "";
                         for (int k = 0; k < lstTempContent.Count; k++)
                         {
-                            string[] strStrTitle = lstTempContent[k].Split(':');
-                            // Only the text between the first and second colon is written. An
+                            string[] strStrTitle = lstTempContent[k].Split(new char[] { ':' }, 2);
+                            // Everything after the first colon is written. An
                             // entry with no colon makes strStrTitle[1] throw, and the error is
                             // shown in a message box.
                             strRowValue = strRowValue + strStrTitle[1] + delimiter;
