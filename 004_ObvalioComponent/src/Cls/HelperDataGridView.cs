@@ -677,6 +677,10 @@ public class HelperExport6500
                     {
                         strRowValue = strRowValue + valueData + ',';
                     }
+                    else
+                    {
+                        strRowValue = strRowValue + ',';
+                    }
                 }
                 csv.Add(strRowValue);
 
@@ -907,6 +911,10 @@ public class HelperExport6500
                     if (valueData != null)
                     {
                         strRowValue = strRowValue + valueData + ',';
+                    }
+                    else
+                    {
+                        strRowValue = strRowValue + ',';
                     }
                 }
                 csv.Add(strRowValue);
