@@ -50,6 +50,7 @@ namespace Obvalio.Component.Controls
         /// </summary>
         public SwitchLabel()
         {
+            this.IsClickEnable = true; //设置是否允许点击切换状态
         }
 
 
@@ -59,13 +60,15 @@ namespace Obvalio.Component.Controls
         public bool IsClickEnable
         {
             get { return _IsClickEnable; }
-            // Adding handlers on every true assignment subscribes them again; setting true twice
-            // makes one click run the handler twice.
+            // Handlers are removed before being added, so setting true repeatedly keeps a single
+            // subscription.
             set
             {
                 _IsClickEnable = value;
                 if (_IsClickEnable)
                 {
+                    this.MouseEnter -= SwitchLabel_MouseEnter;
+                    this.Click -= SwitchLabel_Click;
                     this.MouseEnter += SwitchLabel_MouseEnter;
                     this.Click += SwitchLabel_Click;
                     this.Cursor = Cursors.Hand;
@@ -94,7 +97,7 @@ namespace Obvalio.Component.Controls
                 this.Enabled = false;
                 this.ChangeBackColor(); //点击时把背景色设置为浅色
                 // Sets the wait cursor on the first open form; this throws if no form is open, and
-                // the catch only logs it.
+                // the catch logs it and unlocks the label.
                 Application.OpenForms[0].Cursor = Cursors.WaitCursor;
                 // The timer is created once and reused for later clicks, so Tick is subscribed
                 // only once.
@@ -116,6 +119,11 @@ namespace Obvalio.Component.Controls
             catch (Exception ex)
             {
                 DuiHelperLog.WriteErrorLog(ex);
+                isMouseDown = false;
+                this.Enabled = true;
+                this.ChangeBackColor();
+                if (Application.OpenForms.Count > 0)
+                    Application.OpenForms[0].Cursor = Cursors.Default;
             }
         }
 
