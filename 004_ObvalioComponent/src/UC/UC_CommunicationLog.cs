@@ -160,6 +160,7 @@ namespace Obvalio.Component.UC
             // The command byte sits at index 3, so the key is the project name plus that byte in
             // decimal: "N6500" with 0x10 gives "N6500_16". Returns null when no entry exists, and
             // the caller then keeps the cell's own value.
+            if (cmdDatas.Length < 4) return null;
             var cmdItem = ControlCmdData.GetDataType($"{ proName}_{cmdDatas[3]}");//获取配置文件里对应的命令
             if (cmdItem == null) return null;
             Dictionary<string, List<DataSourceItem>> Dssource = ControlCmdData.cmdAnalyse.DataSourceDs;
@@ -172,6 +173,8 @@ namespace Obvalio.Component.UC
                     var cmdFormat = cmdItem.CmdLs[j];//解析出对应命令  
                     // Field positions count from the command byte, so Sequence 1 reads byte 4.
                     int ct = 3 + cmdFormat.Sequence;//命令位置
+                    int need = cmdFormat.Analysetype == AnalyseType.Byte ? 2 : cmdFormat.Analysetype == AnalyseType.Float ? 4 : 1;
+                    if (ct < 0 || ct + need > cmdDatas.Length) break;
                     string ds = cmdFormat.DataSouceName;//枚举值判断
                     List<DataSourceItem> datas = null;
                     string datastr = cmdDatas[ct].ToString();
@@ -237,10 +240,10 @@ namespace Obvalio.Component.UC
             }
             if (uc_Page.GetDataGridView.Columns[e.ColumnIndex].Name.Equals("Cmd"))
             {
-                // Column 2 of the table is taken as the raw frame. Table rows are indexed by the
-                // grid row index, so this relies on the bound default view keeping table order.
-                var row = DT_Source.Rows[e.RowIndex].ItemArray[2];
-                if (row != null)
+                // Column 2 of the table is taken as the raw frame, read from the row bound to
+                // this grid row.
+                var row = (uc_Page.GetDataGridView.Rows[e.RowIndex].DataBoundItem as DataRowView)?.Row.ItemArray[2];
+                if (row != null && row != DBNull.Value)
                 {
                     byte[] RowData = (byte[])row;
                     // The project box chooses which command definitions decode every row, so
