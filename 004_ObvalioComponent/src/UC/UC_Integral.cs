@@ -88,7 +88,6 @@ namespace Obvalio.Component.UC
             MI_Reset.Text = PubLangSer.Lang(Langs.C2201_35);
             MI_Clear.Text = PubLangSer.Lang(Langs.C2201_36);
             HelperDAL.IsShowIntegralUI = true;
-            // ResetCurve dereferences helperIntegral without a null check.
             if (HelperDAL.helperIntegral != null)
             {
                 ResetCurve();
@@ -197,9 +196,9 @@ namespace Obvalio.Component.UC
                 drawBoard1.MinMaxValue = new RangeSize() { YTop = 20, YBottom = -1, XRight = 3 };
                 this.isReStart = true;
                 drawBoard1.ClearPoints();
-                if (helperIntegral.IsIntegralState)
+                if (helperIntegral != null && helperIntegral.IsIntegralState)
                     drawLine.AddIncrement(helperIntegral.IntegralList);
-                else
+                else if (helperIntegral != null)
                     drawLine.AddIncrement(helperIntegral.FreeFIDList);
                 drawBoard1.DrawBoard_Resize();
             });
@@ -266,7 +265,7 @@ namespace Obvalio.Component.UC
                 // Clearing is refused while a chromatogram is being integrated.
                 if (!HelperDAL.IsIntegral)
                 {
-                    helperIntegral.ClearFID();
+                    helperIntegral?.ClearFID();
                     this.isReStart = true;
                     drawBoard1.ClearPoints();
                 }
