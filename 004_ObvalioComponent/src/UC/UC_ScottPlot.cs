@@ -218,8 +218,8 @@ namespace Obvalio.Component.UC
                 // as the others when cbAutoAxis is unchecked.
                 cbAutoAxis_CheckedChanged(cbAutoAxis, new EventArgs());
                 // The radio button and the check box are both named after the signal.
-                // FixedYcheckBox_CheckedChanged finds the model by that name, so two signals with
-                // the same name resolve to the first match.
+                // FixedYcheckBox_CheckedChanged finds the model through the radio button's data
+                // binding, so two signals with the same name stay apart.
                 var fixedYcheckBox = new RadioButton
                 {
                     Name = SgName,
@@ -259,12 +259,12 @@ namespace Obvalio.Component.UC
         {
             // innitial is only set at the end of the constructor. Until then this handler does
             // nothing while the default channels are added.
-            if (innitial)
+            if (innitial && dicTypePlotArray.ContainsKey(""))
             {
                 var radioBtn = sender as RadioButton;
                 // Only models under the "" key are searched. That is the key used for the startup
                 // channels and for opened files.
-                var plotModel = dicTypePlotArray[""].Find(o => o.Name == radioBtn.Name);
+                var plotModel = dicTypePlotArray[""].Find(o => ReferenceEquals(o, radioBtn.DataBindings["Checked"].DataSource));
                 if (plotModel != null)
                 {
                     CurrentCheckModel = plotModel;
@@ -330,9 +330,9 @@ namespace Obvalio.Component.UC
         /// <param name="container"></param>
         private void EnumControls(Control container, string tag)
         {
-            // This loop removes controls from the same collection it is walking. It then recurses
+            // This loop walks a copy of the collection and removes controls from the original. It then recurses
             // into every child, looking for check boxes whose Tag equals the given tag.
-            foreach (Control ctrl in container.Controls)
+            foreach (Control ctrl in container.Controls.Cast<Control>().ToList())
             {
                 if (ctrl is CheckBox)
                 {
