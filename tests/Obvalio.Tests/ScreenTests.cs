@@ -400,5 +400,26 @@ namespace Obvalio.Tests
                 Menu(tree, "批量修改浓度");
             Assert.Equal(new[] { 5m, 10m, 5m }, tree.ucChromatogram.CurrentSample.PeakList.Select(p => p.Concentration));
         }
+
+        [Fact]
+        public void ATypedIllegalNameIsRefusedAndTheRowKeepsItsName()
+        {
+            Assert.True(SQLiteTests.FreshBrilerelDb.Value);
+            var view = Open<UC_SequenceConfig>();
+            string name = "Typed" + (HelperDAL.MaxID<SequenceConfigList>() + 2);
+            NewSet(view, name);
+            DataGridView grid = Find<DataGridView>(view, "dgv_SequenceConfig");
+            using (var dialogs = new Dialogs(Dialogs.Ok))
+            {
+                grid.CurrentCell = grid.Rows[0].Cells["Name"];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "a/b";
+                grid.EndEdit();
+                Application.DoEvents();
+                Assert.Equal(new[] { "IllegalName " + DuiHelpers.DuiHelperCheck.FileNameSpecial }, dialogs.Seen);
+            }
+            Assert.Equal(name + "1", grid.Rows[0].Cells["Name"].Value);
+            Assert.Equal(name + "1", HelperDAL.ls_SequenceConfigItems[0].Name);
+        }
     }
 }

@@ -446,12 +446,16 @@ namespace Obvalio.Component.UC
                         if (DuiHelperCheck.CheckFileName(s_newvalue))
                         {
                             FrmMesssageBox.ShowMsgBox($"{PubLangSer.Lang(Langs.IllegalName)} {DuiHelperCheck.FileNameSpecial}", true);
+                            HelperDAL.GetSequenceConfigItems(sci.SequeConfigID);
+                            this.BeginInvoke(new Action(this.BindingListSequenceConfig.ResetBindings));
                             return;
                         }
                         // Duplicate names are checked only within the entry's own set.
                         if (HelperDAL.CheckSequenceConfigNameRepeat(sci.SequeConfigID, s_newvalue))
                         {
                             FrmMesssageBox.ShowMsgBox(PubLangSer.Lang(Langs.RepeatColumnName), true);
+                            HelperDAL.GetSequenceConfigItems(sci.SequeConfigID);
+                            this.BeginInvoke(new Action(this.BindingListSequenceConfig.ResetBindings));
                             return;
                         }
                     }
