@@ -324,5 +324,41 @@ namespace Obvalio.Tests
             Assert.Equal(1.5, his.Propene);
             HelperComponent.Single.Init(ModulesType.N3608);
         }
+
+        [Fact]
+        public void TCPClientUploadsEachItemOfAListInTheUnitShownAndThenRaisesItsFinishFlag()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            // the readings are in ppb; μmol/mol is ppm
+            var client = new TCPClient { DisplayUnit = "μmol/mol" };
+            bool? finished = null;
+            client.GetFinishFlag = f => finished = f;
+            var packets = new List<byte[]>();
+            foreach (double ppb in new[] { 1234.0, 5000.0 })
+                packets.Add(client.MakeSendDataPack("N7000Upload", new HJ212Param { QN = "20201103020751554", ST = "22", CN = "2011", PW = "123456", MN = "MN01", Flag = "5", ID = 3, ConcDic = new Dictionary<string, double> { { "a01", ppb } } }));
+            client.SendData("127.0.0.1", port, new List<UpLoadData> { new UpLoadData { SampleName = "S1" }, new UpLoadData { SampleName = "S2" } }, packets);
+
+            var received = new List<string>();
+            for (int k = 0; k < 2; k++)
+            {
+                var accept = listener.AcceptTcpClientAsync();
+                Assert.True(accept.Wait(10000));
+                using (TcpClient platform = accept.Result)
+                {
+                    NetworkStream stream = platform.GetStream();
+                    byte[] buffer = new byte[4096];
+                    received.Add(Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)));
+                    byte[] answer = Encoding.ASCII.GetBytes("QN=20201103020751554;ST=91;Flag=4;CP=&&ExeRtn=1&&");
+                    stream.Write(answer, 0, answer.Length);
+                }
+            }
+            ProtocolTests.WaitFor(() => finished != null);
+            listener.Stop();
+            Assert.True(finished);
+            Assert.Contains("a01-Rtd=1.23,", received[0]);
+            Assert.Contains("a01-Rtd=5.00,", received[1]);
+        }
     }
 }

@@ -315,6 +315,9 @@ namespace Obvalio.Component.UploadData
                                 Console.WriteLine(DateTime.Now.ToString() + " 发送异常:" + ex.Message);
                                 DuiHelperLog.WriteLog(" 发送异常:" + ex.Message);
                                 DuiHelpers.DuiHelperLog.WriteErrorLog(ex);
+                                state = 0;
+                                tcpClient.Close();
+                                Connect(ip, port);
                             }
                         }
                         else if (state >= 2)//已发送
@@ -401,6 +404,9 @@ namespace Obvalio.Component.UploadData
                                         Console.WriteLine(DateTime.Now.ToString() + " 发送异常:" + ex.Message);
                                         DuiHelperLog.WriteLog(" 发送异常:" + ex.Message);
                                         DuiHelpers.DuiHelperLog.WriteErrorLog(ex);
+                                        state = 0;
+                                        tcpClient.Close();
+                                        Connect(ip, port);
                                     }
                                 }
                                 else if (state >= 2)//已发送
@@ -418,10 +424,11 @@ namespace Obvalio.Component.UploadData
                                     else
                                         UpdateState("发送结束");
 
-                                    // There is no return here. After state drops to 0 the while
-                                    // loop ends, which moves on to the next item.
+                                    // There is no return here. After state drops to 0 the break
+                                    // ends the while loop, which moves on to the next item.
                                     state = 0;
                                     tcpClient.Close();
+                                    break;
                                 }
                             }
                         }
@@ -468,6 +475,10 @@ namespace Obvalio.Component.UploadData
                         // depending on the reply.
                         state = 3;
                         Analysis(receivedata, CurrentSendByteModle, updata);
+                    }
+                    else
+                    {
+                        state += 1;
                     }
                 }
                 catch (Exception)
@@ -614,9 +625,8 @@ namespace Obvalio.Component.UploadData
                     UChange = 1;
                     break;
                 case "μmol/mol":
-                    // μmol/mol is ppm, so this multiplies by 1000. That is the reverse of the ppm
-                    // case.
-                    UChange = 1000;
+                    // μmol/mol is ppm, so this uses the same factor as the ppm case.
+                    UChange = 0.001f;
                     break;
                 case "nmol/mol":
                     UChange = 1;
