@@ -92,7 +92,7 @@ namespace Obvalio.Service
         /// </summary>
         public bool isStart =false;
         /// <summary>
-        /// Consumer loop for DataQueue. It runs until isStart is cleared and is started once by
+        /// Consumer loop for DataQueue. It runs until isStart is cleared and is started by
         /// CreateCommunication.
         /// </summary>
         private void OnReciveDataFirstProcess()
@@ -337,9 +337,9 @@ namespace Obvalio.Service
                         this.LocalPort = ListenIPEndPoint.Port;
                         IsListened = _Server.IsRunning;
                         OnListened?.Invoke(this.IsListened);
-                        // Only one consumer thread is ever created, even if the server is started
-                        // again after a stop.
-                        if (threadRec == null)
+                        // A consumer thread is created only when none is running, so there is
+                        // still one consumer after the server is started again after a stop.
+                        if (threadRec == null || !threadRec.IsAlive)
                         {
                             threadRec = new Thread(OnReciveDataFirstProcess);
                             threadRec.IsBackground = true;
@@ -356,7 +356,7 @@ namespace Obvalio.Service
         private void Start(string serverid, IPEndPoint listenpoint)
         {
             ListenIPEndPoint = listenpoint;
-            if (threadCommunication == null)
+            if (threadCommunication == null || !threadCommunication.IsAlive)
             {
                 threadCommunication = new Thread(CreateCommunication);
                 threadCommunication.IsBackground = true;
@@ -364,12 +364,15 @@ namespace Obvalio.Service
 
             }
 
-            // isStart makes the supervisor thread start only once. Later calls only replace
-            // ListenIPEndPoint.
+            // isStart makes the supervisor thread start only once while running. Later calls only
+            // replace ListenIPEndPoint.
             if (!isStart)
             {
                 isStart = true;
-                threadCommunication.Start();
+                if (!threadCommunication.IsAlive)
+                {
+                    threadCommunication.Start();
+                }
             }
             if (communicationLog == null)
             {
@@ -466,6 +469,7 @@ namespace Obvalio.Service
             {
                 UDP_Server _Server = ServerDic[serverid];
 
+                isStart = false;
                 _Server.Stop();
                 IsListened = false;
                 // This reports the server state after Stop, not a fixed false.
@@ -803,7 +807,7 @@ namespace Obvalio.Service
                             // The expected code always advances by one per valid frame, whether or
                             // not this frame matched. If it expected 41 and received 41, it now
                             // expects 42.
-                            RecScrollCode++;
+                            RecScrollCode = (RecScrollCode + 1) & 0xFFFF;
                         }
 
                         // Copy only L + 6 bytes, from 0x55 up to 0xAA. For L = 14 that is 20
