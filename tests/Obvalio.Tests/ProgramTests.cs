@@ -207,6 +207,8 @@ namespace Obvalio.Tests
                 Assert.Contains("SampleFlowMultiple=20", saved);
                 Assert.Contains("IsShowOperLog=1", saved);
                 Assert.Contains("SerialPort=/tmp/ttyObvalio", saved);
+                // a hand-written line without "=" is passed over
+                File.AppendAllText(path, "note" + Environment.NewLine);
 
                 SystemSetting.Default.SampleFlowMultiple = 10;
                 SystemSetting.Default.IsShowOperLog = false;

@@ -89,7 +89,7 @@ namespace Obvalio.Service
                                 // value. Keys containing "SystemTime" are skipped, and a repeated
                                 // key overwrites the earlier one.
                                 string[] keyData = strLine.Split(new char[] { '=' });
-                                if (keyData != null && !string.IsNullOrEmpty(keyData[0]) && !keyData[0].Contains("SystemTime"))
+                                if (keyData != null && keyData.Length > 1 && !string.IsNullOrEmpty(keyData[0]) && !keyData[0].Contains("SystemTime"))
                                 {
                                     // Without group names, the same key in two groups collides and
                                     // the last one wins.

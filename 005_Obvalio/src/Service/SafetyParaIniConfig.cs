@@ -95,7 +95,7 @@ namespace Obvalio.Service
                                         string[] lst = strline.Split(',');
                                         // Lines whose first field mentions SystemTime are skipped
                                         // entirely.
-                                        if (lst != null && !string.IsNullOrEmpty(lst[0]) && !lst[0].Contains("SystemTime"))
+                                        if (lst != null && strline.Contains("=") && !string.IsNullOrEmpty(lst[0]) && !lst[0].Contains("SystemTime"))
                                         {
                                             var kfirst = lst[0].Split('=')[0].Trim();//key
 
