@@ -200,14 +200,14 @@ namespace Obvalio.Service
                 {
                     var safetyPara = dicParalst[groupname].Find(o => o.ParaName == key);
 
-                    if (s != null)
+                    if (safetyPara != null)
                     {
-                        s = string.Format("{0}", dicParalst[groupname]);
+                        s = string.Format("{0}", safetyPara.Value);
                     }
                 }
                 else
                 {
-                    dicParalst.Add(groupname, null);
+                    dicParalst.Add(groupname, new List<SafetyParaModel>());
                 }
             }
 
@@ -240,7 +240,7 @@ namespace Obvalio.Service
                 }
                 else
                 {
-                    dicParalst.Add(groupname, null);
+                    dicParalst.Add(groupname, new List<SafetyParaModel>());
                 }
             }
 
