@@ -16,6 +16,8 @@ namespace Obvalio.Services
     {
         private ObservableCollection<OnlineDriveInfo> _OnlineDevices = new ObservableCollection<OnlineDriveInfo>();
 
+        private readonly object _sync = new object();
+
         public ObservableCollection<OnlineDriveInfo> OnlineDevices
         {
             get { return _OnlineDevices; }
@@ -30,14 +32,17 @@ namespace Obvalio.Services
         public OnlineDriveInfo Find(string key)
         {
             OnlineDriveInfo OnlineDriveInfo = null;
-            int count = OnlineDevices.Count;
-            // If keys repeat, the last match wins. Null entries are skipped.
-            for (int i = 0; i < count; i++)
+            lock (_sync)
             {
-                OnlineDriveInfo ol = OnlineDevices[i];
-                if (ol != null && ol.Key.Equals(key))
+                int count = OnlineDevices.Count;
+                // If keys repeat, the last match wins. Null entries are skipped.
+                for (int i = 0; i < count; i++)
                 {
-                    OnlineDriveInfo = ol;
+                    OnlineDriveInfo ol = OnlineDevices[i];
+                    if (ol != null && ol.Key.Equals(key))
+                    {
+                        OnlineDriveInfo = ol;
+                    }
                 }
             }
             return OnlineDriveInfo;
@@ -85,7 +90,10 @@ namespace Obvalio.Services
                                 Key = key,
                                 iPEndPoint = ipep,
                             };
-                            OnlineDevices.Add(OnlineDriveInfo);
+                            lock (_sync)
+                            {
+                                OnlineDevices.Add(OnlineDriveInfo);
+                            }
                             OnlineDriveInfo.IsOnline = true;
                             OnlineDriveInfo.LastTime = DateTime.Now;
                         }
@@ -112,7 +120,10 @@ namespace Obvalio.Services
                 {
                     application.OnUpdateUI(delegate
                     {
-                        OnlineDevices.Remove(OnlineDriveInfo);
+                        lock (_sync)
+                        {
+                            OnlineDevices.Remove(OnlineDriveInfo);
+                        }
                     });
                 }
             }
@@ -128,7 +139,10 @@ namespace Obvalio.Services
                 application.OnUpdateUI(delegate
                 {
                     // Runs on the UI thread because the collection is bound to the view.
-                    OnlineDevices.Clear();
+                    lock (_sync)
+                    {
+                        OnlineDevices.Clear();
+                    }
                 });
             }
         }
