@@ -271,7 +271,7 @@ namespace ShineBus.ConvertHelper
         {
             PropertyInfo[] propertys = typeof(T).GetProperties();//得到model的准备对应数据库的字段属性    
             DataTable table = new DataTable();
-            table.Columns.AddRange(propertys.Select(Columns => new DataColumn(Columns.Name, Columns.PropertyType)).ToArray());
+            table.Columns.AddRange(propertys.Select(Columns => new DataColumn(Columns.Name, Nullable.GetUnderlyingType(Columns.PropertyType) ?? Columns.PropertyType)).ToArray());
 
             if (list.Count() > 0)
             {
@@ -865,9 +865,11 @@ namespace ShineBus.ConvertHelper
             if (translated)
             {
                 // 把一个数组 bytes 从 startindex 出往后 4个 倒序排序
-                Array.Reverse(bytes, startindex, 4);
+                byte[] temp = new byte[4];
+                Array.Copy(bytes, startindex, temp, 0, 4);
+                Array.Reverse(temp);
 
-                result = BitConverter.ToSingle(bytes, startindex);
+                result = BitConverter.ToSingle(temp, 0);
             }
             else
             {
@@ -889,8 +891,10 @@ namespace ShineBus.ConvertHelper
             if (translated)
             {
                 // 把一个数组 buf 从 startindex 出往后 4个 倒序排序
-                Array.Reverse(buf, startindex, 4);
-                result = BitConverter.ToInt32(buf, startindex);
+                byte[] temp = new byte[4];
+                Array.Copy(buf, startindex, temp, 0, 4);
+                Array.Reverse(temp);
+                result = BitConverter.ToInt32(temp, 0);
             }
             else
             {
@@ -911,8 +915,10 @@ namespace ShineBus.ConvertHelper
             int result = 0;
             if (translated)
             {
-                Array.Reverse(buf, startindex, 2);
-                result = BitConverter.ToInt16(buf, startindex);
+                byte[] temp = new byte[2];
+                Array.Copy(buf, startindex, temp, 0, 2);
+                Array.Reverse(temp);
+                result = BitConverter.ToInt16(temp, 0);
             }
             else
             {
