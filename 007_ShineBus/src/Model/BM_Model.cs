@@ -26,9 +26,9 @@ namespace ShineBus.Model
                 // is replaced with a fresh BMModel so the property getters below never dereference
                 // null through this path.
                 Set(ref this._DataModel, (BMModel)value);
-                // Besides whatever Set raises, only "IDValve16" is announced here. Bindings to the
-                // other properties are not told that the whole model was swapped.
-                RaisePropertyChanged("IDValve16");
+                // Besides whatever Set raises, an empty property name is announced here so that
+                // bindings to all properties are told that the whole model was swapped.
+                RaisePropertyChanged(string.Empty);
             }
         }
 

@@ -48,8 +48,8 @@ namespace ShineBus.Model
                     value = Default;
                 }
                 Set(ref _DataModel , value as MultiMachinePara);
-                // Raises a change notice for "Eself_today", a name this class does not declare.
-                RaisePropertyChanged("Eself_today");
+                // An empty property name tells bindings to all properties that the model was swapped.
+                RaisePropertyChanged(string.Empty);
             }
         }
         /// <summary>
