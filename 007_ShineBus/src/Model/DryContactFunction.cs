@@ -34,9 +34,8 @@ namespace ShineBus.Model
         {
             get
             {
-                // The getter always returns the shared Default, not the value stored by the
-                // setter.
-                return Default ;
+                // The getter returns _DataModel, or Default while nothing has been assigned.
+                return _DataModel ?? Default;
             }
 
             set

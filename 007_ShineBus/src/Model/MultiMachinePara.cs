@@ -37,8 +37,8 @@ namespace ShineBus.Model
         {
             get
             {
-                // Always returns Default, whatever was last assigned.
-                return Default ;
+                // Returns _DataModel, or Default while nothing has been assigned.
+                return _DataModel ?? Default;
             }
 
             set

@@ -6,7 +6,7 @@ namespace ShineBus.Model
 {
     /// <summary>
     /// Debug and fault values shown through labelled fields. The DataModel getter below returns the
-    /// shared Default instance.
+    /// shared Default instance until another model is assigned.
     /// </summary>
     public class SPH_DebugModel : ViewModelBase
     {
@@ -38,9 +38,8 @@ namespace ShineBus.Model
         {
             get
             {
-                // The getter returns Default, not _DataModel. A value assigned through the setter
-                // is stored but is not what this getter returns.
-                return Default;
+                // The getter returns _DataModel, or Default while nothing has been assigned.
+                return _DataModel ?? Default;
             }
             set
             {

@@ -33,8 +33,8 @@ namespace ShineBus.Model
         {
             get
             {
-                // The getter returns Default, whatever was assigned through the setter.
-                return Default;
+                // The getter returns _DataModel, or Default while nothing has been assigned.
+                return _DataModel ?? Default;
             }
             set
             {

@@ -42,14 +42,13 @@ namespace ShineBus.Model
 
         public Tor _DataModel = null;
         /// <summary>
-        /// The getter always returns Default, never _DataModel, so a value stored through the
-        /// setter is not what later reads return unless it is also the Default instance.
+        /// The getter returns _DataModel, or Default while nothing has been assigned.
         /// </summary>
         public override object DataModel
         {
             get
             {
-                return Default;
+                return _DataModel ?? Default;
             }
             set
             {
