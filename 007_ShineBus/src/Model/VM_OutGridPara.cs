@@ -25,9 +25,14 @@ namespace ShineBus.Model
                     value = new OutGridPara();
                 }
                 Set(ref _DataModel, (OutGridPara)value);
-                // Only uwFirmwareCode is announced after a model swap. Bindings to the other
-                // properties are not told that the model was replaced.
-                RaisePropertyChanged("uwFirmwareCode");
+                // Every wrapped property is announced after a model swap, so bindings read the new model.
+                foreach (string name in new[] { "uwFirmwareCode", "ubFirmwareVersion", "FirmVersion", "bBoxDataUploadFlag",
+                    "uwSerialNum", "bBoxConnectFlag", "ubBypassStatus", "ubWorkMode", "ubFanStatus", "uwErrorCode",
+                    "uwWarnCode", "bNtcTemp", "uwGridVolt", "uwGridVoltS", "uwGridVoltT", "uwGridCurr", "dGridWatt",
+                    "uwGridFreq", "uwGridFreqS", "uwGenVolt", "uwGenCurr", "DGenWatt", "uwGenFreq" })
+                {
+                    RaisePropertyChanged(name);
+                }
             }
         }
         public OutGridPara _DataModel = null;
