@@ -33,10 +33,9 @@ namespace ShineBus.Model
                 // another type is assigned.
                 this.Set<PMModelcs>(ref _DataModel, (PMModelcs)value);
 
-                // IDValve16 is raised by name although this class declares no such property; the
-                // other display properties are not re-raised, so bound views keep their old values
-                // until each one is set again.
-                this.RaisePropertyChanged("IDValve16");
+                // An empty property name notifies bound views that every property may have
+                // changed, so all displayed values are re-read from the new model.
+                this.RaisePropertyChanged(string.Empty);
             }
         }
 
