@@ -426,5 +426,24 @@ namespace Obvalio.Tests
             }
             Assert.Equal("253", Read(120, 10, ReadType.A));
         }
+
+        [Fact]
+        public void ABlockIsReadAfterTheDeviceRefusedTheOneBefore()
+        {
+            // a block the device doesn't hold: its exception reply comes first
+            bool refused = false;
+            Action<byte[]> onBytes = bytes => { if (bytes.Length == 5 && bytes[1] == 0x83) refused = true; };
+            line.Device.OnShowReceivedByte += onBytes;
+            try
+            {
+                downloader.ReadArrayRegisterData(3, "1", 2000, "", 125);
+                ProtocolTests.WaitFor(() => refused);
+            }
+            finally
+            {
+                line.Device.OnShowReceivedByte -= onBytes;
+            }
+            Assert.Equal(125, Registers(0).Count);
+        }
     }
 }

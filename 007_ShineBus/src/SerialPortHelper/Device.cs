@@ -271,6 +271,12 @@ namespace ShineBus.SerialPortHelper
                     receivedStr = "";
                     List<int> list = new List<int>();
                     #region 解析数据
+                    if (RecvDataSb.Length == 0 && receiveBytes.Length == 5 && (receiveBytes[1] & 0x80) != 0)
+                    {
+                        AdddataR(receiveBytes);
+                        OndataResolve(list, FirstAddr, false, receiveBytes[1].ToString("X2"));
+                        return;
+                    }
                     for (int i = 0; i < receiveBytes.Length; i++)
                     {
                         RecvDataSb.Append(receiveBytes[i].ToString("X2") ?? "");   //16进制显示
@@ -279,7 +285,7 @@ namespace ShineBus.SerialPortHelper
 
                     if (!(RecvDataSb.Length < 511))
                     {
-                        RecvDataSb.Clear();
+                        RecvDataSb.Remove(0, RecvDataSb.Length - 510);
                     }
 
                     if (RecvDataSb!=null && RecvDataSb.Length == 510)
