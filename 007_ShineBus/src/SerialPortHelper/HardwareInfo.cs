@@ -28,12 +28,12 @@ namespace ShineBus.SerialPortHelper
                     var hardInfos = searcher.Get();
                     foreach (var share in hardInfos)
                     {
-                        // A missing property or a null value throws here, and the throw only skips
-                        // that one instance.
+                        // A missing property throws here, and the throw only skips that one
+                        // instance.
                         try
                         {
-                            // Values that are not local to this instance are skipped.
-                            if (!share.Properties[propKey].IsLocal) continue;
+                            // Instances without a value for this property are skipped.
+                            if (share.Properties[propKey].Value == null) continue;
 
                             if (share.Properties[propKey].Value.ToString().Contains("COM"))
                                 strs.Add(share.Properties[propKey].Value.ToString());
