@@ -41,7 +41,7 @@ namespace SineBus.Model
 		{
 			get
 			{
-				return Default;
+				return _DataModel ?? Default;
 			}
 			set
 			{
