@@ -42,13 +42,15 @@ namespace ShineBus.UI
         public bool IsClickEnable
         {
             get { return _IsClickEnable; }
-            // Each true assignment attaches the handlers again, so setting true twice makes a
-            // click fire twice.
+            // Handlers are detached before being attached, so repeated true assignments leave a
+            // single subscription.
             set
             {
                 _IsClickEnable = value;
                 if (_IsClickEnable)
                 {
+                    MouseEnter -= SwitchLabel_MouseEnter;
+                    Click -= SwitchLabel_Click;
                     MouseEnter += SwitchLabel_MouseEnter;
                     Click += SwitchLabel_Click;
                     Cursor = Cursors.Hand;
@@ -90,7 +92,14 @@ namespace ShineBus.UI
                 count = 5;
                 timer.Start();
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                isMouseDown = false;
+                Enabled = true;
+                ChangeBackColor();
+                if (Application.OpenForms.Count > 0)
+                    Application.OpenForms[0].Cursor = Cursors.Default;
+            }
         }
         private void Timer_Tick(object sender, EventArgs e)
         {
