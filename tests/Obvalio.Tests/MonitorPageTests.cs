@@ -232,5 +232,25 @@ namespace Obvalio.Tests
                 Assert.Equal(new[] { "BM18", "BM19", "BM20" }, panels.Controls.Cast<Control>().Select(c => c.Name));
             }
         }
+
+        /// <summary>
+        /// A BM page chosen while reading is stopped opens no port and sends nothing; Read reads again.
+        /// </summary>
+        [Fact]
+        public void ABMPageChosenWhileStoppedWaitsForRead()
+        {
+            using (var window = new ProgramWindow())
+            {
+                var page = window.Open<UC_BDCInfo>();
+                Button read = ProgramWindow.ReadButton(page);
+                read.PerformClick();
+                read.PerformClick();
+                ((ComboBox)PM(1).Controls.Find("combo_PMModel2", true)[0]).SelectedIndex = 1;
+                Assert.False(line.Device.serialPortHelper.IsConnected);
+
+                read.PerformClick();
+                ProgramWindow.AssertShown(BM(1, 6), new[] { "BCUSequence" }, "BM20250007  ");
+            }
+        }
     }
 }

@@ -835,7 +835,8 @@ namespace ShineBus.UI
         private void ComboboxSend()
         {
             // The timer is stopped while a round is queued, so a tick cannot add a second round,
-            // and then it is restarted.
+            // and then it is restarted. While reading is stopped (the event reset) nothing is sent.
+            if (!manual.WaitOne(0)) return;
             this.timer1.Stop();
             SendAllData(ShinebusDevice.Add);
             this.timer1.Start();
