@@ -306,11 +306,10 @@ namespace ShineBus.UI
                             UIHelpAttribute ii = p.GetCustomAttribute<UIHelpAttribute>();
                             if (ii != null)
                             {
-                                // Unlike the PM and placeholder lookups, this compares Name and
-                                // Funtion without trimming, so padded config text does not match
-                                // here.
+                                // Like the PM and placeholder lookups, this compares trimmed Name
+                                // and Funtion, so padded config text still matches here.
                                 var bdcrtu = PubBDC.lstRTUModel.Find(o =>
-                                     o.Name == (ii).Title.Trim() && o.Funtion == (ii).group
+                                     o.Name.Trim() == (ii).Title.Trim() && o.Funtion.Trim() == (ii).group.Trim()
                                     );
                                 //调用属性类不属于配置文件，不复制，需要特别设置
                                 if (bdcrtu != null)
