@@ -33,10 +33,9 @@ namespace ShineBus.UI
                 // width.
                 hub_state.CtrlMaxCols = 1;
                 hub_state.UIWidth = 330;
-                // Replaces the model passed to the constructor on every Load, so the panel binds
-                // to a fresh model. Any object stored from bM before Load is no longer the one the
-                // UI edits.
-                bM = new VM_BMModel2();
+                // Creates a default model only when none was passed to the constructor, so the
+                // panel binds to the caller's model when one is given.
+                bM = bM ?? new VM_BMModel2();
                 pl_BM.Dock = System.Windows.Forms.DockStyle.Fill;
                 hub_state.CreateInputTypeUIBind(pl_BM, false, bM, System.Drawing.ContentAlignment.MiddleLeft, 1);
             }
