@@ -441,5 +441,28 @@ namespace Obvalio.Tests
                 Assert.Equal(new[] { "cd /d \"" + tool + "\"", "JFlash.exe -openprj\"" + project + "\" -open\"" + bin + "\",0x08000000 -auto -exit " }, File.ReadAllLines(bat).Take(2));
             });
         }
+
+        [Fact]
+        public void AChannelShownAgainDrawsTheWaveformReadWhileItWasHidden()
+        {
+            InDialog<FrmIPMOS>("IPMOS", form =>
+            {
+                UC_IPMOS view = form.Controls.OfType<UC_IPMOS>().Single();
+                UC_DataCure curves = Field<UC_DataCure>(view, "uC_DataCure");
+                ComboBox[] channels = Field<ComboBox[]>(view, "cbChannels");
+                for (int i = 0; i < 4; i++)
+                    channels[i].Text = (i * 100).ToString();
+                Field<NumericUpDown>(view, "numPoints").Value = 100;
+                ButtonOf(view, "读波形").PerformClick();
+                ShineBusLine.WaitFor(() => curves.PubpointPairsChannel2.Count == 100);
+                CheckBox second = Descendants(view).OfType<CheckBox>().First(c => c.Text == "通道2");
+                second.Checked = false;
+                Field<NumericUpDown>(view, "numPoints").Value = 50;
+                ButtonOf(view, "读波形").PerformClick();
+                ShineBusLine.WaitFor(() => curves.PubpointPairsChannel2.Count == 50);
+                second.Checked = true;
+                Assert.Equal(50, curves.PubpointPairsChannel2.Count);
+            });
+        }
     }
 }

@@ -127,10 +127,13 @@ namespace ShineBus.UI
                     pointPairsChannel = pointPairsChannel4;
                     break;
             }
-            // Showing appends the stash back onto the bound list and leaves the stash as it is.
+            // Showing restores the stash onto the bound list only if no newer data arrived, then
+            // empties the stash.
             if (visible)              
             {   
-                PubpointPairsChannel.Add(pointPairsChannel);
+                if (PubpointPairsChannel.Count == 0)
+                    PubpointPairsChannel.Add(pointPairsChannel);
+                pointPairsChannel.Clear();
                 curve.IsVisible = true;
             }             
             else
