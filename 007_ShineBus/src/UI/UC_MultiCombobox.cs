@@ -57,6 +57,8 @@ namespace ShineBus.UI
                     DicCheck[comboboxobject.ComboboxIndex] = true;
                     cmb_ProjectCMDItems.Text = comboboxobject.ComboboxName;
             }
+
+            Commboboxitem.ResetBindings();
         }
         public class CommboboxObject
         {
