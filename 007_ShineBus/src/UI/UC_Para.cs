@@ -1065,8 +1065,6 @@ namespace ShineBus.UI
                     if (temp == null || e.Sender.Name == "1")
                         continue;
 
-                    temp.Value = e.Sender.Content;
-
                     if (e.Sender.Flag.Contains("Unsucceed"))
                     {
                         temp.Value = temp.Value;
