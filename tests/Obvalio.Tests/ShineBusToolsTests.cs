@@ -464,5 +464,26 @@ namespace Obvalio.Tests
                 Assert.Equal(50, curves.PubpointPairsChannel2.Count);
             });
         }
+
+        [Fact]
+        public void TheJFlashBatchTakesTheImagePathTypedIntoItsBox()
+        {
+            string bin = Path.Combine(program.Dir, "typed.bin"), project = Path.Combine(program.Dir, "typed.jflash"), tool = Path.Combine(program.Dir, "SEGGER");
+            File.WriteAllBytes(bin, FileOf(16));
+            File.WriteAllText(project, "");
+            Directory.CreateDirectory(tool);
+            string bat = Path.Combine(Obvalio.Core.Service.ProgramDir, "Config", "Temp.bat");
+            InDialog<FrmDebugData>("FrmDebugData", form =>
+            {
+                UC_ProcessBat view = Descendants(form).OfType<UC_ProcessBat>().Single();
+                Find<TextBox>(view, "txt_software").Text = tool;
+                Find<TextBox>(view, "txt_RecordPath").Text = bin;
+                using (ComponentTests.AnswerDialogs(project))
+                    Find<Button>(view, "button1").PerformClick();
+                using (ComponentTests.AnswerDialogs(null))
+                    Find<Button>(view, "btn_ok").PerformClick();
+                Assert.Equal("JFlash.exe -openprj\"" + project + "\" -open\"" + bin + "\",0x08000000 -auto -exit ", File.ReadAllLines(bat)[1]);
+            });
+        }
     }
 }

@@ -51,7 +51,7 @@ namespace ShineBus.UI
                     File.Delete(filePath);
 
                 FileStream fsFile = new FileStream(filePath, FileMode.Create, FileAccess.Write);
-                StreamWriter WriterBat = new StreamWriter(fsFile);
+                StreamWriter WriterBat = new StreamWriter(fsFile, Encoding.GetEncoding(System.Globalization.CultureInfo.CurrentCulture.TextInfo.OEMCodePage));
                 WriterBat.WriteLine(fileContent);
                 WriterBat.Close();
                 fsFile.Close();
@@ -78,7 +78,7 @@ namespace ShineBus.UI
                     info_builder.AppendLine("cd /d \"" + txt_software.Text + "\"");
                     // The image is loaded at the fixed address 0x08000000. The -auto and -exit
                     // options let the run finish without user input.
-                    info_builder.AppendLine("JFlash.exe -openprj\"" + path3 + "\" -open\"" + path2 + "\",0x08000000 -auto -exit ");
+                    info_builder.AppendLine("JFlash.exe -openprj\"" + path3 + "\" -open\"" + txt_RecordPath.Text + "\",0x08000000 -auto -exit ");
                     // The same Temp.bat under Config is overwritten on every run.
                     string file = Path.Combine(Service.ProgramDir, "Config", "Temp.bat");
                     bool writesta = WriteBatFile(file, info_builder.ToString());
