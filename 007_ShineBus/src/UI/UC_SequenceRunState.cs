@@ -58,6 +58,11 @@ namespace ShineBus.UI
                 Obvalio.Component.Cls.HelperExperSequence.CreateParaCol(this.dgv_SequenceRunState);
                 dgv_SequenceRunState.CellPainting += Dgv_SequenceRunState_CellPainting;
                 dgv_SequenceRunState.KeyPress += Dgv_SequenceRunState_KeyPress;
+                dgv_SequenceRunState.EditingControlShowing += (s, ev) =>
+                {
+                    ev.Control.KeyPress -= Dgv_SequenceRunState_KeyPress;
+                    ev.Control.KeyPress += Dgv_SequenceRunState_KeyPress;
+                };
                 dgv_SequenceRunState.Dock = DockStyle.Fill;
                 dgv_SequenceRunState.MultiSelect = false;
                 //初始化数据类
@@ -423,7 +428,7 @@ namespace ShineBus.UI
                         // cellwidth shrinks to the narrowest cell in the run.
                         for (int i = e.RowIndex; i < this.dgv_SequenceRunState.Rows.Count; i++)
                         {
-                            if (this.dgv_SequenceRunState.Rows[i].Cells[e.ColumnIndex].Value.ToString().Equals(curvalue))
+                            if (Convert.ToString(this.dgv_SequenceRunState.Rows[i].Cells[e.ColumnIndex].Value).Equals(curvalue))
                             {
                                 UpRows++;
                                 if (!(e.RowIndex == i))
@@ -439,7 +444,7 @@ namespace ShineBus.UI
 
                         for (int i = e.RowIndex; i >= 0; i--)
                         {
-                            if (this.dgv_SequenceRunState.Rows[i].Cells[e.ColumnIndex].Value.ToString().Equals(curvalue))
+                            if (Convert.ToString(this.dgv_SequenceRunState.Rows[i].Cells[e.ColumnIndex].Value).Equals(curvalue))
                             {
                                 DownRows++;
                                 if (!(e.RowIndex == i))
@@ -591,9 +596,9 @@ namespace ShineBus.UI
         /// </summary>
         public void setSingleData()
         {
-            // The write runs on a worker thread while it reads grid state. currentRowIndex is
+            // The write is marshalled to the UI thread, where it reads grid state. currentRowIndex is
             // reset first and then set to the selected row.
-            Task.Factory.StartNew(() =>
+            this.Invoke(new Action(() =>
             {
                 try
                 {
@@ -692,7 +697,7 @@ namespace ShineBus.UI
                 {
                     DuiHelpers.DuiHelperLog.WriteErrorLog(cE, LogType.Debug);
                 }
-            });
+            }));
         }
 
         /// <summary>
