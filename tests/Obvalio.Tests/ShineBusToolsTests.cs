@@ -220,7 +220,7 @@ namespace Obvalio.Tests
         }
 
         [Fact]
-        public void AFlashFrameTheDeviceAcknowledgesAsAnotherIsResentSixTimesThenTheUpdateFails()
+        public void AFlashFrameTheDeviceAcknowledgesAsAnotherIsResentAndTheUpdateGoesOn()
         {
             string file = Path.Combine(program.Dir, "resent.bin");
             File.WriteAllBytes(file, FileOf(300));
@@ -228,16 +228,19 @@ namespace Obvalio.Tests
             {
                 UC_UpdateProcess view = page.View;
                 RichTextBox steps = Browse(view, file);
-                // as after the first two frames were sent, the answer to the first comes again
+                // as after the first two frames of a run were sent, the answer to the first comes again
                 var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 typeof(UC_UpdateProcess).GetField("recordFileState", flags).SetValue(view, ShineBus.RecordProcess.Common.RecordFileState.UPdateFlash);
                 typeof(UC_UpdateProcess).GetField("FileDataCount", flags).SetValue(view, 2);
+                ((System.Threading.ManualResetEvent)typeof(UC_UpdateProcess).GetField("manual", flags).GetValue(view)).Set();
                 byte[] ack = { 0x01, 0x17, 0x05, 0x00, 0x00, 0x00, 0x00, 0, 0 };
                 ShineBus.RecordProcess.Common.OnCMDEvent(new SenderModel { Name = "17", ByteContent = ack });
-                // the frame after them goes again, and the device's answers to it don't match either
-                ShineBusLine.WaitFor(() => steps.Text.Contains("烧录失败!"), 30000);
-                Assert.Equal(6, steps.Lines.Count(l => l.Contains("重发进度: 3/3  100%")));
-                ShineBusLine.WaitFor(() => steps.Text.Contains("重置波特率成功!"));
+                // the second, left unacknowledged, goes again; its answer matches, and the third and the end follow
+                ShineBusLine.WaitFor(() => steps.Text.Contains("步骤10.重置波特率进行中"), 30000);
+                Assert.Contains("下行报文:01 17 05 00 01 80 ", Find<RichTextBox>(view, "rtbRunByte").Text);
+                Assert.Equal(1, steps.Lines.Count(l => l.Contains("重发进度")));
+                Assert.Contains("发送结束命令已成功!", steps.Text);
+                Assert.DoesNotContain("烧录失败!", steps.Text);
             }
         }
 

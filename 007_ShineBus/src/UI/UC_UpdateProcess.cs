@@ -585,10 +585,8 @@ namespace ShineBus.UI
                                                     // sent.
                                                     var byteToInt = Convert.ToInt32(uniqueCode.Substring(10, 2), 16) * 256 + Convert.ToInt32(uniqueCode.Substring(12, 2), 16);
                                                     // FileDataCount has already moved past the sent
-                                                    // frame. On a mismatch, FileLength[FileDataCount] is
-                                                    // therefore the frame after the last one sent. When
-                                                    // that one was the final frame, the index equals
-                                                    // FileLength.Count and throws into the catch.
+                                                    // frame. On a mismatch, FileLength[FileDataCount - 1],
+                                                    // the last frame sent, is therefore resent.
                                                     if (FileDataCount != byteToInt + 1)
                                                     {
                                                         IsStopRead = false;
@@ -600,7 +598,7 @@ namespace ShineBus.UI
                                                         {
                                                             ShowStatus("   重发中,进度:" + string.Format(" {0}/{1}", FileDataCount + 1, FileLength.Count) + string.Format("  {0}%", Math.Round(((FileDataCount + 1) / double.Parse(FileLength.Count.ToString())), 4) * 100));
                                                             Thread.Sleep(200);
-                                                            ShinebusDevice.SendDataMethod(FileLength[FileDataCount], true);
+                                                            ShinebusDevice.SendDataMethod(FileLength[FileDataCount - 1], true);
                                                         }
                                                         else
                                                         {
@@ -644,7 +642,7 @@ namespace ShineBus.UI
                                                         if (IsResendData < 7)
                                                         {
                                                             ShowStatus("   重发进度:" + string.Format(" {0}/{1}", FileDataCount + 1, FileLength.Count) + string.Format("  {0}%", Math.Round(((FileDataCount + 1) / double.Parse(FileLength.Count.ToString())), 4) * 100));
-                                                            ShinebusDevice.SendDataMethod(FileLength[FileDataCount], true);
+                                                            ShinebusDevice.SendDataMethod(FileLength[FileDataCount - 1], true);
                                                         }
                                                         else
                                                         {
