@@ -679,8 +679,8 @@ namespace ShineBus.UI
             if (txt != null)
             {
                 // The part after the first underscore is taken as the parameter name; a name with
-                // another underscore is truncated, e.g. "txt_A_B" gives "A".
-                string filename = txt.Name.Split('_')[1];
+                // another underscore is kept whole, e.g. "txt_A_B" gives "A_B".
+                string filename = txt.Name.Split(new[] { '_' }, 2)[1];
                 // Every group holding a parameter of that name gets the value, and the file is
                 // saved once per match.
                 foreach (var item in SettingConfig.dicParalst.Keys)
