@@ -31,6 +31,10 @@ namespace ShineBus.WinHelper
         private static bool IsRun = false;
         private static object objclock = new object();
         /// <summary>
+        /// The most recent non-null control passed in; the poll loop positions tips against it.
+        /// </summary>
+        private static volatile Control tipControl;
+        /// <summary>
         /// Pending tip windows, read and written only under objclock because the poll loop and
         /// callers run on different threads.
         /// </summary>
@@ -48,10 +52,11 @@ namespace ShineBus.WinHelper
                 // seconds before it is closed.
                 f.Tag = 6;
                 lock (objclock) { ls_TipsBox.Add(f); }
+                if (control != null) tipControl = control;
                 if (!IsRun)
                 {
-                    // The loop captures the control passed on the first call, so every later tip
-                    // is positioned against that same control.
+                    // The loop reads the latest control passed in, so tips follow the most recent
+                    // live control.
                     Task.Factory.StartNew(() =>
                     {
                         int index = 0;
@@ -59,19 +64,20 @@ namespace ShineBus.WinHelper
                         {
                             try
                             {
-                                // A null control on the first call means no tip is ever shown,
+                                // Until a live control has been passed in no tip is shown,
                                 // since the loop only draws when it has a control.
-                                if (control != null)
+                                Control c = tipControl;
+                                if (c != null && !c.IsDisposed && c.IsHandleCreated)
                                 {
-                                    if (control != null && control.InvokeRequired)
+                                    if (c.InvokeRequired)
                                     {
-                                        control.Invoke(new Action(() => ShowMsg(index, control)));
+                                        c.Invoke(new Action(() => ShowMsg(index, c)));
                                     }
                                     else
-                                    { ShowMsg(index, control); }
+                                    { ShowMsg(index, c); }
                                 }
                             }
-                            catch (Exception) { }
+                            catch (Exception ex) { DuiHelperLog.WriteErrorLog(ex, LogType.异常, 1); }
                             Thread.Sleep(200);
                         }
                     });
@@ -510,8 +516,8 @@ namespace ShineBus.WinHelper
                 foreach (PropertyInfo propertyInfo in pps)
                 {
                     Type t = propertyInfo.PropertyType;
-                    // Value types print their default, such as 0 or False; reference types print
-                    // the text null.
+                    // Value types print a default(...) expression; reference and nullable types
+                    // print the text null.
                     sb.AppendLine($"{propertyInfo.Name} = {DefaultForType(t)};");
                 }
             }
@@ -565,9 +571,9 @@ namespace ShineBus.WinHelper
                             firstUIHelp = pi.Name;
                         }
                     }
-                    // Set(ref _DataModel.X, ...) compiles only for fields, since a property cannot
-                    // be passed by ref.
-                    sb.AppendLine("public " + pi.PropertyType.Name + " " + pi.Name + " {get { return  _DataModel." + pi.Name + ";} set { Set(ref _DataModel." + pi.Name + ", value); } }");
+                    // A property cannot be passed by ref, so the setter assigns and raises the
+                    // change directly.
+                    sb.AppendLine("public " + CSharpTypeName(pi.PropertyType) + " " + pi.Name + " {get { return  _DataModel." + pi.Name + ";} set { _DataModel." + pi.Name + " = value; RaisePropertyChanged(\"" + pi.Name + "\"); } }");
                     sb.AppendLine();
                 }
             }
@@ -587,7 +593,7 @@ namespace ShineBus.WinHelper
                             firstUIHelp = fi.Name;
                         }
                     }
-                    sb.AppendLine("public " + fi.FieldType.Name + " " + fi.Name + " {get { return  _DataModel." + fi.Name + ";} set { Set(ref _DataModel." + fi.Name + ", value); } }");
+                    sb.AppendLine("public " + CSharpTypeName(fi.FieldType) + " " + fi.Name + " {get { return  _DataModel." + fi.Name + ";} set { Set(ref _DataModel." + fi.Name + ", value); } }");
                     sb.AppendLine();
                 }
             }
@@ -618,7 +624,16 @@ namespace ShineBus.WinHelper
         }
         public static object DefaultForType(Type targetType)
         {
-            return targetType.IsValueType ? Activator.CreateInstance(targetType) : "null";
+            if (targetType.IsValueType && Nullable.GetUnderlyingType(targetType) == null)
+                return "default(" + targetType.Name + ")";
+            return "null";
+        }
+        private static string CSharpTypeName(Type t)
+        {
+            if (!t.IsGenericType) return t.Name;
+            int tick = t.Name.IndexOf('`');
+            string name = tick < 0 ? t.Name : t.Name.Substring(0, tick);
+            return name + "<" + string.Join(", ", t.GetGenericArguments().Select(CSharpTypeName).ToArray()) + ">";
         }
         /// <summary>
         /// Finds the first line after classindex containing a space then the key, and takes the
