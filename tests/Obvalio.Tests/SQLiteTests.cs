@@ -156,6 +156,9 @@ namespace Obvalio.Tests
             second.Modules = "N3608";
             Assert.Equal(1, sql.Update<MFCSetting>(second));
             Assert.Equal(0.25f, sql.GetSingle<MFCSetting>(" Modules='N3608'").C);
+            second.C = 0.5f;
+            Assert.Equal(1, sql.Update(typeof(MFCSetting), sql.GetModelPropertyInfo(typeof(MFCSetting)).Select(p => p.GetValue(second)).ToArray()));
+            Assert.Equal(0.5f, sql.GetSingle<MFCSetting>(" Modules='N3608'").C);
 
             Assert.Equal(1, sql.DeleteByID<MFCSetting>(2));
             Assert.Null(sql.GetSingleByID<MFCSetting>(2));

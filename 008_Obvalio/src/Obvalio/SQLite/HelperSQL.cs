@@ -159,7 +159,7 @@ namespace Obvalio.SQLite
         #endregion
         #region Database编辑
         /// <param name="t">类型默认</param>
-        /// <param name="objs">值，第一个值强行设为表名</param>
+        /// <param name="objs">值，按属性顺序每个属性一个</param>
         /// <param name="newTableName">表名</param>
         public int Update(Type t, object[] objs, string newTableName = null)
         {
@@ -170,7 +170,10 @@ namespace Obvalio.SQLite
                 {
                     string link = t.Name + "_U";
                     string execsql = DicSQL[link];
-                    execsql = string.Format(execsql, EscapeLiterals(objs));
+                    object[] args = new object[objs.Length + 1];
+                    args[0] = newTableName ?? t.Name;
+                    Array.Copy(objs, 0, args, 1, objs.Length);
+                    execsql = string.Format(execsql, EscapeLiterals(args));
                     re = SQLite.ExecuteNonQuery(execsql);
                 }
             }
