@@ -22,37 +22,37 @@ namespace Converter
             {
                 return null;
             }
-            uint num = 4u;
+            uint bytesPerGroup = 4u;
             // At least one full 4-byte group must lie at or after StartIndex. A null or too-short
             // array gives "" rather than null.
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
             {
-                string text = "";
-                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                string result = "";
+                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
                 // Whole groups only. Bytes past the last full group are dropped: 11 bytes with
                 // StartIndex 1 leave 10, so 2 groups are written and the last 2 bytes are ignored.
-                int num3 = (int)(num2 / (long)(ulong)num);
-                byte[] tempBytesArray = new byte[num];
-                for (int i = 0; i < num3; i++)
+                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                byte[] tempBytesArray = new byte[bytesPerGroup];
+                for (int i = 0; i < groupCount; i++)
                 {
-                    tempBytesArray = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
                     // Reordering is applied to each 4-byte group on its own, so TargetBytesFormat
                     // changes byte order inside a group, never the order of the groups.
                     tempBytesArray = Reorder4BytesData(tempBytesArray, TargetBytesFormat, 0u);
-                    string text2 = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars;
+                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars;
                     // Every group but the last keeps a trailing SplitChars. The last group leaves
                     // it off, so separators only fall between bytes: 8 bytes with "-" give 7
                     // dashes.
-                    if (i < num3 - 1)
+                    if (i < groupCount - 1)
                     {
-                        text += text2;
+                        result += groupText;
                     }
                     else
                     {
-                        text = text + tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                        result = result + tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
                     }
                 }
-                return text;
+                return result;
             }
             return "";
         }
@@ -73,33 +73,33 @@ namespace Converter
             {
                 return null;
             }
-            uint num = 8u;
+            uint bytesPerGroup = 8u;
             // Needs at least StartIndex + 8 bytes. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
             {
-                string text = "";
-                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                string result = "";
+                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
                 // Trailing bytes that do not fill a whole 8-byte group are ignored.
-                int num3 = (int)(num2 / (long)(ulong)num);
+                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
                 byte[] tempBytesArray = new byte[8];
-                for (int i = 0; i < num3; i++)
+                for (int i = 0; i < groupCount; i++)
                 {
-                    tempBytesArray = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
                     // Byte order is changed within each 8-byte group separately.
                     tempBytesArray = Reorder8BytesData(tempBytesArray, TargetBytesFormat, 0u);
-                    string text2 = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars;
+                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars;
                     // Only the final group is written without a trailing separator, so the text
                     // never ends with SplitChars.
-                    if (i < num3 - 1)
+                    if (i < groupCount - 1)
                     {
-                        text += text2;
+                        result += groupText;
                     }
                     else
                     {
-                        text = text + tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                        result = result + tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
                     }
                 }
-                return text;
+                return result;
             }
             return "";
         }
@@ -118,25 +118,25 @@ namespace Converter
             {
                 return null;
             }
-            uint num = 2u;
+            uint bytesPerGroup = 2u;
             // Needs at least one 2-byte pair from StartIndex. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
             {
-                string text = "";
-                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                string result = "";
+                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
                 // An odd byte left after the last full pair is not written: 5 bytes from index 0
                 // give 2 pairs.
-                int num3 = (int)(num2 / (long)(ulong)num);
-                byte[] array = new byte[(int)num];
-                for (int i = 0; i < num3; i++)
+                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                byte[] tempBytesArray = new byte[(int)bytesPerGroup];
+                for (int i = 0; i < groupCount; i++)
                 {
-                    array = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
                     // This form has no separator and no byte reordering, so the bytes appear in
                     // source order.
-                    string text2 = array[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
-                    text += text2;
+                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    result += groupText;
                 }
-                return text;
+                return result;
             }
             return "";
         }
@@ -155,23 +155,23 @@ namespace Converter
             {
                 return null;
             }
-            uint num = 4u;
+            uint bytesPerGroup = 4u;
             // Needs at least 4 bytes from StartIndex. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
             {
-                string text = "";
-                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
-                int num3 = (int)(num2 / (long)(ulong)num);
-                byte[] array = new byte[(int)num];
-                for (int i = 0; i < num3; i++)
+                string result = "";
+                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                byte[] tempBytesArray = new byte[(int)bytesPerGroup];
+                for (int i = 0; i < groupCount; i++)
                 {
-                    array = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
                     // Bytes are written in source order with no separator, and leftover bytes past
                     // the last full group are skipped.
-                    string text2 = array[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
-                    text += text2;
+                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    result += groupText;
                 }
-                return text;
+                return result;
             }
             return "";
         }
@@ -190,23 +190,23 @@ namespace Converter
             {
                 return null;
             }
-            uint num = 8u;
+            uint bytesPerGroup = 8u;
             // Needs at least 8 bytes from StartIndex. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + num))))
+            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
             {
-                string text = "";
-                int num2 = (int)(BytesValue.Length - (long)(ulong)StartIndex);
-                int num3 = (int)(num2 / (long)(ulong)num);
-                byte[] array = new byte[num2];
-                for (int i = 0; i < num3; i++)
+                string result = "";
+                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                byte[] tempBytesArray = new byte[bytesLeft];
+                for (int i = 0; i < groupCount; i++)
                 {
-                    array = CopyBytes(BytesValue, num, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)num));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
                     // Each 8-byte group is written in source order with no separator. A partial
                     // final group is skipped.
-                    string text2 = array[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + array[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
-                    text += text2;
+                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
+                    result += groupText;
                 }
-                return text;
+                return result;
             }
             return "";
         }
@@ -225,13 +225,13 @@ namespace Converter
             {
                 return null;
             }
-            uint num = 4u;
+            uint digitsPerGroup = 4u;
             // The text is passed through VerifyHexString before any length check, and the null
             // test below also covers its result.
             HexStrValue = VerifyHexString(HexStrValue);
             // Unlike the byte-to-string methods, unusable input here gives null, not an empty
             // array.
-            if (!((HexStrValue == null) || (HexStrValue.Length < (long)(ulong)num)))
+            if (!((HexStrValue == null) || (HexStrValue.Length < (long)(ulong)digitsPerGroup)))
             {
                 // Reordering is done on the whole hex string before it is cut into 4-character
                 // chunks.
@@ -239,20 +239,20 @@ namespace Converter
                 int length = HexStrValue.Length;
                 // Each 4-character chunk becomes 2 bytes. Leftover characters are dropped: 10
                 // characters give 2 chunks, a 4-byte array, and the last 2 characters are ignored.
-                int num2 = (int)(length / (long)(ulong)num);
-                int num3 = (int)(num / 2u);
-                byte[] array = new byte[num2 * 2];
-                for (int i = 0; i < num2; i++)
+                int groupCount = (int)(length / (long)(ulong)digitsPerGroup);
+                int bytesPerGroup = (int)(digitsPerGroup / 2u);
+                byte[] result = new byte[groupCount * 2];
+                for (int i = 0; i < groupCount; i++)
                 {
                     // Strings.Mid is 1-based, hence the + 1. Chunk i starts at character i * 4 +
                     // 1, so chunk 1 starts at character 5.
-                    string text = Strings.Mid(HexStrValue, i * (int)num + 1, (int)num);
+                    string group = Strings.Mid(HexStrValue, i * (int)digitsPerGroup + 1, (int)digitsPerGroup);
                     // The first two characters of the chunk fill the even byte and the next two
                     // fill the odd byte.
-                    array[i * num3] = TwoHexCharsToByte(Strings.Mid(text, 1, 2));
-                    array[i * num3 + 1] = TwoHexCharsToByte(Strings.Mid(text, 3, 2));
+                    result[i * bytesPerGroup] = TwoHexCharsToByte(Strings.Mid(group, 1, 2));
+                    result[i * bytesPerGroup + 1] = TwoHexCharsToByte(Strings.Mid(group, 3, 2));
                 }
-                return array;
+                return result;
             }
             return null;
         }
