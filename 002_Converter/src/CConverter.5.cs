@@ -25,17 +25,17 @@ namespace Converter
             uint bytesPerGroup = 4u;
             // At least one full 4-byte group must lie at or after StartIndex. A null or too-short
             // array gives "" rather than null.
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
+            if (!((BytesValue == null) || (BytesValue.Length < StartIndex + bytesPerGroup)))
             {
                 string result = "";
-                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                int bytesLeft = (int)(BytesValue.Length - StartIndex);
                 // Whole groups only. Bytes past the last full group are dropped: 11 bytes with
                 // StartIndex 1 leave 10, so 2 groups are written and the last 2 bytes are ignored.
-                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                int groupCount = (int)(bytesLeft / bytesPerGroup);
                 byte[] tempBytesArray = new byte[bytesPerGroup];
                 for (int i = 0; i < groupCount; i++)
                 {
-                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // Reordering is applied to each 4-byte group on its own, so TargetBytesFormat
                     // changes byte order inside a group, never the order of the groups.
                     tempBytesArray = Reorder4BytesData(tempBytesArray, TargetBytesFormat, 0u);
@@ -75,16 +75,16 @@ namespace Converter
             }
             uint bytesPerGroup = 8u;
             // Needs at least StartIndex + 8 bytes. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
+            if (!((BytesValue == null) || (BytesValue.Length < StartIndex + bytesPerGroup)))
             {
                 string result = "";
-                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                int bytesLeft = (int)(BytesValue.Length - StartIndex);
                 // Trailing bytes that do not fill a whole 8-byte group are ignored.
-                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                int groupCount = (int)(bytesLeft / bytesPerGroup);
                 byte[] tempBytesArray = new byte[8];
                 for (int i = 0; i < groupCount; i++)
                 {
-                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // Byte order is changed within each 8-byte group separately.
                     tempBytesArray = Reorder8BytesData(tempBytesArray, TargetBytesFormat, 0u);
                     string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + SplitChars;
@@ -120,17 +120,17 @@ namespace Converter
             }
             uint bytesPerGroup = 2u;
             // Needs at least one 2-byte pair from StartIndex. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
+            if (!((BytesValue == null) || (BytesValue.Length < StartIndex + bytesPerGroup)))
             {
                 string result = "";
-                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
+                int bytesLeft = (int)(BytesValue.Length - StartIndex);
                 // An odd byte left after the last full pair is not written: 5 bytes from index 0
                 // give 2 pairs.
-                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                int groupCount = (int)(bytesLeft / bytesPerGroup);
                 byte[] tempBytesArray = new byte[(int)bytesPerGroup];
                 for (int i = 0; i < groupCount; i++)
                 {
-                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // This form has no separator and no byte reordering, so the bytes appear in
                     // source order.
                     string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
@@ -157,15 +157,15 @@ namespace Converter
             }
             uint bytesPerGroup = 4u;
             // Needs at least 4 bytes from StartIndex. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
+            if (!((BytesValue == null) || (BytesValue.Length < StartIndex + bytesPerGroup)))
             {
                 string result = "";
-                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
-                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                int bytesLeft = (int)(BytesValue.Length - StartIndex);
+                int groupCount = (int)(bytesLeft / bytesPerGroup);
                 byte[] tempBytesArray = new byte[(int)bytesPerGroup];
                 for (int i = 0; i < groupCount; i++)
                 {
-                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // Bytes are written in source order with no separator, and leftover bytes past
                     // the last full group are skipped.
                     string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
@@ -192,15 +192,15 @@ namespace Converter
             }
             uint bytesPerGroup = 8u;
             // Needs at least 8 bytes from StartIndex. Null or shorter input gives "".
-            if (!((BytesValue == null) || (BytesValue.Length < (long)(ulong)(StartIndex + bytesPerGroup))))
+            if (!((BytesValue == null) || (BytesValue.Length < StartIndex + bytesPerGroup)))
             {
                 string result = "";
-                int bytesLeft = (int)(BytesValue.Length - (long)(ulong)StartIndex);
-                int groupCount = (int)(bytesLeft / (long)(ulong)bytesPerGroup);
+                int bytesLeft = (int)(BytesValue.Length - StartIndex);
+                int groupCount = (int)(bytesLeft / bytesPerGroup);
                 byte[] tempBytesArray = new byte[bytesLeft];
                 for (int i = 0; i < groupCount; i++)
                 {
-                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)((long)(ulong)StartIndex + (long)i * (long)(ulong)bytesPerGroup));
+                    tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // Each 8-byte group is written in source order with no separator. A partial
                     // final group is skipped.
                     string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
@@ -231,7 +231,7 @@ namespace Converter
             HexStrValue = VerifyHexString(HexStrValue);
             // Unlike the byte-to-string methods, unusable input here gives null, not an empty
             // array.
-            if (!((HexStrValue == null) || (HexStrValue.Length < (long)(ulong)digitsPerGroup)))
+            if (!((HexStrValue == null) || (HexStrValue.Length < digitsPerGroup)))
             {
                 // Reordering is done on the whole hex string before it is cut into 4-character
                 // chunks.
@@ -239,7 +239,7 @@ namespace Converter
                 int length = HexStrValue.Length;
                 // Each 4-character chunk becomes 2 bytes. Leftover characters are dropped: 10
                 // characters give 2 chunks, a 4-byte array, and the last 2 characters are ignored.
-                int groupCount = (int)(length / (long)(ulong)digitsPerGroup);
+                int groupCount = (int)(length / digitsPerGroup);
                 int bytesPerGroup = (int)(digitsPerGroup / 2u);
                 byte[] result = new byte[groupCount * 2];
                 for (int i = 0; i < groupCount; i++)
