@@ -133,8 +133,7 @@ namespace Converter
                     tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // This form has no separator and no byte reordering, so the bytes appear in
                     // source order.
-                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
-                    result += groupText;
+                    result += tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
                 }
                 return result;
             }
@@ -168,8 +167,7 @@ namespace Converter
                     tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // Bytes are written in source order with no separator, and leftover bytes past
                     // the last full group are skipped.
-                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
-                    result += groupText;
+                    result += tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
                 }
                 return result;
             }
@@ -203,8 +201,7 @@ namespace Converter
                     tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
                     // Each 8-byte group is written in source order with no separator. A partial
                     // final group is skipped.
-                    string groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
-                    result += groupText;
+                    result += tempBytesArray[0].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[2].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[3].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[4].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[5].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[6].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74)) + tempBytesArray[7].ToString(AuthorProvider.ByteFormat.U6Q0tD9qS(74));
                 }
                 return result;
             }
