@@ -15,39 +15,39 @@ namespace Converter
 				// from "".
 				return null;
 			}
-			string text = TargetStr;
+			string result = TargetStr;
 			if (!string.IsNullOrEmpty(SplitChars))
 			{
 				// Text that does not contain SplitChars is returned unchanged, and so is a null or
 				// empty SplitChars.
 				if (TargetStr.IndexOf(SplitChars) != -1)
 				{
-					text = "";
-					string[] array = Strings.Split(TargetStr, SplitChars);
-					bool flag;
-					if (array != null)
+					result = "";
+					string[] pieces = Strings.Split(TargetStr, SplitChars);
+					bool isSplit;
+					if (pieces != null)
 					{
 						// Empty pieces, from leading, trailing or doubled separators, are skipped
 						// below, so "AA--BB" with "-" gives "AABB".
-						flag = (array.Length > 1);
+						isSplit = (pieces.Length > 1);
 					}
 					else
 					{
-						flag = false;
+						isSplit = false;
 					}
-					if (flag)
+					if (isSplit)
 					{
-						for (int num = 0; num < array.Length; num++)
+						for (int i = 0; i < pieces.Length; i++)
 						{
-							if (!string.IsNullOrEmpty(array[num]))
+							if (!string.IsNullOrEmpty(pieces[i]))
 							{
-								text += array[num];
+								result += pieces[i];
 							}
 						}
 					}
 				}
 			}
-			return text;
+			return result;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -66,19 +66,19 @@ namespace Converter
 				}
 				// Each piece must be a two-character hex pair; with the default empty SplitChar
 				// the result of Split depends on Strings.Split.
-				string[] array = Strings.Split(HexStringSplitByChar, SplitChar);
-				if (array == null || array.Length < 1)
+				string[] hexPairs = Strings.Split(HexStringSplitByChar, SplitChar);
+				if (hexPairs == null || hexPairs.Length < 1)
 				{
 					return "";
 				}
-				byte[] array2 = new byte[array.Length];
-				for (int num = 0; num < array.Length; num++)
+				byte[] bytes = new byte[hexPairs.Length];
+				for (int i = 0; i < hexPairs.Length; i++)
 				{
-					array2[num] = TwoHexCharsToByte(array[num]);
+					bytes[i] = TwoHexCharsToByte(hexPairs[i]);
 				}
 				// Any exception in parsing or decoding is swallowed, so bad input yields ""
 				// instead of throwing.
-				result = System.Text.Encoding.ASCII.GetString(array2);
+				result = System.Text.Encoding.ASCII.GetString(bytes);
 			}
 			catch (Exception)
 			{
@@ -100,19 +100,19 @@ namespace Converter
 				{
 					return "";
 				}
-				string[] array = Strings.Split(HexStringSplitByChar, SplitChar);
-				if (array == null || array.Length < 1)
+				string[] hexPairs = Strings.Split(HexStringSplitByChar, SplitChar);
+				if (hexPairs == null || hexPairs.Length < 1)
 				{
 					return "";
 				}
-				byte[] array2 = new byte[array.Length];
-				for (int i = 0; i < array.Length; i++)
+				byte[] bytes = new byte[hexPairs.Length];
+				for (int i = 0; i < hexPairs.Length; i++)
 				{
-					array2[i] = TwoHexCharsToByte(array[i]);
+					bytes[i] = TwoHexCharsToByte(hexPairs[i]);
 				}
 				// The pairs are parsed to bytes and written back with no separator, so "0a-FF"
 				// with "-" becomes one hex string.
-				result = Bytes1To2HexStr(array2, "");
+				result = Bytes1To2HexStr(bytes, "");
 			}
 			catch (Exception)
 			{
@@ -137,36 +137,36 @@ namespace Converter
 			{
 				return null;
 			}
-			bool flag;
+			bool isEmpty;
 			if (BytesValue != null)
 			{
 				// Null and empty arrays both give "" before the loop.
-				flag = (BytesValue.Length < 1);
+				isEmpty = (BytesValue.Length < 1);
 			}
 			else
 			{
-				flag = true;
+				isEmpty = true;
 			}
-			if (flag)
+			if (isEmpty)
 			{
 				return "";
 			}
-			string text = "";
+			string result = "";
 			try
 			{
 				if (BytesValue != null && BytesValue.Length != 0)
 				{
-					int num2 = BytesValue.Length;
-					for (int num = 0; num < num2; num++)
+					int length = BytesValue.Length;
+					for (int i = 0; i < length; i++)
 					{
-						text += BytesValue[num].ToString(AuthorProvider.ByteFormat.GetString(74));
+						result += BytesValue[i].ToString(AuthorProvider.ByteFormat.GetString(74));
 					}
 				}
 			}
 			catch (Exception)
 			{
 			}
-			return text;
+			return result;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -176,36 +176,36 @@ namespace Converter
 			{
 				return null;
 			}
-			bool flag;
+			bool isEmpty;
 			if (BytesValue != null)
 			{
-				flag = (BytesValue.Length < 1);
+				isEmpty = (BytesValue.Length < 1);
 			}
 			else
 			{
-				flag = true;
+				isEmpty = true;
 			}
-			if (flag)
+			if (isEmpty)
 			{
 				return "";
 			}
-			string text = "";
+			string result = "";
 			try
 			{
 				if (BytesValue != null && BytesValue.Length != 0)
 				{
-					int num = BytesValue.Length;
-					for (int i = 0; i < num; i++)
+					int length = BytesValue.Length;
+					for (int i = 0; i < length; i++)
 					{
 						// The separator goes only between bytes, so { 0x01, 0x02 } with ":" gives
 						// "01" + ":" + "02", with no trailing separator.
-						if (i < num - 1)
+						if (i < length - 1)
 						{
-							text = text + BytesValue[i].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChar;
+							result = result + BytesValue[i].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChar;
 						}
 						else
 						{
-							text += BytesValue[i].ToString(AuthorProvider.ByteFormat.GetString(74));
+							result += BytesValue[i].ToString(AuthorProvider.ByteFormat.GetString(74));
 						}
 					}
 				}
@@ -213,7 +213,7 @@ namespace Converter
 			catch (Exception)
 			{
 			}
-			return text;
+			return result;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -223,45 +223,45 @@ namespace Converter
 			{
 				return null;
 			}
-			uint num = 2u;
-			bool flag;
+			uint bytesPerGroup = 2u;
+			bool isTooShort;
 			if (BytesValue != null)
 			{
 				// At least StartIndex + 2 bytes are required; shorter input returns "".
-				flag = (BytesValue.Length < (long)(StartIndex + num));
+				isTooShort = (BytesValue.Length < (long)(StartIndex + bytesPerGroup));
 			}
 			else
 			{
-				flag = true;
+				isTooShort = true;
 			}
-			if (flag)
+			if (isTooShort)
 			{
 				return "";
 			}
 			string result = "";
-			byte[] array = new byte[num];
-			int num2 = (int)(BytesValue.Length - (long)StartIndex);
+			byte[] tempBytesArray = new byte[bytesPerGroup];
+			int bytesLeft = (int)(BytesValue.Length - (long)StartIndex);
 			// Integer division drops an odd trailing byte: 5 bytes from index 0 give 2 words, and
 			// the fifth byte is not written.
-			int num3 = (int)(num2 / (long)num);
-			for (int num4 = 0; num4 < num3; num4++)
+			int groupCount = (int)(bytesLeft / (long)bytesPerGroup);
+			for (int i = 0; i < groupCount; i++)
 			{
-				array = CopyBytes(BytesValue, num, (uint)(StartIndex + num4 * (long)num));
+				tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * (long)bytesPerGroup));
 				// Each word is put into TargetBytesFormat order before formatting, so the output
 				// order follows the chosen byte order and not the input order.
-				array = Reorder2BytesData(array, TargetBytesFormat, 0u);
-				string text;
-				if (num4 < num3 - 1)
+				tempBytesArray = Reorder2BytesData(tempBytesArray, TargetBytesFormat, 0u);
+				string groupText;
+				if (i < groupCount - 1)
 				{
 					// SplitChars also goes between the two bytes of one word, so every byte is
 					// separated, with none after the last.
-					text = array[0].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChars + array[1].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChars;
+					groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChars;
 				}
 				else
 				{
-					text = array[0].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChars + array[1].ToString(AuthorProvider.ByteFormat.GetString(74));
+					groupText = tempBytesArray[0].ToString(AuthorProvider.ByteFormat.GetString(74)) + SplitChars + tempBytesArray[1].ToString(AuthorProvider.ByteFormat.GetString(74));
 				}
-				result += text;
+				result += groupText;
 			}
 			return result;
 		}
