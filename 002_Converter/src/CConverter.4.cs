@@ -228,7 +228,7 @@ namespace Converter
 			if (BytesValue != null)
 			{
 				// At least StartIndex + 2 bytes are required; shorter input returns "".
-				isTooShort = (BytesValue.Length < (long)(StartIndex + bytesPerGroup));
+				isTooShort = (BytesValue.Length < StartIndex + bytesPerGroup);
 			}
 			else
 			{
@@ -240,13 +240,13 @@ namespace Converter
 			}
 			string result = "";
 			byte[] tempBytesArray = new byte[bytesPerGroup];
-			int bytesLeft = (int)(BytesValue.Length - (long)StartIndex);
+			int bytesLeft = (int)(BytesValue.Length - StartIndex);
 			// Integer division drops an odd trailing byte: 5 bytes from index 0 give 2 words, and
 			// the fifth byte is not written.
-			int groupCount = (int)(bytesLeft / (long)bytesPerGroup);
+			int groupCount = (int)(bytesLeft / bytesPerGroup);
 			for (int i = 0; i < groupCount; i++)
 			{
-				tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * (long)bytesPerGroup));
+				tempBytesArray = CopyBytes(BytesValue, bytesPerGroup, (uint)(StartIndex + i * bytesPerGroup));
 				// Each word is put into TargetBytesFormat order before formatting, so the output
 				// order follows the chosen byte order and not the input order.
 				tempBytesArray = Reorder2BytesData(tempBytesArray, TargetBytesFormat, 0u);
