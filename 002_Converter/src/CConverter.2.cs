@@ -14,11 +14,11 @@ namespace Converter
             uint iByteCount = 4;
             string strRet = "", strTmpValue, StrA, StrB;
             int iIndexCount, iStrLength;
-            string Reorder2HexStrData;
+            string result;
             if (Constants.InitializeTimers())
-                Reorder2HexStrData = null;
+                result = null;
             else if (HexStrValue == null || HexStrValue.Length < (long)(StartIndex + iByteCount))
-                Reorder2HexStrData = "";
+                result = "";
             else
             {
                 // Only whole 4-character groups are processed, so trailing characters that don't
@@ -45,10 +45,10 @@ namespace Converter
                     }
                 }
 
-                Reorder2HexStrData = strRet;
+                result = strRet;
             }
 
-            return Reorder2HexStrData;
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -60,12 +60,12 @@ namespace Converter
             uint iByteCount = 8;
             string StrA = null, StrB = null, StrC = null, StrD = null, strRet = "";
             int iIndexCount, iStrLength;
-            string Reorder4HexStrData;
+            string result;
 
             if (Constants.InitializeTimers())
-                Reorder4HexStrData = null;
+                result = null;
             else if (HexStrValue == null || (long)HexStrValue.Length < StartIndex + iByteCount)
-                Reorder4HexStrData = "";
+                result = "";
             else
             {
                 iStrLength = HexStrValue.Length - Convert.ToInt32(StartIndex);
@@ -115,10 +115,10 @@ namespace Converter
                     }
                 }
 
-                Reorder4HexStrData = strRet;
+                result = strRet;
             }
 
-            return Reorder4HexStrData;
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -128,12 +128,12 @@ namespace Converter
             uint iByteCount = 16;
             string StrA = null, StrB = null, StrC = null, StrD = null, StrE = null, StrF = null, StrG = null, StrH = null, strRet = "";
             int iIndexCount, iStrLength;
-            string Reorder8HexStrData;
+            string result;
 
             // Unlike the 2- and 4-byte versions, a null or too-short input here yields null rather
             // than "", so callers must handle both.
             if (Constants.InitializeTimers() || HexStrValue == null || HexStrValue.Length < (long)StartIndex + iByteCount)
-                Reorder8HexStrData = null;
+                result = null;
             else
             {
                 iStrLength = HexStrValue.Length - Convert.ToInt32(StartIndex);
@@ -196,19 +196,19 @@ namespace Converter
                     }
                 }
 
-                Reorder8HexStrData = strRet;
+                result = strRet;
             }
-            return Reorder8HexStrData;
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ReorderHexStrData(string HexStrValue, BytesFormat TargetBytesFormat, ByteCount TargetByteCount, uint StartIndex = 0)
         {
-            string ReorderHexStrData;
+            string result;
             if (Constants.InitializeTimers())
-                ReorderHexStrData = null;
+                result = null;
             else if (HexStrValue == null || HexStrValue.Length < (long)StartIndex + (byte)TargetByteCount * 2)
-                ReorderHexStrData = "";
+                result = "";
             else
             {
                 // The result inherits each helper's empty-input behaviour, so the Double case can
@@ -216,31 +216,31 @@ namespace Converter
                 switch (TargetByteCount)
                 {
                     case ByteCount.Short:
-                        ReorderHexStrData = Reorder2HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
+                        result = Reorder2HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
                         break;
                     case ByteCount.Int:
-                        ReorderHexStrData = Reorder4HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
+                        result = Reorder4HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
                         break;
                     case ByteCount.Double:
-                        ReorderHexStrData = Reorder8HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
+                        result = Reorder8HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
                         break;
                     default:
-                        ReorderHexStrData = Strings.Mid(HexStrValue, (int)StartIndex + 1, (int)(HexStrValue.Length - (long)(StartIndex + 1)));
+                        result = Strings.Mid(HexStrValue, (int)StartIndex + 1, (int)(HexStrValue.Length - (long)(StartIndex + 1)));
                         break;
                 }
             }
 
-            return ReorderHexStrData;
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double ToDouble(byte[] BytesValue, BytesFormat TargetBytesFormat, uint StartIndex = 0u)
         {
-            double ToDouble = 0.0;
+            double result = 0.0;
             byte[] bReData;
 
             if (Constants.InitializeTimers())
-                return ToDouble;
+                return result;
 
             // Reorder8BytesData puts the bytes into the chosen order first; BitConverter then
             // reads them in the machine's own byte order.
@@ -249,32 +249,32 @@ namespace Converter
             // told apart from a real zero value.
             bool b2 = bReData == null || bReData.Length != 8;
             if (!b2)
-                ToDouble = System.BitConverter.ToDouble(bReData, 0);
+                result = System.BitConverter.ToDouble(bReData, 0);
             else
-                ToDouble = 0.0;
+                result = 0.0;
 
-            return ToDouble;
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static long ToInt64(byte[] BytesValue, BytesFormat TargetBytesFormat, uint StartIndex = 0u)
         {
-            var ToInt64 = default(long);
+            var result = default(long);
             byte[] bReData;
 
             if (Constants.InitializeTimers())
-                return ToInt64;
+                return result;
 
             bReData = Reorder8BytesData(BytesValue, TargetBytesFormat, StartIndex);
             // A null result or a length other than 8 gives 0, which can't be told apart from a
             // real zero value.
             bool b2 = bReData == null || bReData.Length != 8;
             if (!b2)
-                ToInt64 = System.BitConverter.ToInt64(bReData, 0);
+                result = System.BitConverter.ToInt64(bReData, 0);
             else
-                ToInt64 = 0L;
+                result = 0L;
 
-            return ToInt64;
+            return result;
         }
     }
 }
