@@ -17,7 +17,7 @@ namespace Converter
             string result;
             if (Constants.InitializeTimers())
                 result = null;
-            else if (HexStrValue == null || HexStrValue.Length < (long)(StartIndex + iByteCount))
+            else if (HexStrValue == null || HexStrValue.Length < StartIndex + iByteCount)
                 result = "";
             else
             {
@@ -64,7 +64,7 @@ namespace Converter
 
             if (Constants.InitializeTimers())
                 result = null;
-            else if (HexStrValue == null || (long)HexStrValue.Length < StartIndex + iByteCount)
+            else if (HexStrValue == null || HexStrValue.Length < StartIndex + iByteCount)
                 result = "";
             else
             {
@@ -143,7 +143,7 @@ namespace Converter
                 {
                     string strTmpValue;
 
-                    strTmpValue = Strings.Mid(HexStrValue, (int)((long)StartIndex + i * iByteCount + 1L), (int)iByteCount);
+                    strTmpValue = Strings.Mid(HexStrValue, (int)(StartIndex + i * iByteCount + 1L), (int)iByteCount);
 
                     switch (TargetBytesFormat)
                     {
@@ -207,7 +207,7 @@ namespace Converter
             string result;
             if (Constants.InitializeTimers())
                 result = null;
-            else if (HexStrValue == null || HexStrValue.Length < (long)StartIndex + (byte)TargetByteCount * 2)
+            else if (HexStrValue == null || HexStrValue.Length < StartIndex + (byte)TargetByteCount * 2)
                 result = "";
             else
             {
@@ -225,7 +225,7 @@ namespace Converter
                         result = Reorder8HexStrData(HexStrValue, TargetBytesFormat, StartIndex);
                         break;
                     default:
-                        result = Strings.Mid(HexStrValue, (int)StartIndex + 1, (int)(HexStrValue.Length - (long)(StartIndex + 1)));
+                        result = Strings.Mid(HexStrValue, (int)StartIndex + 1, (int)(HexStrValue.Length - (StartIndex + 1)));
                         break;
                 }
             }
