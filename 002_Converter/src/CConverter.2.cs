@@ -247,8 +247,7 @@ namespace Converter
             bReData = Reorder8BytesData(BytesValue, TargetBytesFormat, StartIndex);
             // Anything other than exactly 8 reordered bytes gives 0.0, so a result of 0.0 can't be
             // told apart from a real zero value.
-            bool b2 = bReData == null || bReData.Length != 8;
-            if (!b2)
+            if (!(bReData == null || bReData.Length != 8))
                 result = System.BitConverter.ToDouble(bReData, 0);
             else
                 result = 0.0;
@@ -268,8 +267,7 @@ namespace Converter
             bReData = Reorder8BytesData(BytesValue, TargetBytesFormat, StartIndex);
             // A null result or a length other than 8 gives 0, which can't be told apart from a
             // real zero value.
-            bool b2 = bReData == null || bReData.Length != 8;
-            if (!b2)
+            if (!(bReData == null || bReData.Length != 8))
                 result = System.BitConverter.ToInt64(bReData, 0);
             else
                 result = 0L;
