@@ -36,7 +36,7 @@ namespace Converter
             // / 4 = -2, which the check below rejects. Bytes left over after the last full group
             // of four are ignored: Length 10 and StartIndex 0 give 2 values, and bytes 8 and 9 are
             // not used.
-            NumberOfValues = (int)((BytesValue.Length - (long)StartIndex) / 4);
+            NumberOfValues = (int)((BytesValue.Length - StartIndex) / 4);
             // This covers a null result for fewer than four bytes after StartIndex, an empty
             // array, or StartIndex at or past the end. An empty array is never returned.
             if (NumberOfValues < 1)
@@ -84,7 +84,7 @@ namespace Converter
             
             // The count is computed in long so a StartIndex past the end cannot wrap. Any trailing
             // bytes that do not fill a group of four are dropped.
-            NumberOfValues = (int)((BytesValue.Length - (long)StartIndex) / 4);
+            NumberOfValues = (int)((BytesValue.Length - StartIndex) / 4);
             if (NumberOfValues < 1)
                 return null;                        
             
@@ -123,7 +123,7 @@ namespace Converter
             // The count is computed in long so a StartIndex past the end gives zero or a negative
             // count, and the method returns null. Any trailing partial group of four bytes is
             // ignored.
-            NumberOfValues = (int)((BytesValue.Length - (long)StartIndex) / 4);
+            NumberOfValues = (int)((BytesValue.Length - StartIndex) / 4);
             if (NumberOfValues < 1)
                 return null;                        
             
