@@ -20,19 +20,19 @@ namespace Converter
 			}
 			else
 			{
-				long num = 0L;
+				long sum = 0L;
 				// Lower case is accepted and separators are dropped here, so "0x1f" becomes "01F"
 				// before the digits are read.
 				HexString = CConverter.VerifyHexString(HexString);
-				int num2 = 0;
+				int position = 0;
 				// With more than 16 digits, Convert.ToInt64 of 16^16 throws OverflowException. The
 				// empty catch then returns only the value of the lowest 16 digits.
 				try
 				{
-					int num3 = HexString.Length - 1;
-					while (num3 >= 0)
+					int index = HexString.Length - 1;
+					while (index >= 0)
 					{
-						char c = HexString[num3];
+						char c = HexString[index];
 						long digit;
 						switch (c)
 						{
@@ -94,16 +94,16 @@ namespace Converter
 						{
 							// Digits are weighted from the right, so "1F" gives 15*1 + 1*16 = 31.
 							// Zero digits are skipped because they add nothing.
-							num += digit * Convert.ToInt64(Math.Pow(16.0, (double)num2));
+							sum += digit * Convert.ToInt64(Math.Pow(16.0, (double)position));
 						}
-						num2++;
-						num3--;
+						position++;
+						index--;
 					}
 				}
 				catch (Exception)
 				{
 				}
-				result = num;
+				result = sum;
 			}
 			return result;
 		}
@@ -114,28 +114,28 @@ namespace Converter
 			string result;
 			if (!useLimitedRightIsDue)
 			{
-				string text = "";
+				string hexDigits = "";
 				if (string.IsNullOrEmpty(HexString))
 				{
-					result = text;
+					result = hexDigits;
 				}
 				else
 				{
 					// Upper-casing first lets lower-case digits match HexUpperChars.
 					HexString = HexString.ToUpper();
-					int num = 0;
-					while (num < HexString.Length)
+					int index = 0;
+					while (index < HexString.Length)
 					{
-						bool flag2 = CConverter.HexUpperChars.Contains(HexString[num]);
+						bool flag2 = CConverter.HexUpperChars.Contains(HexString[index]);
 						bool flag3 = flag2;
 						if (flag3)
 						{
-							char c = HexString[num];
-							text += c.ToString();
+							char c = HexString[index];
+							hexDigits += c.ToString();
 						}
-						num++;
+						index++;
 					}
-					result = text;
+					result = hexDigits;
 				}
 			}
 			else
