@@ -94,7 +94,7 @@ namespace Converter
 						{
 							// Digits are weighted from the right, so "1F" gives 15*1 + 1*16 = 31.
 							// Zero digits are skipped because they add nothing.
-							sum += digit * Convert.ToInt64(Math.Pow(16.0, (double)position));
+							sum += digit * Convert.ToInt64(Math.Pow(16.0, position));
 						}
 						position++;
 						index--;
@@ -126,9 +126,7 @@ namespace Converter
 					int index = 0;
 					while (index < HexString.Length)
 					{
-						bool flag2 = CConverter.HexUpperChars.Contains(HexString[index]);
-						bool flag3 = flag2;
-						if (flag3)
+						if (CConverter.HexUpperChars.Contains(HexString[index]))
 						{
 							char c = HexString[index];
 							hexDigits += c.ToString();
