@@ -11,11 +11,11 @@ namespace Converter
 			if (!(string.IsNullOrEmpty(SourceString) || Start < 1 || Start > SourceString.Length))
 			{
 				result = "";
-				int num = Start;
-				while (num <= SourceString.Length)
+				int i = Start;
+				while (i <= SourceString.Length)
 				{
-					result += SourceString[num - 1].ToString();
-					num++;
+					result += SourceString[i - 1].ToString();
+					i++;
 				}
 			}
 			else
