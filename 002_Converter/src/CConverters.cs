@@ -283,7 +283,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pBuffer = CopyBytes(BytesValue, 8, StartIndex + (uint)(Index * iInt64Size));
+                pBuffer = CopyBytes(BytesValue, iInt64Size, StartIndex + (uint)(Index * iInt64Size));
 
                 //
                 // Reorder the temp memory as required
@@ -325,7 +325,7 @@ namespace Converter
             #endregion
 
             #region Calculate the number of values
-            Count = (int)(BytesValue.Length - StartIndex) / 8;
+            Count = (int)(BytesValue.Length - StartIndex) / iUInt64Size;
             if (Count < 1)
             {
                 return (null);
@@ -343,7 +343,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pBuffer = CopyBytes(BytesValue, 8, StartIndex + (uint)(Index * iUInt64Size));
+                pBuffer = CopyBytes(BytesValue, iUInt64Size, StartIndex + (uint)(Index * iUInt64Size));
 
                 //
                 // Reorder the temp memory as required
@@ -387,7 +387,7 @@ namespace Converter
 
             #region Calculate the number of ushorts
             // For example, 7 bytes with StartIndex 0 gives 7 / 2 = 3 values.
-            Count = (int)(BytesValue.Length - StartIndex) / 2;
+            Count = (int)(BytesValue.Length - StartIndex) / iUInt16Size;
             if (Count < 1)
             {
                 return (null);
@@ -446,7 +446,7 @@ namespace Converter
 
             #region Calculate the number of shorts
             // For example, 10 bytes with StartIndex 2 gives 8 / 2 = 4 values.
-            Count = (int)(BytesValue.Length - StartIndex) / 2;
+            Count = (int)(BytesValue.Length - StartIndex) / iInt16Size;
             if (Count < 1)
             {
                 return (null);
