@@ -221,7 +221,7 @@ namespace Converter
                 //
                 // Copy the data to the temp buffers
                 //
-                pDoubleBuffer = CopyBytes(BytesValue, (uint)iDoubleSize, StartIndex + (uint)(nTDoubleIndex * iDoubleSize));
+                pDoubleBuffer = CopyBytes(BytesValue, iDoubleSize, StartIndex + (uint)(nTDoubleIndex * iDoubleSize));
 
                 //
                 // Reorder the temp memory as required
