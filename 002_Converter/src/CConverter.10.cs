@@ -307,7 +307,7 @@ namespace Converter
             // text and a real value of zero look the same to the caller.
             try
             {
-                // HexStringToLong is not shown here; its long result is split into bytes and only
+                // The long result of HexStringToLong is split into bytes and only
                 // the first four are read back, so on a little-endian machine this keeps the low
                 // 32 bits, and a value such as 0x1_0000_0005 becomes 5.
                 result = BitConverter.ToInt32(BitConverter.GetBytes(HexStringToLong(HexString)), 0);
