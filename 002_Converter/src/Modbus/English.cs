@@ -15,8 +15,7 @@ namespace Converter.Modbus
                 // Each function text starts with the two-digit hex function code, then "(HEX) :",
                 // then the name. Code that splits or sorts these texts relies on that prefix
                 // staying in place.
-                string result = "01(HEX) :Read Coil";
-                return result;
+                return "01(HEX) :Read Coil";
             }
         }
 
@@ -24,8 +23,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "02(HEX) :Read Input Status";
-                return result;
+                return "02(HEX) :Read Input Status";
             }
         }
 
@@ -33,8 +31,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "03(HEX) :Read Holding Registers";
-                return result;
+                return "03(HEX) :Read Holding Registers";
             }
         }
 
@@ -42,8 +39,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "04(HEX) :Read Input Registers";
-                return result;
+                return "04(HEX) :Read Input Registers";
             }
         }
 
@@ -51,8 +47,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "07(HEX) :Read Exception Status";
-                return result;
+                return "07(HEX) :Read Exception Status";
             }
         }
 
@@ -60,8 +55,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "08(HEX) :Loopback Test";
-                return result;
+                return "08(HEX) :Loopback Test";
             }
         }
 
@@ -70,8 +64,7 @@ namespace Converter.Modbus
             get
             {
                 // The code here is hexadecimal, so "11" means 0x11 = 17, not eleven.
-                string result = "11(HEX) :Report Slave ID";
-                return result;
+                return "11(HEX) :Report Slave ID";
             }
         }
 
@@ -79,8 +72,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "05(HEX) :Write Single Coil";
-                return result;
+                return "05(HEX) :Write Single Coil";
             }
         }
 
@@ -88,8 +80,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "06(HEX) :Write Single Register";
-                return result;
+                return "06(HEX) :Write Single Register";
             }
         }
 
@@ -99,8 +90,7 @@ namespace Converter.Modbus
             {
                 // 0F(HEX) is 15 in decimal. Keep two uppercase digits so it lines up with the
                 // other codes.
-                string result = "0F(HEX) :Write Multiple Coils";
-                return result;
+                return "0F(HEX) :Write Multiple Coils";
             }
         }
 
@@ -110,8 +100,7 @@ namespace Converter.Modbus
             {
                 // 10(HEX) is 16 in decimal, and 07, 08 and 11 are not in numeric order either. The
                 // order of these members does not follow the code values.
-                string result = "10(HEX) :Write Multiple Registers";
-                return result;
+                return "10(HEX) :Write Multiple Registers";
             }
         }
 
@@ -119,8 +108,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Not Yet Available";
-                return result;
+                return "Not Yet Available";
             }
         }
 
@@ -128,8 +116,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "No Such Type";
-                return result;
+                return "No Such Type";
             }
         }
 
@@ -137,8 +124,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Illegal Function";
-                return result;
+                return "Illegal Function";
             }
         }
 
@@ -146,8 +132,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Illegal Data Address";
-                return result;
+                return "Illegal Data Address";
             }
         }
 
@@ -155,8 +140,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Read Length Out Of Range";
-                return result;
+                return "Read Length Out Of Range";
             }
         }
 
@@ -164,8 +148,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Illegal Data Value";
-                return result;
+                return "Illegal Data Value";
             }
         }
 
@@ -173,8 +156,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Acknowledge";
-                return result;
+                return "Acknowledge";
             }
         }
 
@@ -182,8 +164,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Slave Device Busy";
-                return result;
+                return "Slave Device Busy";
             }
         }
 
@@ -191,8 +172,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Memory Parity Error";
-                return result;
+                return "Memory Parity Error";
             }
         }
 
@@ -200,8 +180,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Gateway Path Unavailable";
-                return result;
+                return "Gateway Path Unavailable";
             }
         }
 
@@ -217,8 +196,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string result = "Gateway Target Device Failed To Respond";
-                return result;
+                return "Gateway Target Device Failed To Respond";
             }
         }
     }
