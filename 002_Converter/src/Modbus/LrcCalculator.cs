@@ -11,9 +11,7 @@ namespace Converter.Modbus
         {
             get
             {
-                string Result = default;
-                Result = "mibelix";
-                return Result;
+                return "mibelix";
             }
         }
 
@@ -24,8 +22,7 @@ namespace Converter.Modbus
         {
             get
             {
-                byte[] Result = new[] { (byte)13, (byte)10 };
-                return Result;
+                return new[] { (byte)13, (byte)10 };
             }
         }
 
