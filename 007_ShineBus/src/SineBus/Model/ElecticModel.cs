@@ -60,7 +60,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 自发自用今日发电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "自发自用今日发电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8063, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "自发自用今日发电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8063, 2, 10.0, null, null)]
 		public string Eself_today
 		{
 			// Every reading starts as an empty string until it is filled. These auto-properties
@@ -72,7 +72,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 自发自用总发电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "自发自用总发电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8065, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "自发自用总发电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8065, 2, 10.0, null, null)]
 		public string Eself_total
 		{
 			get;
@@ -82,7 +82,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 系统产出今日发电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "系统产出今日发电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8047, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "系统产出今日发电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8047, 2, 10.0, null, null)]
 		public string Esys_today
 		{
 			get;
@@ -92,7 +92,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 系统产出总发电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "系统产出总发电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8061, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "系统产出总发电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8061, 2, 10.0, null, null)]
 		public string Esys_total
 		{
 			get;
@@ -102,7 +102,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 负载当天使用电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "负载当天使用电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8075, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "负载当天使用电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8075, 2, 10.0, null, null)]
 		public string Eload_today
 		{
 			get;
@@ -112,7 +112,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 负载使用总电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "负载使用总电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8077, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "负载使用总电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8077, 2, 10.0, null, null)]
 		public string Eload_total
 		{
 			get;
@@ -122,7 +122,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 日取电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "日取电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8067, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "日取电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8067, 2, 10.0, null, null)]
 		public string Etouser_today
 		{
 			get;
@@ -132,7 +132,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 总取电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "总取电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8069, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "总取电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8069, 2, 10.0, null, null)]
 		public string Etouser_total
 		{
 			get;
@@ -143,7 +143,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 日馈电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "日馈电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8071, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "日馈电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8071, 2, 10.0, null, null)]
 		public string Etogrid_today
 		{
 			get;
@@ -153,7 +153,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 总馈电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "总馈电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8073, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "总馈电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8073, 2, 10.0, null, null)]
 		public string Etogrid_total
 		{
 			get;
@@ -162,7 +162,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 系统当天放电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "系统当天放电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8049, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "系统当天放电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8049, 2, 10.0, null, null)]
 		public string Ediscr_today
 		{
 			get;
@@ -172,7 +172,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 系统总放电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "系统总放电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8051, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "系统总放电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8051, 2, 10.0, null, null)]
 		public string Ediscr_total
 		{
 			get;
@@ -182,7 +182,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 系统当天充电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "系统当天充电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8053, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "系统当天充电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8053, 2, 10.0, null, null)]
 		public string Ecr_today
 		{
 			get;
@@ -192,7 +192,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 系统总充电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "系统总充电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8055, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "系统总充电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 8055, 2, 10.0, null, null)]
 		public string Ecr_total
 		{
 			get;
@@ -201,7 +201,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// PV日发电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "PV日发电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)53, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "PV日发电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 53, 2, 10.0, null, null)]
 		public string Eactoday
 		{
 			// The PV figures are read from addresses 53 and 55, outside the 80xx range the other
@@ -213,7 +213,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// PV总共发电量
 		/// </summary>
-		[UIHelpAttribute("电量信息", "PV总共发电量", 1000f, 0f, 0f, "KWh", (Obvalio.Core.DataModel.CtrlType)3, (ushort)55, (byte)2, 10.0, null, null)]
+		[UIHelpAttribute("电量信息", "PV总共发电量", 1000f, 0f, 0f, "KWh", CtrlType.Label, 55, 2, 10.0, null, null)]
 		public string Eactotal
 		{
 			get;
@@ -225,7 +225,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 电压
 		/// </summary>
-		[UIHelpAttribute("电池信息", "电压", 1000f, 0f, 0f, "V", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8034, (byte)1, 10.0, null, null)]
+		[UIHelpAttribute("电池信息", "电压", 1000f, 0f, 0f, "V", CtrlType.Label, 8034, 1, 10.0, null, null)]
 		public string BATVolt
 		{
 			// The battery readings are marked with 1 in the attribute, where the energy readings
@@ -237,7 +237,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// 电流
 		/// </summary>
-		[UIHelpAttribute("电池信息", "电流", 1000f, 0f, 0f, "A", (Obvalio.Core.DataModel.CtrlType)3, (ushort)8035, (byte)1, 10.0, null, null)]
+		[UIHelpAttribute("电池信息", "电流", 1000f, 0f, 0f, "A", CtrlType.Label, 8035, 1, 10.0, null, null)]
 		public string BATCurr
 		{
 			get;
@@ -247,7 +247,7 @@ namespace SineBus.Model
 		/// <summary>
 		/// SOC
 		/// </summary>
-		[UIHelpAttribute("电池信息", "电池SOC", 1000f, 0f, 0f, null, (Obvalio.Core.DataModel.CtrlType)3, (ushort)8093, (byte)1, 10.0, null, null)]
+		[UIHelpAttribute("电池信息", "电池SOC", 1000f, 0f, 0f, null, CtrlType.Label, 8093, 1, 10.0, null, null)]
 		public string SOC
 		{
 			get;
