@@ -17,7 +17,7 @@ namespace Obvalio.Core.Protocol
             // reported as not handled.
             if (commandPack == null || commandPack.Length < 4)
                 return IsFormat;
-            byte funType = (byte)commandPack[3];
+            byte funType = commandPack[3];
             // Payload starts right after the 0x55, machine code, length and function bytes.
             int hIndex = 4;
             switch (funType)

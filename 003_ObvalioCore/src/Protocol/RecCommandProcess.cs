@@ -20,7 +20,7 @@ namespace Obvalio.Core.Protocol
             // Byte 3 is the function code; shorter packets are dropped silently.
             if (commandPack == null || commandPack.Length < 4)
                 return;
-            byte funType = (byte)commandPack[3];
+            byte funType = commandPack[3];
             int hIndex = 4;
             switch (funType)
             {
