@@ -134,7 +134,7 @@ namespace Obvalio.Component
                             string gpname = "0";
                             // SYS_ONLY_UINAME properties get their own table row, keyed by
                             // property name, rather than going into a group box.
-                            if ((Langs)UIHA.group != Langs.SYS_ONLY_UINAME)
+                            if (UIHA.group != Langs.SYS_ONLY_UINAME)
                             {
                                 gpname = UIHA.group.ToString();
                                 // A group's first property decides that group's caption, and sets

@@ -356,12 +356,12 @@ namespace Obvalio.Component.Chromatogram
                 //确认是否应用到组分合并。
                 if (isBeginEdit)
                 {
-                    var cell = this.TGV_Comp.Rows[e.RowIndex].Cells[(int)nameIndex] as TreeGridCell;
+                    var cell = this.TGV_Comp.Rows[e.RowIndex].Cells[nameIndex] as TreeGridCell;
                     var Name = string.Format("{0}", cell.Value);
                     if (cell != null)
                     {
                         var node = cell.OwningNode;
-                        var val = this.TGV_Comp.Rows[e.RowIndex].Cells[(int)concentrationIndex].Value;
+                        var val = this.TGV_Comp.Rows[e.RowIndex].Cells[concentrationIndex].Value;
                         if (DuiHelperCheck.IsNumber(string.Format("{0}", val)))
                         {
                             double ConVal = Convert.ToDouble(val);
@@ -376,7 +376,7 @@ namespace Obvalio.Component.Chromatogram
                                         // Each child gets its ratio share of the new total.
                                         // RatioVals needs at least as many entries as there are
                                         // child rows.
-                                        node.Nodes[i].Cells[(int)concentrationIndex].Value = ConVal * component.RatioVals[i] / component.RatioTotalVal;
+                                        node.Nodes[i].Cells[concentrationIndex].Value = ConVal * component.RatioVals[i] / component.RatioTotalVal;
                                     }
                                 }
                             }
@@ -390,7 +390,7 @@ namespace Obvalio.Component.Chromatogram
                         else
                         {
                             HelperWin.ShowMessage("请输入数字");
-                            TGV_Comp.Rows[e.RowIndex].Cells[(int)concentrationIndex].Value = 0;
+                            TGV_Comp.Rows[e.RowIndex].Cells[concentrationIndex].Value = 0;
                         }
                     }
                     isBeginEdit = false;
@@ -405,7 +405,7 @@ namespace Obvalio.Component.Chromatogram
         private void TGV_Comp_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             this.isBeginEdit = true;
-            this.BeforeEditConcentration = Convert.ToDouble(this.TGV_Comp.Rows[e.RowIndex].Cells[(int)concentrationIndex].Value);
+            this.BeforeEditConcentration = Convert.ToDouble(this.TGV_Comp.Rows[e.RowIndex].Cells[concentrationIndex].Value);
         }
 
         private void TGV_Comp_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
@@ -658,7 +658,7 @@ namespace Obvalio.Component.Chromatogram
                                             var rowPeakId = string.Format("{0}", this.TGV_Comp.Rows[cells[i].RowIndex].Cells["Id"].Value);
                                             var rowPeak = peakLists.Find(pk => pk.ID == rowPeakId);
                                             if (rowPeak != null)
-                                                rowPeak.Concentration = (decimal)fInputValue * names.Length;
+                                                rowPeak.Concentration = fInputValue * names.Length;
                                             var  conCell = this.TGV_Comp.Rows[cells[i].RowIndex].Cells["Concentration"];
                                             conCell.Value = fInputValue * names.Length;
                                         }

@@ -180,7 +180,7 @@ namespace Obvalio.Component.UC
             if (tnCol != null && tnCol.Length > 0)
             {
                 this.SelTreeNode = tnCol[0];
-                ChangeTreeNodeImage(HelperDAL.IsStartExper,(TreeNode)tnCol[0]);
+                ChangeTreeNodeImage(HelperDAL.IsStartExper,tnCol[0]);
             }
         }
         public void ChangeTreeNodeImage(bool isStartExper, TreeNode node)

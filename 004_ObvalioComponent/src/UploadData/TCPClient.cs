@@ -509,7 +509,7 @@ namespace Obvalio.Component.UploadData
                 // handler, which abandons the whole upload.
                 IPAddress hostIP = IPAddress.Parse(ip);
                 IPEndPoint hostIPEndPoint = new IPEndPoint(hostIP, port);
-                EndPoint hostEndPoint = hostIPEndPoint as EndPoint;
+                EndPoint hostEndPoint = hostIPEndPoint;
                 Console.WriteLine(string.Format("{0}开始连接:{1}", DateTime.Now.ToString(), hostIPEndPoint));
                 DuiHelperLog.WriteLog(string.Format("开始连接:{0}", hostIPEndPoint));
                 // This retries forever at one-second intervals until the connection succeeds.
