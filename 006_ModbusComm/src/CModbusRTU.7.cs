@@ -171,7 +171,7 @@ namespace ModbusComm
 				{
 					if ((ReadBytes[0] == WriteBytes[0]) && (ReadBytes[1] == WriteBytes[1]))
 					{
-						Value = CConverter.ByteToBitArray(CConverter.CopyBytes(ReadBytes, (uint)ReadDataLength, 3));
+						Value = CConverter.ByteToBitArray(CConverter.CopyBytes(ReadBytes, ReadDataLength, 3));
 
 						WriteBytes = null;
 						ReadBytes = null;
@@ -303,7 +303,7 @@ namespace ModbusComm
 				{
 					if ((ReadBytes[0] == WriteBytes[0]) && (ReadBytes[1] == WriteBytes[1]))
 					{
-						Value = CConverter.CopyBytes(ReadBytes, (uint)ReadDataLength, 3);
+						Value = CConverter.CopyBytes(ReadBytes, ReadDataLength, 3);
 
 						WriteBytes = null;
 						ReadBytes = null;
