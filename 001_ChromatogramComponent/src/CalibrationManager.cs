@@ -144,7 +144,7 @@ namespace ChromatogramComponent{
                     if (ce.ExpressionList.Count > 0){
                         // Once expressions exist, only peaks used by some expression set the
                         // window, so dropped calibration points stop shifting it.
-                        peakList = peakList.FindAll(p => { return ce.ExpressionList.Exists(bre => bre.PeakDic.Values.ToList().Contains((Peak)p)); });
+                        peakList = peakList.FindAll(p => { return ce.ExpressionList.Exists(bre => bre.PeakDic.Values.ToList().Contains(p)); });
                     }
                     if (peakList.Count > 0){
                         foreach (Peak p in peakList){

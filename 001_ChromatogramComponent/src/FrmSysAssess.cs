@@ -695,7 +695,7 @@ namespace ChromatogramComponent
             //计算基线噪声值
             List<BaselineData> bl = new List<BaselineData>();
             Decimal min = Decimal.MaxValue, max = Decimal.MinValue, sum = 0;
-            Int32 s = 0, k = (Int32)sample.CData.TimeData.Count - 1;
+            Int32 s = 0, k = sample.CData.TimeData.Count - 1;
             Int32 count = k;
             // Walks samples backwards from the newest while they lie within the judging window;
             // the window is compared in the same units as TimeData, the tick label shows minutes.

@@ -2433,7 +2433,7 @@ namespace ChromatogramComponent
                     // The minus sign makes dragging right move the window toward earlier data. The
                     // move is skipped if the window would start before index 0 or end past the
                     // longest sample.
-                    if (stepX != 0 && (decimal)minX - stepX >= 0 && (decimal)minX - stepX + maxLenSpl.CData.IdxShowCnt <= allCntOfAllSpl)
+                    if (stepX != 0 && minX - stepX >= 0 && minX - stepX + maxLenSpl.CData.IdxShowCnt <= allCntOfAllSpl)
                     {
                         minX = minX - (int)stepX;
                         SetAxisXRange(minX, minX + maxLenSpl.CData.IdxShowCnt - 1);
