@@ -58,7 +58,7 @@ namespace ShineBus.ConvertHelper
                 System.Text.ASCIIEncoding asciiEncoding = new System.Text.ASCIIEncoding();
                 // ASCIIEncoding replaces characters above 127 with '?', so for example 'é' returns
                 // 63.
-                int intAsciiCode = (int)asciiEncoding.GetBytes(character)[0];
+                int intAsciiCode = asciiEncoding.GetBytes(character)[0];
                 return (intAsciiCode);
             }
             else

@@ -302,7 +302,7 @@ namespace ShineBus.SerialPortHelper
                             if (backFunCode!="86" && backFunCode != "83" && backFunCode != "84")
                             {
                                 receivedStr = rcvd.Remove(0, 6);
-                                for (int i = 0; i < (int)125; i++)
+                                for (int i = 0; i < 125; i++)
                                 {
                                     list.Add(this.getInt16Data(Byte.Parse(i.ToString())));
                                 }
@@ -492,8 +492,8 @@ namespace ShineBus.SerialPortHelper
             int number;
             if (receivedStr.Length > 4 * i + 4)
             {
-                int n1 = Convert.ToInt32(receivedStr.Substring((int)(4 * i), 2), 16);
-                int n2 = Convert.ToInt32(receivedStr.Substring((int)(4 * i) + 2, 2), 16);
+                int n1 = Convert.ToInt32(receivedStr.Substring(4 * i, 2), 16);
+                int n2 = Convert.ToInt32(receivedStr.Substring(4 * i + 2, 2), 16);
                 number = n1 * 256 + n2;
                 Int16 p = (Int16)(n1 * 256 + n2);
                 if (p < 0)

@@ -49,28 +49,28 @@ namespace ShineBus.UI
                     PubpointPairsChannel1.Clear();
                     for (int i = 0; i < iPMOSChannelDataModels.Count; i++)
                     {
-                        this.PubpointPairsChannel1.Add(new ZedGraph.PointPair((double)i, iPMOSChannelDataModels[i].DataValue));
+                        this.PubpointPairsChannel1.Add(new ZedGraph.PointPair(i, iPMOSChannelDataModels[i].DataValue));
                     }
                     break;
                 case "Channel2":
                     PubpointPairsChannel2.Clear();
                     for (int i = 0; i < iPMOSChannelDataModels.Count; i++)
                     {
-                        this.PubpointPairsChannel2.Add(new ZedGraph.PointPair((double)i, iPMOSChannelDataModels[i].DataValue));
+                        this.PubpointPairsChannel2.Add(new ZedGraph.PointPair(i, iPMOSChannelDataModels[i].DataValue));
                     }
                     break;
                 case "Channel3":
                     PubpointPairsChannel3.Clear();
                     for (int i = 0; i < iPMOSChannelDataModels.Count; i++)
                     {
-                        this.PubpointPairsChannel3.Add(new ZedGraph.PointPair((double)i, iPMOSChannelDataModels[i].DataValue));
+                        this.PubpointPairsChannel3.Add(new ZedGraph.PointPair(i, iPMOSChannelDataModels[i].DataValue));
                     }
                     break;
                 case "Channel4":
                     PubpointPairsChannel4.Clear();
                     for (int i = 0; i < iPMOSChannelDataModels.Count; i++)
                     {
-                        this.PubpointPairsChannel4.Add(new ZedGraph.PointPair((double)i, iPMOSChannelDataModels[i].DataValue));
+                        this.PubpointPairsChannel4.Add(new ZedGraph.PointPair(i, iPMOSChannelDataModels[i].DataValue));
                     }
                     break;
                 default:

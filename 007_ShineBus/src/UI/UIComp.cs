@@ -246,7 +246,7 @@ namespace ShineBus.UI
                                 // Wrapped height equals the line height plus 3, times the number
                                 // of lines needed. For example, text 250 wide in a 69 pixel box
                                 // with 15 pixel lines gives 18 * 4 = 72.
-                                int height = (int)((sizex.Height + 3) * Math.Ceiling(sizex.Width / (float)cb.Width));
+                                int height = (int)((sizex.Height + 3) * Math.Ceiling(sizex.Width / cb.Width));
                                 cb.MaximumSize = new Size(UIWidth - TitleWidth, 0);
                                 // The whole component grows with the wrapped check box, so later
                                 // rows must be placed after this height is known.
@@ -572,7 +572,7 @@ namespace ShineBus.UI
                             SizeF sizex = g.MeasureString(cb.Text, this.Font);
                             if (sizex.Width > cb.Width)
                             {
-                                int height = (int)((sizex.Height + 3) * Math.Ceiling(sizex.Width / (float)cb.Width));
+                                int height = (int)((sizex.Height + 3) * Math.Ceiling(sizex.Width / cb.Width));
                                 cb.MaximumSize = new Size(UIWidth - TitleWidth, 0);
                                 this.Height = cb.Height = height;
                                 cb.CheckAlign = ContentAlignment.TopLeft;
