@@ -20,23 +20,23 @@ namespace Obvalio.SQLite
                 foreach (var item in typeof(T).GetProperties())
                 {
                     object RESULT = null;
-                    object ooooo = voType.GetProperty(item.Name)?.GetValue(asObject);
-                    if (ooooo != null)
+                    object sourceValue = voType.GetProperty(item.Name)?.GetValue(asObject);
+                    if (sourceValue != null)
                     {
                         if (!item.PropertyType.IsGenericType)
                         {
-                            RESULT = Convert.ChangeType(ooooo, item.PropertyType);
+                            RESULT = Convert.ChangeType(sourceValue, item.PropertyType);
                         }
                         else
                         {
                             var basetype = item.PropertyType.GetGenericTypeDefinition();
                             if (basetype == typeof(Nullable<>))
                             {
-                                RESULT = Convert.ChangeType(ooooo, Nullable.GetUnderlyingType(item.PropertyType));
+                                RESULT = Convert.ChangeType(sourceValue, Nullable.GetUnderlyingType(item.PropertyType));
                             }
                             else
                             {
-                                RESULT = Convert.ChangeType(ooooo, item.PropertyType);
+                                RESULT = Convert.ChangeType(sourceValue, item.PropertyType);
                             }
                         }
                         item.SetValue(o, RESULT, null);
