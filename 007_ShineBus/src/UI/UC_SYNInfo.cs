@@ -324,8 +324,8 @@ namespace ShineBus.UI
             byte[] arr = HelperConvert.ToBytes(data);
             // num selects the byte and comes from the entry's Count. It must be a valid index into
             // the bytes from ToBytes.
-            int str = (arr[num] & 0xF0) >> 4;
-            return str;
+            int result = (arr[num] & 0xF0) >> 4;
+            return result;
         }
 
         public string getLow5(int data, int num)
@@ -362,16 +362,16 @@ namespace ShineBus.UI
 
         public string read32(double ratio, ushort data, ushort data2)
         {
-            int str = data * 256 * 256 + data2;
-            string result = (Convert.ToDouble(str) / ratio).ToString();
-            if (ratio == 0) result = Convert.ToDouble(str).ToString();
+            int value = data * 256 * 256 + data2;
+            string result = (Convert.ToDouble(value) / ratio).ToString();
+            if (ratio == 0) result = Convert.ToDouble(value).ToString();
             return result;
 
         }
         string readResolveBite(int iBit, int data)
         {
-            int str = (data >> iBit) & 0x01;
-            string resulet = str.ToString();
+            int bitValue = (data >> iBit) & 0x01;
+            string resulet = bitValue.ToString();
             return resulet;
         }
 
