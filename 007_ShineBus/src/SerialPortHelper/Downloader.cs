@@ -793,10 +793,10 @@ namespace ShineBus.SerialPortHelper
             int data = data1 * 256 + data2;
             // The short cast reinterprets values of 0x8000 and above as negative. For example,
             // 0xFFF6 gives -10, which with ratio 10 gives "-1".
-            short strData = (short)(data1 * 256 + data2);
-            if (strData < 0)
+            short signedData = (short)(data1 * 256 + data2);
+            if (signedData < 0)
             {
-                data = strData;
+                data = signedData;
             }
             if (data > 32768 && addr == 123)
             {
@@ -866,8 +866,8 @@ namespace ShineBus.SerialPortHelper
             int data1 = Convert.ToInt32(rcvd.Substring(6, 2), 16);
             int data2 = Convert.ToInt32(rcvd.Substring(8, 2), 16);
             int data = data1 * 256 + data2;
-            int strValue11 = (data >> iBit) & 1;
-            string strValue = strValue11.ToString();
+            int bitValue = (data >> iBit) & 1;
+            string strValue = bitValue.ToString();
             return strValue;
         }
 
@@ -993,8 +993,8 @@ namespace ShineBus.SerialPortHelper
             int data = data1 * 256 + data2;
             byte[] bDatas = HelperConvert.ToBytes(data);
             int iData = (bDatas[num] & 0xf0) >> 5;
-            string iDatas = Encoding.Default.GetString(HelperConvert.ToBytes(iData)).Replace("\0", "");
-            return iDatas;
+            string strValue = Encoding.Default.GetString(HelperConvert.ToBytes(iData)).Replace("\0", "");
+            return strValue;
         }
 
         /// <summary>
@@ -1006,8 +1006,8 @@ namespace ShineBus.SerialPortHelper
             int data2 = Convert.ToInt32(rcvd.Substring(8, 2), 16);
             int data = data1 * 256 + data2;
             byte[] bDatas = HelperConvert.ToBytes(data);
-            int strValue = bDatas[num] & 0x0f;
-            return strValue;
+            int iData = bDatas[num] & 0x0f;
+            return iData;
         }
         #endregion
 
