@@ -3,7 +3,7 @@ using System.Drawing;
 namespace ShineBus.Properties
 {
     /// <summary>
-    /// The images of the screens' buttons. The first commit holds no image files, so each is a
+    /// The images of the screens' buttons. No image files ship with the program, so each is a
     /// blank placeholder of the tool-bar size.
     /// </summary>
     internal static class Resources
