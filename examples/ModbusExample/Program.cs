@@ -1,4 +1,4 @@
-// Example: 006_ModbusComm's Modbus-RTU master writes and reads two holding registers and a coil
+// Example: ModbusComm's Modbus-RTU master writes and reads two holding registers and a coil
 // of slave 1 and prints them. The README shows how to run it against the ModbusDevice stand-in.
 // Usage: mono ModbusExample.exe <serial port>
 using System;

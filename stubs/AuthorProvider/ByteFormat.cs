@@ -1,4 +1,4 @@
-// Stand-in for the outside string store that 002_Converter reads its hidden texts from.
+// Stand-in for the outside string store that Converter reads its hidden texts from.
 // Nothing is decoded and no plain text stands in for any entry: every key gives string.Empty.
 namespace AuthorProvider
 {

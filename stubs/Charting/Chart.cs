@@ -1,5 +1,5 @@
 // Stand-in for System.Windows.Forms.DataVisualization.Charting.Chart (MS Chart), the chart control
-// of 001_ChromatogramComponent. Mono's own copy throws NotImplementedException; this one draws
+// of ChromatogramComponent. Mono's own copy throws NotImplementedException; this one draws
 // the first chart area with System.Drawing: legends docked on top, grid, axes with tick labels
 // (a point's AxisLabel stands for its X value) and titles, line series as polylines, markers and
 // point labels. Only the members 001 calls.

@@ -1,5 +1,5 @@
 // Stand-in for the elements of System.Windows.Forms.DataVisualization.Charting (MS Chart) that
-// 001_ChromatogramComponent uses: named collections, chart areas and axes, series and data
+// ChromatogramComponent uses: named collections, chart areas and axes, series and data
 // points, legends. Only the members 001 calls; Chart.cs draws them with System.Drawing.
 using System.Collections.ObjectModel;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for the enumerations of System.Windows.Forms.DataVisualization.Charting (MS Chart)
-// that 001_ChromatogramComponent uses; only the members it names. Mono's own copy of that
+// that ChromatogramComponent uses; only the members it names. Mono's own copy of that
 // library throws NotImplementedException, so 001 builds against this assembly (Charting) instead.
 namespace System.Windows.Forms.DataVisualization.Charting
 {

@@ -3,7 +3,7 @@
 // registers in memory, seeded from a register file, and answers reads 01-04 and 39 (the fault
 // registers) and writes 05, 06, 0F, 10 from that table; an address it doesn't hold gets exception
 // 02, another function 01.
-// 007_ShineBus's file upload (0x17) and IPMOS frames (0x41-0x43) are answered from it too
+// ShineBus's file upload (0x17) and IPMOS frames (0x41-0x43) are answered from it too
 // (Upload.cs); the last file uploaded is kept at <port>.upload.
 // Usage: mono ModbusDevice.exe <device end of the pty pair> <register file> [slave addresses, 1]
 // (several, e.g. 1,2, answer each from the one table)

@@ -1,4 +1,4 @@
-// Part of the ModbusDevice stand-in: the frames of 007_ShineBus beside Modbus. A file upload
+// Part of the ModbusDevice stand-in: the frames of ShineBus beside Modbus. A file upload
 // (UC_UpdateProcess, function 0x17): [slave][17][command][data][CRC], each answered with nine bytes
 // [slave][17][command][0][0][frame index hi][lo][CRC]. The kind of file is the one the program named
 // last, register 31 (a program file's type) or register 20001 (a certificate's kind), and numbers

@@ -1,4 +1,4 @@
-// Stand-in for the outside SharpMaster library: only the two helpers 007_ShineBus calls.
+// Stand-in for the outside SharpMaster library: only the two helpers ShineBus calls.
 // Thrower.Make builds the exception its caller throws; Disposer.Dispose releases an object
 // when it is disposable and ignores null or anything else.
 using System;

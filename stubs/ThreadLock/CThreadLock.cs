@@ -1,4 +1,4 @@
-// Stand-in for the outside ThreadLock library that 006_ModbusComm's CModbusRTU takes its lock from.
+// Stand-in for the outside ThreadLock library that ModbusComm's CModbusRTU takes its lock from.
 // Only the members it calls: Lock waits for the lock, Unlock frees it whoever holds it (so a
 // forced unlock works), IsLocked tells whether it is held.
 using System.Threading;

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 namespace Obvalio
 {
     /// <summary>
-    /// The serial side of the main window (007_ShineBus): the Device on the port and baud rate of
+    /// The serial side of the main window (ShineBus): the Device on the port and baud rate of
     /// the settings, handed to the views whose constructors take it, the menu items of its screens,
     /// and the key of the shown view, the only one whose replies the views handle.
     /// </summary>

@@ -82,7 +82,7 @@ namespace Obvalio.Core
         [UIHelp(Langs.SystemSetting, Langs.EnableN2207Interaction, CtrlType.CheckBox)]
         public bool EnableN2207Interaction { get; set; } = false;
         /// <summary>
-        /// The serial device of 007_ShineBus: the port Device.CreateInstance opens (COM3,
+        /// The serial device of ShineBus: the port Device.CreateInstance opens (COM3,
         /// /dev/ttyUSB0 or the link of a pty) and its baud rate; by default SerialPort's own port
         /// and CommonHelper.BoudRate's rate.
         /// </summary>

@@ -57,7 +57,7 @@ namespace Obvalio.Core
         ReadSingleByte,
         ReadL4,
         Read16LH,
-        // The names 007_ShineBus decodes by and parses from its config files (Marker, BDC.Type,
+        // The names ShineBus decodes by and parses from its config files (Marker, BDC.Type,
         // DataFaultCode), appended so the values above stay: Downloader's read and write kinds,
         // Param2's default, then those of UC_BDCInfo, UC_SYNInfo, UC_FaultRecord and
         // UC_UpdateProcess; UC_Para's at the end.

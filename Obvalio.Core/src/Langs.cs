@@ -1098,7 +1098,7 @@ namespace Obvalio.Core
         /// nothing for existing members.
         /// </summary>
         Result,
-        // Keys 004_ObvalioComponent uses, appended after the last member.
+        // Keys Obvalio.Component uses, appended after the last member.
         AnalysisName,
         AreaNetOfResult,
         AreaSum,
@@ -1135,7 +1135,7 @@ namespace Obvalio.Core
         SYS_ONLY_UINAME,
         TopTime,
         UseCurve,
-        // Keys 007_ShineBus uses, appended after the last member; SendOver and WaitFini are the
+        // Keys ShineBus uses, appended after the last member; SendOver and WaitFini are the
         // update steps UC_UpdateProcess looks up by their RecordFileState name.
         Clone,
         DataAnalysis,

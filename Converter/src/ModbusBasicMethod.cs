@@ -83,7 +83,7 @@ namespace Converter.Modbus
         WriteMultiRegister = 0x10,
         ResetCommLinkRoute = 0x13,
 
-        // The same codes under the names that 006_ModbusComm's CModbusRTU uses.
+        // The same codes under the names that ModbusComm's CModbusRTU uses.
         Read_Coil_Status = ReadCoil,
         Read_Input_Status = ReadInputSignal,
         ReadInputIO = ReadInputSignal,
