@@ -409,7 +409,7 @@ namespace Obvalio.Core.Base
             return targetType.IsValueType ? Activator.CreateInstance(targetType) : "null";
         }
 
-        private static string CSharpTypeName(Type t)
+        public static string CSharpTypeName(Type t)
         {
             if (!t.IsGenericType) return t.Name;
             int tick = t.Name.IndexOf('`');

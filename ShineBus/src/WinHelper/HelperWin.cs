@@ -573,7 +573,7 @@ namespace ShineBus.WinHelper
                     }
                     // A property cannot be passed by ref, so the setter assigns and raises the
                     // change directly.
-                    sb.AppendLine("public " + CSharpTypeName(pi.PropertyType) + " " + pi.Name + " {get { return  _DataModel." + pi.Name + ";} set { _DataModel." + pi.Name + " = value; RaisePropertyChanged(\"" + pi.Name + "\"); } }");
+                    sb.AppendLine("public " + Obvalio.Core.Base.UIHelpAttribute.CSharpTypeName(pi.PropertyType) + " " + pi.Name + " {get { return  _DataModel." + pi.Name + ";} set { _DataModel." + pi.Name + " = value; RaisePropertyChanged(\"" + pi.Name + "\"); } }");
                     sb.AppendLine();
                 }
             }
@@ -593,7 +593,7 @@ namespace ShineBus.WinHelper
                             firstUIHelp = fi.Name;
                         }
                     }
-                    sb.AppendLine("public " + CSharpTypeName(fi.FieldType) + " " + fi.Name + " {get { return  _DataModel." + fi.Name + ";} set { Set(ref _DataModel." + fi.Name + ", value); } }");
+                    sb.AppendLine("public " + Obvalio.Core.Base.UIHelpAttribute.CSharpTypeName(fi.FieldType) + " " + fi.Name + " {get { return  _DataModel." + fi.Name + ";} set { Set(ref _DataModel." + fi.Name + ", value); } }");
                     sb.AppendLine();
                 }
             }
@@ -627,13 +627,6 @@ namespace ShineBus.WinHelper
             if (targetType.IsValueType && Nullable.GetUnderlyingType(targetType) == null)
                 return "default(" + targetType.Name + ")";
             return "null";
-        }
-        private static string CSharpTypeName(Type t)
-        {
-            if (!t.IsGenericType) return t.Name;
-            int tick = t.Name.IndexOf('`');
-            string name = tick < 0 ? t.Name : t.Name.Substring(0, tick);
-            return name + "<" + string.Join(", ", t.GetGenericArguments().Select(CSharpTypeName).ToArray()) + ">";
         }
         /// <summary>
         /// Finds the first line after classindex containing a space then the key, and takes the
