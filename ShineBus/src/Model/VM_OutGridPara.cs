@@ -25,14 +25,8 @@ namespace ShineBus.Model
                     value = new OutGridPara();
                 }
                 Set(ref _DataModel, (OutGridPara)value);
-                // Every wrapped property is announced after a model swap, so bindings read the new model.
-                foreach (string name in new[] { "uwFirmwareCode", "ubFirmwareVersion", "FirmVersion", "bBoxDataUploadFlag",
-                    "uwSerialNum", "bBoxConnectFlag", "ubBypassStatus", "ubWorkMode", "ubFanStatus", "uwErrorCode",
-                    "uwWarnCode", "bNtcTemp", "uwGridVolt", "uwGridVoltS", "uwGridVoltT", "uwGridCurr", "dGridWatt",
-                    "uwGridFreq", "uwGridFreqS", "uwGenVolt", "uwGenCurr", "DGenWatt", "uwGenFreq" })
-                {
-                    RaisePropertyChanged(name);
-                }
+                // An empty property name tells bindings to all properties that the model was swapped.
+                RaisePropertyChanged(string.Empty);
             }
         }
         public OutGridPara _DataModel = null;
