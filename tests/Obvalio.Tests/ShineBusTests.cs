@@ -382,6 +382,11 @@ namespace Obvalio.Tests
             Assert.Equal(new[] { 0, 300, 5 }, new[] { low[2], low[4], low[89] });
             Assert.Equal(62, Registers(1000)[0]);
             Assert.Equal(15, Registers(3021)[0]);
+            // AO at ratio 20 reads the register over 20, so it writes the value times 20
+            lock (replies) replies.Remove("1000");
+            downloader.SetSingleData("1", 1000, 20, "5", false, 0, "AO");
+            WaitForReply("1000", "Set succeed");
+            Assert.Equal(100, Registers(1000)[0]);
         }
 
         [Fact]
@@ -402,6 +407,18 @@ namespace Obvalio.Tests
             WaitForReply("45", "Set succeed");
             Assert.Equal(new[] { 26, 6, 7, 8, 9, 10 }, Registers(45).Take(6));
             Assert.Equal("26-06-07 08:09:10", Read(45, 0, ReadType.TIME));
+
+            // a one-digit field isn't the two digits each register takes: nothing is written
+            lock (replies) replies.Remove("45");
+            downloader.SetSingleData("1", 45, 0, "2027-6-07 08:09:10", false, 0, "TIME");
+            Thread.Sleep(2000);
+            Assert.Null(Reply("45"));
+            Assert.Equal(new[] { 26, 6, 7, 8, 9, 10 }, Registers(45).Take(6));
+
+            // registers 181 and 182 take two fields each, and the answer names 181
+            downloader.SetSingleData("1", 181, 0, "1.2.3.4", false, 0, "TIME");
+            Assert.Null(Reply("183"));
+            Assert.Equal(new[] { 0x0102, 0x0304 }, Registers(181).Take(2));
         }
 
         [Fact]
@@ -428,6 +445,18 @@ namespace Obvalio.Tests
         }
 
         [Fact]
+        public void EachBlockComesWithTheTagItWasAskedFor()
+        {
+            var tags = new Dictionary<short, string>();
+            downloader.OnReceivedLst += (values, first, dic, last, code) => { lock (tags) tags[first] = dic; };
+            downloader.ReadArrayRegisterData(3, "1", 0, "BM", 125);
+            downloader.ReadArrayRegisterData(3, "1", 1000, "PM", 125);
+            ProtocolTests.WaitFor(() => { lock (tags) return tags.Count == 2; });
+            Assert.Equal("BM", tags[0]);
+            Assert.Equal("PM", tags[1000]);
+        }
+
+        [Fact]
         public void ABlockIsReadAfterTheDeviceRefusedTheOneBefore()
         {
             // a block the device doesn't hold: its exception reply comes first
@@ -444,6 +473,43 @@ namespace Obvalio.Tests
                 line.Device.OnShowReceivedByte -= onBytes;
             }
             Assert.Equal(125, Registers(0).Count);
+        }
+    }
+
+    /// <summary>
+    /// The port's sender and reply monitor with only the data handler bound, as openSerial allows.
+    /// </summary>
+    public class ServerSerialPortTests
+    {
+        [Fact]
+        public void AFrameNoSlaveAnswersLeavesTheNextOneSent()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "obvalio-port-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string port = Path.Combine(dir, "master");
+            Process cable = SerialLine.Cable(port, Path.Combine(dir, "device"));
+            Process device = SerialLine.Start("mono", SerialLine.Here("ModbusDevice.exe") + " " + Path.Combine(dir, "device") + " " + SerialLine.Here("ShineBus.txt"), true);
+            var serial = new ServerSerialPort(port, 9600, 8, StopBits.One);
+            try
+            {
+                Assert.StartsWith("ModbusDevice:", device.StandardOutput.ReadLine());
+                byte[] reply = null;
+                serial.BindSerialPortDataReceivedProcessEvent((s, bytes) => reply = bytes);
+                Assert.True(serial.openSerial());
+                // register 120 of slave 9, which isn't there: resent until it times out
+                serial.Write(new byte[] { 0x09, 0x03, 0x00, 0x78, 0x00, 0x01, 0x05, 0x5B });
+                Thread.Sleep(5000);
+                serial.Write(new byte[] { 0x01, 0x03, 0x00, 0x78, 0x00, 0x01, 0x04, 0x13 });
+                ProtocolTests.WaitFor(() => reply != null);
+                Assert.Equal(new byte[] { 0x01, 0x03, 0x02, 0x09, 0xE2 }, reply.Take(5));
+            }
+            finally
+            {
+                serial.CloseCom();
+                device.Kill();
+                cable.Kill();
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

@@ -418,8 +418,8 @@ namespace ShineBus.ConvertHelper
             int iRet = 0;
             try
             {
-                // Exceptions thrown in this try block are caught below, so the caller always
-                // receives a byte and never sees an exception.
+                // Text that isn't two hex digits throws to the caller, which then converts
+                // nothing, rather than getting a partial byte.
                 if (string.IsNullOrEmpty(TwoHexChars) || TwoHexChars.Length != 2)
                 {
                     throw new Exception("执行转换的16进制字符串必须是2个字符");
@@ -534,8 +534,9 @@ namespace ShineBus.ConvertHelper
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
+                throw;
             }
             return Convert.ToByte(iRet);
         }

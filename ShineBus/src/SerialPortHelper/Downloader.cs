@@ -343,10 +343,12 @@ namespace ShineBus.SerialPortHelper
         /// <param name="function">功能码</param>
         /// <param name="addr">起始地址</param>
         /// <param name="length">对应长度</param>
-        public void PackDataProvider(string id, byte function, short addr, short length)
+        /// <param name="dicstr">字典标识</param>
+        public void PackDataProvider(string id, byte function, short addr, short length, string dicstr = "")
         {
             var model = new SenderModel
             {
+                Name = dicstr,
                 Addr = addr,
                 Flag = "",
                 Length = length,
@@ -447,6 +449,8 @@ namespace ShineBus.SerialPortHelper
                         currentSender = sender;
                         if (currentSender.State == SenderState.未发送)
                         {
+                            // The block's reply, the next to come, is reported with its own tag.
+                            strDic = currentSender.Name;
                             deviceShinebus.ModbusSend(currentSender.Content, currentSender.Function, currentSender.Addr, currentSender.Length);
                             currentSender.State = SenderState.已发送;
                             Thread.Sleep(IntervalTime);
@@ -567,9 +571,9 @@ namespace ShineBus.SerialPortHelper
                         });
                         break;
                     case ReadType.AO:
-                            // The scale rules mirror readResolveA. Ratio 2000 writes its
-                            // reciprocal: 2000 / 50 sends 40. Ratios 20 and 50 divide, so 1000 /
-                            // 20 sends 50. Any other ratio multiplies.
+                            // The scale rules invert readResolveA. Ratio 2000 writes its
+                            // reciprocal: 2000 / 50 sends 40. Ratios 20 and 50 multiply, as any
+                            // other ratio does, so 5 at ratio 20 sends 100.
                             if (ratio ==2000)
                             {
                             deviceShinebus.ModbusSend(add, 0x06, addr, (short)(ratio / Convert.ToDouble(sSetData)));
@@ -577,7 +581,7 @@ namespace ShineBus.SerialPortHelper
                             }
                             else if (ratio == 20 || ratio == 50)
                             {
-                            deviceShinebus.ModbusSend(add, 0x06, addr, (short)(Convert.ToDouble(sSetData)/ratio));
+                            deviceShinebus.ModbusSend(add, 0x06, addr, (short)(Convert.ToDouble(sSetData)*ratio));
                             }
                             else
                             {
@@ -622,8 +626,7 @@ namespace ShineBus.SerialPortHelper
                     Task.Factory.StartNew(() =>
                     {
                         re.Clear();
-                        strDic = dicstr;
-                        PackDataProvider(addr, function, firstadd, length);
+                        PackDataProvider(addr, function, firstadd, length, dicstr);
                     });
                 }
             }
@@ -775,7 +778,7 @@ namespace ShineBus.SerialPortHelper
             int data12 = Convert.ToInt32(receiveStr.Substring(8, 2), 16);
             int data1 = data11 * 256 + data12;
             int data21 = Convert.ToInt32(receiveStr.Substring(14, 2), 16);
-            int data22 = Convert.ToInt32(receiveStr.Substring(18, 2), 16);
+            int data22 = Convert.ToInt32(receiveStr.Substring(16, 2), 16);
             int data2 = data21 * 256 + data22;
             jisuan = data1 * 65536 + data2;
             strValue = (Convert.ToDouble(jisuan) / ratio).ToString();
@@ -1164,13 +1167,12 @@ namespace ShineBus.SerialPortHelper
                                     int data11 = Convert.ToInt32(slideTime[2]);
                                     int data22 = Convert.ToInt32(slideTime[3]);
                                     int datas = data11 * 256 + data22;
-                                    iAddr++;
-                                    deviceShinebus.ModbusSend(add, 0x06, iAddr++, (short)(Convert.ToDouble(datas)));
+                                    deviceShinebus.ModbusSend(add, 0x06, (short)(iAddr + 1), (short)(Convert.ToDouble(datas)));
                                     Thread.Sleep(150);
                                     string strValue2 = deviceShinebus.RecvDataText;
                                     if (strValue2 != null)
                                     {
-                                        string a2 = strValue.Substring(2, 2);
+                                        string a2 = strValue2.Substring(2, 2);
                                         if (a2 != "86" && a2 != "83" && a2 != "84")
                                         {
                                             SenderModel modle = new SenderModel()

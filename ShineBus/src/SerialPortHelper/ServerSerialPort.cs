@@ -397,8 +397,7 @@ namespace ShineBus.SerialPortHelper
             catch (TimeoutException ex)
             {
                 // Only TimeoutException is caught. Any other exception escapes the event handler.
-                // If no error handler is bound, the call throws NullReferenceException.
-                EventSerialPortError(this, enumSerialError.ReceivedError, ex.Message);
+                EventSerialPortError?.Invoke(this, enumSerialError.ReceivedError, ex.Message);
             }
         }
 
@@ -590,10 +589,10 @@ namespace ShineBus.SerialPortHelper
                                     }
                                     catch (Exception exs)
                                     {
-                                        this.EventSerialPortError(this, enumSerialError.WriteError, exs.Message);
-                                        // A write failure ends this sender thread for good. Frames
-                                        // still queued are not sent until the port is reopened.
-                                        return;
+                                        this.EventSerialPortError?.Invoke(this, enumSerialError.WriteError, exs.Message);
+                                        // A write failure gives this frame up; the sender goes on
+                                        // with the frames still queued while the port is open.
+                                        break;
                                     }
                                     // The monitor thread has 500 ms to see a reply before the
                                     // state is checked.
@@ -609,7 +608,7 @@ namespace ShineBus.SerialPortHelper
                                     else if (CurrentsendModel.State == ServerSerialPort.SenderState.已超时)
                                     {
                                         //超时后退出
-                                        this.EventSerialPortError(this, enumSerialError.ReceivedError, "OverTime 5s !");
+                                        this.EventSerialPortError?.Invoke(this, enumSerialError.ReceivedError, "OverTime 5s !");
                                         break;
                                     }
                                     else
@@ -634,12 +633,12 @@ namespace ShineBus.SerialPortHelper
                                             });
                                         }
                                     }
-                                    this.EventSerialPortError(this, enumSerialError.ReceivedError, "Resend[" + m.ToString() + "]Times");
+                                    this.EventSerialPortError?.Invoke(this, enumSerialError.ReceivedError, "Resend[" + m.ToString() + "]Times");
 
                                     Thread.Sleep(500);
                                     if ((++m) > 5)  //有重发次数的改变可以修改这个
                                     {
-                                        this.EventSerialPortError(this, enumSerialError.ReceivedError, "[Overtime]");
+                                        this.EventSerialPortError?.Invoke(this, enumSerialError.ReceivedError, "[Overtime]");
                                         // 已超时 is set here, and the loop then leaves. Older monitor
                                         // threads may still switch the state to 已成功 later, but
                                         // nothing reads it by then.
@@ -839,9 +838,7 @@ namespace ShineBus.SerialPortHelper
 
             if (!isOK)
             {
-                // If no error handler is bound, this call throws NullReferenceException on the
-                // monitor thread.
-                this.EventSerialPortError(this, enumSerialError.ReceivedError, "OverTime " + (wait_Rec.time_To_Timeout * 300) + "ms !");
+                this.EventSerialPortError?.Invoke(this, enumSerialError.ReceivedError, "OverTime " + (wait_Rec.time_To_Timeout * 300) + "ms !");
             }
         }
 
@@ -981,7 +978,7 @@ namespace ShineBus.SerialPortHelper
                 {
                     if (serialPort == null)
                     {
-                        this.EventSerialPortError(this, ServerSerialPort.enumSerialError.LinkError, "SerialPort Is Not Open!");
+                        this.EventSerialPortError?.Invoke(this, ServerSerialPort.enumSerialError.LinkError, "SerialPort Is Not Open!");
 
                         return;
                     }
@@ -997,7 +994,7 @@ namespace ShineBus.SerialPortHelper
                     }
                     else
                     {
-                        this.EventSerialPortError(this, ServerSerialPort.enumSerialError.LinkError, "SerialPort Is Not Open!");
+                        this.EventSerialPortError?.Invoke(this, ServerSerialPort.enumSerialError.LinkError, "SerialPort Is Not Open!");
                     }
                 }
             }
