@@ -290,8 +290,7 @@ namespace ModbusComm
                     // interval of iSleepTime.
                     if (sw.ElapsedMilliseconds >= this.iWaitFeedbackTime)
                     {
-                        Unlock();
-
+                        // The lock is released once, after the catch below.
                         throw new Exception("超时未收到从站 [" + DeviceAddress.ToString("") + "] 的反馈信息");
                     }
 
