@@ -78,6 +78,27 @@ namespace Obvalio.Tests
         }
 
         [Fact]
+        public void CommunicationLogUpdatesMigratesAndFindsTheColumnsOfATable()
+        {
+            CommunicationLog log = StartLog("NLogTable.db");
+            HelperSQLite db = Open("NLogTable.db");
+            const string create = "create table Users (uid INTEGER PRIMARY KEY, username TEXT, userpass TEXT)";
+            db.ExecuteNonQuery(create);
+            db.ExecuteNonQuery("insert into Users values (2, 'a', 'b')");
+            Assert.Equal(1, log.Update("Users", new object[] { "it's", "pass", 2 }));
+            Assert.Equal("it's", db.GetSingle("select username from Users where uid=2"));
+            Assert.Equal(1, log.SelectExistFiledName("Users", "userpass"));
+            Assert.Equal(0, log.SelectExistFiledName("Users", "nofield"));
+
+            File.Delete(Path.Combine(Service.ProgramDir, "Data", "NLogOld.db"));
+            HelperSQLite old = Open("NLogOld.db");
+            old.ExecuteNonQuery(create);
+            old.ExecuteNonQuery("insert into Users values (7, 'c', 'd')");
+            Assert.True(log.MigrateData("Users", Service.ProgramDir + "\\Data\\NLogOld.db"));
+            Assert.Equal("c", db.GetSingle("select username from Users where uid=7"));
+        }
+
+        [Fact]
         public void HelperDBLogsUsersIn()
         {
             Assert.True(FreshBrilerelDb.Value);
@@ -145,6 +166,8 @@ namespace Obvalio.Tests
                 Assert.Equal(1, sql.Insert<MFCSetting>(new MFCSetting { Modules = "N'" + i, CANID = i, SegmentNO = 8, A = 1.5f * i, InTime = when }));
             Assert.Equal(3, sql.GetCount<MFCSetting>());
             Assert.Equal(3, sql.GetMaxID<MFCSetting>());
+            Assert.Equal(1, sql.SelectExistFiledColumn("MFCSetting", "CANID"));
+            Assert.Equal(0, sql.SelectExistFiledColumn("MFCSetting", "Nope"));
 
             MFCSetting second = sql.GetSingleByID<MFCSetting>(2);
             Assert.Equal("N'2", second.Modules);

@@ -256,8 +256,8 @@ namespace Obvalio.SQLite
         /// <param name="tablename"></param>
         public int Update(string tablename, Object[] ArrayObj)
         {
-            var sqlStr = string.Format(string.Format("update {0} set username='{1}',userpass='{2}' where uid={3}", tablename, 0, 1, 2), ArrayObj);
-           return helperSQLite.ExecuteNonQuery(sqlStr);
+            var sqlStr = string.Format("update {0} set username=@username,userpass=@userpass where uid=@uid", tablename);
+           return helperSQLite.ExecuteSql(sqlStr, new[] { new SQLiteParameter("@username", ArrayObj[0]), new SQLiteParameter("@userpass", ArrayObj[1]), new SQLiteParameter("@uid", ArrayObj[2]) });
         }
         /// <summary>
         /// 迁移数据
@@ -268,7 +268,9 @@ namespace Obvalio.SQLite
         public bool MigrateData(string tableName, string oldDataPath)
         {
             string sqlStr = $"SELECT * FROM {tableName};";
-            var objren = helperSQLite.Query(sqlStr);
+            var oldDb = new HelperSQLite();
+            oldDb.Connection(oldDataPath);
+            var objren = oldDb.Query(sqlStr);
             for (var i = 0; i < objren.Tables[0].Rows.Count; i++)
             {
                 StringBuilder insertBuilder = new StringBuilder();
@@ -319,8 +321,8 @@ namespace Obvalio.SQLite
         /// <returns></returns>
         public int SelectExistFiledName(string tableName, string filedcolumn)
         {
-            string sqlStr = $@" select * from sqlite_master where name = {tableName} and sql like '%{filedcolumn}%';";
-            return helperSQLite.ExecuteNonQuery(sqlStr);
+            string sqlStr = " select count(1) from sqlite_master where name = @name and sql like @filed;";
+            return Convert.ToInt32(helperSQLite.ExecuteScalar(sqlStr, new[] { new SQLiteParameter("@name", tableName), new SQLiteParameter("@filed", "%" + filedcolumn + "%") }));
         }
         #endregion
     }

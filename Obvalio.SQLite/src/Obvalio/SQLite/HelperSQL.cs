@@ -40,6 +40,7 @@ namespace Obvalio.SQLite
                 string COUNTsql = "select count(1) from " + cn + " ";
                 string SELected = "Select * FROM " + cn + " where {2} limit {0} offset {1};";
                 DicSQL[cn + "_P"] = SELected;
+                DicSQL[cn + "_EC"] = "select 1 from pragma_table_info('" + cn + "') where name=@name";
                 PropertyInfo[] pros = type.GetProperties(BindingFlags.Instance | BindingFlags.Public);
                 DicPro[cn] = new Tuple<Type, PropertyInfo[]>(type, pros);
                 if (pros != null)
@@ -783,7 +784,7 @@ namespace Obvalio.SQLite
             string link = tablename + "_EC";
             string sql = DicSQL[link];
             sql = string.Format(sql, filedname);
-            if (SQLite.GetSingle(sql) != null)
+            if (SQLite.GetSingle(sql, new[] { new SQLiteParameter("@name", filedname) }) != null)
                 return 1;
             else
                 return 0;

@@ -199,13 +199,13 @@ namespace Obvalio.SQLite
             return ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : null;
         }
 
-        public object ExecuteScalar(string sql)
+        public object ExecuteScalar(string sql, SQLiteParameter[] parameters = null)
         {
             try
             {
                 lock (objlock)
                 {
-                    using (var cmd = Command(sql))
+                    using (var cmd = Command(sql, parameters))
                         return cmd.ExecuteScalar();
                 }
             }
@@ -219,9 +219,9 @@ namespace Obvalio.SQLite
         /// <summary>
         /// 第一行第一列, null when there is none or it is NULL.
         /// </summary>
-        public object GetSingle(string sql)
+        public object GetSingle(string sql, SQLiteParameter[] parameters = null)
         {
-            object obj = ExecuteScalar(sql);
+            object obj = ExecuteScalar(sql, parameters);
             return obj == DBNull.Value ? null : obj;
         }
 
