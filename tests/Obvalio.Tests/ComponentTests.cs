@@ -137,6 +137,15 @@ namespace Obvalio.Tests
             Assert.Equal(new[] { "Name", "Conc" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(new object[] { "CO", "1.5" }, table.Rows[0].ItemArray);
             Assert.Equal(new object[] { "NO", "20" }, table.Rows[1].ItemArray);
+
+            // sheets are asked for by number, the first being 1
+            XSSFWorkbook book;
+            using (var fs = File.OpenRead(path))
+                book = new XSSFWorkbook(fs);
+            book.CreateSheet("more").CreateRow(0).CreateCell(0).SetCellValue("Gas");
+            using (var fs = File.Create(path))
+                book.Write(fs);
+            Assert.Equal("Gas", FileExport.ReadFromExcel(path, new List<int> { 2 })[0].Columns[0].ColumnName);
         }
 
         [Fact]

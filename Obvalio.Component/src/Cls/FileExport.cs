@@ -381,7 +381,7 @@ namespace Obvalio.Component.Cls
         public static List<DataTable> ReadFromExcel(string FilePath, List<int> listSheet = null)
         {
             List<DataTable> dtReturn = new List<DataTable>();
-            // With no list given, one entry is assumed, so exactly one sheet is read.
+            // Sheets are numbered from 1. With no list given, the first sheet alone is read.
             if (listSheet == null) listSheet = new List<int>() { 1 };
             for (int i = 0; i < listSheet.Count; i++)
             {
@@ -403,7 +403,7 @@ namespace Obvalio.Component.Cls
                         wk = new XSSFWorkbook(fileStream);
                     }
                 }
-                ISheet sheetname = wk.GetSheetAt(i);
+                ISheet sheetname = wk.GetSheetAt(listSheet[i] - 1);
                 Console.WriteLine(sheetname.SheetName);
                 //获取sheet中的第一行数据  
                 IRow row1 = sheetname.GetRow(0);

@@ -241,11 +241,9 @@ namespace Obvalio.Component.UC
                     for (int j = 0; j < i; j++)
                     {
                         Peak peak = peaks[j];
-                        // A duplicate peak name makes Add throw. The error is then only logged,
-                        // and neither history nor a new chromatogram is recorded, though the files
-                        // above are already written. Concentration is rounded to 3 places, e.g.
-                        // 12.34567 becomes 12.346.
-                        sets.Add(peak.Name, Convert.ToDouble(Math.Round(peak.Concentration, 3)));
+                        // Of peaks with the same name, such as unnamed ones, the last is kept.
+                        // Concentration is rounded to 3 places, e.g. 12.34567 becomes 12.346.
+                        sets[peak.Name] = Convert.ToDouble(Math.Round(peak.Concentration, 3));
                     }
                     HelperDAL.Action_AddHistoryData?.Invoke(sets);
                     HelperDAL.Action_AddNewChromatogram?.Invoke(this.IntegralCurveName);
