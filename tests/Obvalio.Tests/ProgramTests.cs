@@ -186,6 +186,14 @@ namespace Obvalio.Tests
             Assert.True(((CommunicationDialogue)IOC.Default.GetInstance<ICommunicationDialogue>()).Inited);
             Assert.IsType<SafetyParaIniConfig>(IOC.Default.GetInstance<IIniConfig>());
             Assert.Same(IOC.Default.GetInstance<IIniConfig>(), IOC.Default.GetInstance<IIniConfig>());
+            // a parameter file without group headers loads into the default group
+            string para = Path.Combine(Path.GetTempPath(), "para_" + Guid.NewGuid().ToString("N") + ".ini");
+            File.WriteAllText(para, "ParaName=Volt,Addr=120,Ratio=10,Unit=V,Visible =True");
+            IIniConfig ini = IOC.Default.GetInstance<IIniConfig>();
+            Assert.True(ini.LoadIniFile(para, false).ISuccess);
+            File.Delete(para);
+            Assert.Equal("0", ini.IniRead("Volt"));
+            Assert.Equal(120, ini.dicParalst["SystemSetting"][0].Addr);
             Assert.IsType<Communication>(IOC.Default.GetInstance<ICommunication>());
             Assert.Same(IOC.Default.GetInstance<ICommunication>(), IOC.Default.GetInstance<ICommunication>());
             Assert.IsType<CommunicationLog>(IOC.Default.GetInstance<ICommunicationLog>());

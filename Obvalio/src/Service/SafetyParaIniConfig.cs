@@ -256,6 +256,11 @@ namespace Obvalio.Service
         /// <param name="KeyFirst"></param>
         public void IniWrite(string groupname, string[] lst, string KeyFirst)
         {
+            // A null group means "SystemSetting", as in IniRead.
+            if (groupname == null)
+            {
+                groupname = "SystemSetting";
+            }
             if (dicParalst != null)
             {
                 var str = lst[4].Trim().Split('=')[1];
