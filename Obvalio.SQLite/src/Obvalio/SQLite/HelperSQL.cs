@@ -783,7 +783,6 @@ namespace Obvalio.SQLite
         {
             string link = tablename + "_EC";
             string sql = DicSQL[link];
-            sql = string.Format(sql, filedname);
             if (SQLite.GetSingle(sql, new[] { new SQLiteParameter("@name", filedname) }) != null)
                 return 1;
             else
