@@ -387,6 +387,10 @@ namespace Obvalio.Tests
             downloader.SetSingleData("1", 1000, 20, "5", false, 0, "AO");
             WaitForReply("1000", "Set succeed");
             Assert.Equal(100, Registers(1000)[0]);
+            // energy: the value times 10 in two words, the high one in 7147, the low one in 7148
+            downloader.SetSingleData("1", 7147, 10, "13108", false, 0, "ELECTRICAL_ENERGY");
+            Assert.Equal("2", Read(7147, 1, ReadType.A));
+            Assert.Equal("8", Read(7148, 1, ReadType.A));
         }
 
         [Fact]
@@ -415,8 +419,12 @@ namespace Obvalio.Tests
             Assert.Null(Reply("45"));
             Assert.Equal(new[] { 26, 6, 7, 8, 9, 10 }, Registers(45).Take(6));
 
-            // registers 181 and 182 take two fields each, and the answer names 181
+            // registers 181 and 182 take two fields each, and the answer names 181; an earlier
+            // refusal doesn't count as the answer to the first of them
+            downloader.SetSingleData("1", 2000, 1, "5", false, 0, "A");
+            WaitForReply("2000", "Set Unsucceed");
             downloader.SetSingleData("1", 181, 0, "1.2.3.4", false, 0, "TIME");
+            Assert.Equal("Set succeed", Reply("181").Flag);
             Assert.Null(Reply("183"));
             Assert.Equal(new[] { 0x0102, 0x0304 }, Registers(181).Take(2));
         }

@@ -421,9 +421,9 @@ namespace ShineBus.SerialPortHelper
         /// </summary>
         private void SendProcess()
         {
-            try
+            while (true)
             {
-                while (true)
+                try
                 {
                     // While the port is closed, pending requests are discarded rather than held
                     // for later.
@@ -463,10 +463,11 @@ namespace ShineBus.SerialPortHelper
                     }
 
                 }
-            }
-            catch (Exception err)
-            {
-                DuiHelperLog.WriteErrorLog(err);
+                catch (Exception err)
+                {
+                    // The failed request is logged, and the loop goes on with the next one.
+                    DuiHelperLog.WriteErrorLog(err);
+                }
             }
         }
 
@@ -590,7 +591,7 @@ namespace ShineBus.SerialPortHelper
                          }
                         break;
                     case ReadType.ELECTRICAL_ENERGY:
-                        // The same scaled value is written to both registers 7147 and 7148.
+                        // The scaled value's high word goes to 7147, its low word to 7148.
                         setElectricalEnergy(7147, add, sSetData);
                         setElectricalEnergy(7148, add, sSetData);
                         break;
@@ -1034,9 +1035,11 @@ namespace ShineBus.SerialPortHelper
         /// <param name="sSetData"></param>
         public void setElectricalEnergy(short iAddr, string add, string sSetData)
         {
-            // The energy is scaled by 10 and divided by 65536, and the fraction is dropped. For
-            // example, 131072 sends 20. Values of about 214 million or more overflow the short.
-            deviceShinebus.ModbusSend(add, 0x06, iAddr, (short)(Convert.ToDouble(sSetData) * 10 / 65536));
+            // The energy is scaled by 10: 7147 takes the quotient by 65536, the fraction dropped,
+            // 7148 the remainder. For example, 131072 sends 20 and 0. Values of about 214 million
+            // or more overflow the short.
+            double energy = Convert.ToDouble(sSetData) * 10;
+            deviceShinebus.ModbusSend(add, 0x06, iAddr, iAddr == 7148 ? (short)(long)(energy % 65536) : (short)(energy / 65536));
 
         }
         /// <summary>
@@ -1158,6 +1161,7 @@ namespace ShineBus.SerialPortHelper
                             int data2 = Convert.ToInt32(slideTime[1]);
                             int data = data1 * 256 + data2;
                             deviceShinebus.ModbusSend(add, 0x06, iAddr, (short)(Convert.ToDouble(data)));
+                            Thread.Sleep(150);
                             string strValue = deviceShinebus.RecvDataText;
                             if (strValue != null)
                             {

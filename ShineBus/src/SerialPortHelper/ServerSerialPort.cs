@@ -394,9 +394,9 @@ namespace ShineBus.SerialPortHelper
                 }
 
             }
-            catch (TimeoutException ex)
+            catch (Exception ex)
             {
-                // Only TimeoutException is caught. Any other exception escapes the event handler.
+                // A time-out, or a port closed while data arrives, is reported as a receive error.
                 EventSerialPortError?.Invoke(this, enumSerialError.ReceivedError, ex.Message);
             }
         }
